@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Collections;
+
+public class BubbleEmitter : MonoBehaviour {
+
+	public bool bTriggerBurst;
+	public int particlePerSecond;
+
+	ParticleSystem ps;
+	
+	void OnEnable () {
+		ps = gameObject.GetComponent<ParticleSystem>();
+		bTriggerBurst = false;
+	}
+
+	void Update () {
+		if (bTriggerBurst)
+		{
+			ps.Emit((int)(particlePerSecond * Time.deltaTime));
+			StartCoroutine(StopBurst());
+		}
+	}
+
+	public void StartBurst () {
+		bTriggerBurst = true;
+	}
+
+	IEnumerator StopBurst () {
+		yield return new WaitForSeconds (0.2f);
+		bTriggerBurst = false;
+	}
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ReviseButton : MonoBehaviour 
+{
+
+	public UI2DSprite statusIcon;
+	public UILabel conceptNumber;
+}

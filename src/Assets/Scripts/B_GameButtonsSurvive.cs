@@ -1,0 +1,176 @@
+using UnityEngine;
+
+public class B_GameButtonsSurvive : MonoBehaviour , ITouchable3D {
+	public string buttonName;
+	public A62_Survive gameController;
+
+	private Vector3 normal;
+	private Vector3 shrunk;
+	public AudioClip buttonPressedSnd;
+	
+
+
+	void Start()
+	{
+
+		normal 	= new Vector3(transform.localScale.x, transform.localScale.y, 1);
+		shrunk 	= new Vector3(transform.localScale.x * 0.9f, transform.localScale.y * 0.9f, 1);
+		Xkcd.isReplayPressed = false;
+	}
+	
+	
+	public void OnTouchBegan() 
+    {
+		if(Xkcd.gameSound  && buttonName != "slideAudio")
+		{
+			GetComponent<AudioSource>().PlayOneShot(buttonPressedSnd);
+		}
+		transform.localScale = shrunk;
+	}
+	
+	
+	public void OnTouchEnded() 
+    {
+		transform.localScale = normal;
+		buttonActivated();
+	}
+	
+	
+	public void OnTouchMoved() 
+    {
+		transform.localScale = shrunk;
+	}
+	
+	
+	public void OnTouchStayed() 
+    {
+		transform.localScale = shrunk;
+	}
+	
+	
+	public void OnTouchEndedAnywhere() 
+    {
+		transform.localScale = normal;
+	}
+	
+	
+	public void OnTouchMovedAnywhere() 
+    {
+		transform.localScale = normal;
+	}
+	
+	
+	public void OnTouchStayedAnywhere() 
+    {
+	}
+	
+	void buttonActivated()
+	{
+		if(buttonName == "notes")
+		{
+			gameController.notesPressed();	
+		}
+		if(buttonName == "replay")
+		{
+			if(Xkcd.LevelState == Xkcd.eLevelState.LOSTSCREEN)
+			{
+				gameController.lostReplayPressed();
+			}
+			else
+			{
+				Xkcd.isReplayPressed = true;
+			}
+		}
+		if(buttonName == "video")
+		{
+			Application.OpenURL(
+				GRead.videoLinks[Xkcd.chapterNum,Xkcd.levelNum - 1 ]
+				);
+		}
+		
+		if(buttonName == "pause" && Xkcd.LevelState == Xkcd.eLevelState.GAMESCREEN)
+		{			
+			gameController.openQuitPopup();
+
+		}
+		
+		if(buttonName == "keepPlaying")
+		{
+			
+			gameController.closeQuitPopup();
+		}
+		
+		if(buttonName == "quit")
+		{
+			
+			gameController.quitPressed();
+		}
+		
+		if(buttonName == "continue")
+		{
+			gameController.continuePressed();
+		}
+		
+		if(buttonName == "next")
+		{
+			gameController.performanceNextPressed();
+		}
+		
+		if(buttonName == "learn")
+		{
+
+			gameController.lostLearnPressed();
+		}
+		if(buttonName == "backButton")
+		{
+			
+			gameController.backButtonPressed();
+		}
+		
+		if(buttonName == "notes1")
+		{
+
+			gameController.gameOverNotesPressed(1);
+		}
+		
+		if(buttonName == "notes2")
+		{
+
+			gameController.gameOverNotesPressed(2);
+		}
+		
+		if(buttonName == "notes3")
+		{
+
+			gameController.gameOverNotesPressed(3);
+		}
+		
+		if(buttonName == "slideAudio")
+		{
+			if(Xkcd.slideSound)
+			{
+
+				Xkcd.slideSound = false;
+
+				GSave.setSlideAudio(0);
+
+			}
+			else if(!Xkcd.slideSound)
+			{
+
+				Xkcd.slideSound = true;
+
+				GSave.setSlideAudio(1);
+
+			}
+			gameController.slidePlayPressed();
+		}
+
+		if(buttonName == "hintOk")
+		{
+			gameController.hintOkPressed();
+		}
+
+			
+	}//buttonActivated()
+}

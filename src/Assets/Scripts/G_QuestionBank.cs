@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public partial class G_QuestionBank {
+
+	public G_QuestionBank() {
+
+	}
+}
