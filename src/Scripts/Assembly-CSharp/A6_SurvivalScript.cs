@@ -364,8 +364,8 @@ public class A6_SurvivalScript : MonoBehaviour {
 		
 		int chapterNum = currentQIndex/4;
 		
-		string slideFileName = "slides/" + GRead.bookCode + "." + (chapterNum+1).ToString() + "." + (currentSeed+1).ToString();
-		string audioFileName = "learnSnds/" + GRead.bookCode + "." + (chapterNum+1).ToString() + "." + (currentSeed+1).ToString();
+		string slideFileName = "slides/" + GRead.bookCode[Xkcd.chapterNum - 1] + "." + (chapterNum+1).ToString() + "." + (currentSeed+1).ToString();
+		string audioFileName = "learnSnds/" + GRead.bookCode[Xkcd.chapterNum - 1] + "." + (chapterNum+1).ToString() + "." + (currentSeed+1).ToString();
 		
 		slideSprite = Resources.Load(slideFileName, typeof(Sprite)) as Sprite;
 		slideAudio = Resources.Load(audioFileName, typeof(AudioClip)) as AudioClip;

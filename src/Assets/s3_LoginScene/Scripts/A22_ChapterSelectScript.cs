@@ -308,7 +308,7 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 
 		L_LoadingScreen.resetAndLoad();
 
-		int showStory = PlayerPrefs.GetInt("showStory" + Xkcd.sliderNum);
+		int showStory = PlayerPrefs.GetInt("showStory" + Xkcd.chapterNum);
 		if(showStory == 0)
 		{
 			Application.LoadLevel("s2_5_story"); //story scene

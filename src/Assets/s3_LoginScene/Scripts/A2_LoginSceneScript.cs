@@ -1,7 +1,7 @@
 using UnityEngine;
 using GooglePlayGames;
 
-public class A2_LoginSceneScript : MonoBehaviour 
+public class A2_LoginSceneScript : MonoBehaviour, ITouchable3D 
 {
 	
 	// Use this for initialization

@@ -325,8 +325,8 @@ public class A62_Survive : MonoBehaviour
 		questionText.text = currentQuestion;
 		solutionText.text = currentSolution;
 		int cIndex = currentQIndex / 4;
-		string slideFilename = "slides/" + GRead.bookCode + "." + (cIndex + 1) + "." + (currentSeed + 1);
-		string slideSnd = "learnSnds/" + GRead.bookCode + "." + (cIndex + 1) + "." + (currentSeed + 1);
+		string slideFilename = "slides/" + GRead.bookCode[Xkcd.chapterNum - 1] + "." + (cIndex + 1) + "." + (currentSeed + 1);
+		string slideSnd = "learnSnds/" + GRead.bookCode[Xkcd.chapterNum - 1] + "." + (cIndex + 1) + "." + (currentSeed + 1);
 		slideSprite = Resources.Load<Sprite> (slideFilename);
 		slideAudio = Resources.Load<AudioClip> (slideSnd);
 		Debug.Log ("Loaded Slide: " + slideFilename);

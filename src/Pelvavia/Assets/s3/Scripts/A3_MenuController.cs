@@ -946,6 +946,7 @@ public class A3_MenuController : MonoBehaviour {
 		if (Xkcd.slideSprites == null || !Xkcd.slideSprites.ContainsKey (spriteFilename)) {
 			bWaitingForNotes = true;
 			AndroidNativeUtility.ShowPreloader ("Loading", "Loading Notes...");
+			Xkcd.islandToLoad = levelNum;
 			StartCoroutine(LoadIslandAssets(levelNum));
 		}
 		else {

@@ -1,0 +1,49 @@
+// The host's example: plays the chapter list, the island map and one level of chapter 1 against the
+// server stand-in, with taps on true and false, then prints what each screen showed and the log.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Program {
+
+	public static void Main(string[] args) {
+		Scenes.Start();
+		Application.logMessageReceived += (c, st, t) => { if (t == LogType.Exception) Console.WriteLine("EXC " + c + "\n" + st); };
+		Application.LoadLevel("s2_1_Chapters");
+		Host.Run(2f);
+		Show("Chapter list");
+
+		Scenes.Find<A22_ChapterSelectScript>().ChapterClicked();
+		Host.Run(1f);
+		Show("Story");
+		Scenes.Tap("Skip");
+		Host.Run(2f);
+		Show("Island map");
+
+		A3_MenuController menu = Scenes.Find<A3_MenuController>();
+		menu.lockedIslandPressed(1, Vector2.zero);
+		Host.Run(1f);
+		Show("Island popup");
+		menu.playGameButtonPressed();
+		Host.Run(2f);
+
+		for (int question = 0; question < 8 && Xkcd.LevelState == Xkcd.eLevelState.GAMESCREEN; question++) {
+			Show("Question " + (question + 1));
+			Scenes.Tap(Xkcd.currentAnswer == "T" ? "trueButton" : "falseButton");
+			Host.Run(6f);
+		}
+		Host.Run(3f);
+		Show("Level end");
+
+		Console.WriteLine("== Log");
+		foreach (string line in Host.Log)
+			Console.WriteLine(line);
+	}
+
+	// The texts on the screen: every text mesh and label of the scene with something to say.
+	static void Show(string screen) {
+		Console.WriteLine("== " + screen + " (" + Application.loadedLevelName + ")");
+		foreach (string line in Scenes.Texts())
+			Console.WriteLine("  " + line);
+	}
+}
