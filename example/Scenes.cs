@@ -63,8 +63,9 @@ public static partial class Scenes {
 
 	static void RegisterPrefabs() {
 		string[] boats = { "playerBoat1Brown", "playerBoat2Pink", "playerBoat3Green", "playerBoat4Blue" };
+		// A boat collects the bonus coin and power-up it passes (B_BonusCoinScript).
 		foreach (string boat in boats)
-			Resources.Register(boat, Prefab(boat, typeof(P_BoatControllerScript)));
+			Resources.Register(boat, Prefab(boat, typeof(P_BoatControllerScript)).AddComponent<BoxCollider2D>().gameObject);
 		string[] creatures = { "creatureShark", "creatureCroc", "creatureWalrus", "creatureMonster" };
 		foreach (string creature in creatures)
 			Resources.Register(creature, Prefab(creature, typeof(P_SharkControllerScript)));
@@ -74,7 +75,16 @@ public static partial class Scenes {
 		GameObject go = Host.Asset(new GameObject(name));
 		go.AddComponent<SpriteRenderer>();
 		go.AddComponent<Animator>();
-		Fill(go.AddComponent(script));
+		Component actor = go.AddComponent(script);
+		// The actor's own objects (a creature's ice block and net) are hidden children of the prefab.
+		foreach (FieldInfo field in script.GetFields(BindingFlags.Public | BindingFlags.Instance))
+			if (field.FieldType == typeof(GameObject)) {
+				GameObject child = Host.Asset(new GameObject(field.Name));
+				child.transform.parent = go.transform;
+				child.SetActive(false);
+				field.SetValue(actor, child);
+			}
+		Fill(actor);
 		return go;
 	}
 
@@ -98,6 +108,7 @@ public static partial class Scenes {
 			case "s4_Game": BuildGame(); break;
 			case "s5_TreasureScene": BuildTreasure(); break;
 			case "s6_Survive": BuildSurvive(); break;
+			case "s6_Survival": BuildSurvival(); break;
 			case "DemoScene": BuildDemo(); break;
 			case "GameOver": BuildGameOver(); break;
 			default: Debug.LogWarning("No scene called " + name); break;
@@ -141,7 +152,11 @@ public static partial class Scenes {
 	}
 
 	public static MonoBehaviour Spawn(string name, Type type) {
-		GameObject go = Find(name) ?? Make(name);
+		GameObject go = Find(name);
+		// A new object wakes once its script's fields are filled.
+		bool fresh = go == null;
+		if (fresh)
+			(go = Make(name)).SetActive(false);
 		if (go.GetComponent<SpriteRenderer>() == null)
 			go.AddComponent<SpriteRenderer>();
 		go.AddComponent<AudioSource>();
@@ -150,6 +165,8 @@ public static partial class Scenes {
 		MonoBehaviour script = (MonoBehaviour)go.AddComponent(type);
 		Fill(script);
 		scripts.Add(script);
+		if (fresh)
+			go.SetActive(true);
 		return script;
 	}
 
@@ -207,7 +224,7 @@ public static partial class Scenes {
 			return go;
 		go = Make(name);
 		go.AddComponent<SpriteRenderer>();
-		go.AddComponent<TextMesh>();
+		go.AddComponent<TextMesh>().characterSize = 0.1f;
 		go.AddComponent<Animator>();
 		return go;
 	}
@@ -241,5 +258,13 @@ public static partial class Scenes {
 				lines.Add(pair.Key + ": " + text.Replace("\n", " / "));
 		}
 		return lines;
+	}
+
+	// One button object a name, each with the script T and its buttonName.
+	static void Buttons<T>(params string[] names) where T : MonoBehaviour {
+		foreach (string name in names) {
+			T button = Spawn<T>(typeof(T).Name + "." + name);
+			typeof(T).GetField("buttonName").SetValue(button, name);
+		}
 	}
 }

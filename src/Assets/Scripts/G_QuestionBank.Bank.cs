@@ -1,4 +1,4 @@
-// Stand-in for the game's question data: the current chapter's lists and the lookup by chapter.
+// The question bank: the current chapter's lists, the empty seasons 11..13, and the lookup by chapter.
 public partial class G_QuestionBank {
 
 	public static string[] questions, treasureListA, treasureListB;

@@ -68,11 +68,4 @@ public class TreasureRevision : MonoBehaviour
 		gameObject.SetActive(false);
 		menuController.onNotes(int.Parse(Xkcd.noteValue.Split('.')[0]));
 	}
-
-	public void closeButtonPressed()
-	{
-		Xkcd.bTreasureRevision = false;
-		gameObject.SetActive(false);
-		menuController.popupClosed();
-	}
 }

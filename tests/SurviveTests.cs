@@ -1,0 +1,197 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Practice: A62_Survive with B_GameButtonsSurvive in s6_Survive; the older A6_SurvivalScript in s6_Survival.
+public class SurviveTests {
+
+	public SurviveTests() {
+		Scenes.Start();
+		Xkcd.gameSound = true;
+		Xkcd.slideSound = true;
+	}
+
+	// The menu's practice button sets the mode, then the practice scene of the chapter loads.
+	static MonoBehaviour Play(string scene, string mode = "Survival", int chapter = 2) {
+		Xkcd.chapterNum = chapter;
+		G_QuestionBank.questions = G_QuestionBank.getQuestionBank(chapter);
+		Application.LoadLevel("s3_MenuScene");
+		if (mode == "Time")
+			Scenes.Find<A3_MenuController>().playTimeAttack();
+		else
+			Scenes.Find<A3_MenuController>().playSurvivalMode();
+		Application.LoadLevel(scene);
+		Host.Step();
+		return Scenes.Find<A62_Survive>() ?? (MonoBehaviour)Scenes.Find<A6_SurvivalScript>();
+	}
+
+	static void Answer(bool right) {
+		Scenes.Tap((Xkcd.currentAnswer == "T") == right ? "trueButton" : "falseButton");
+	}
+
+	static string Text(string name) {
+		return Scenes.Find(name).GetComponent<TextMesh>().text;
+	}
+
+	static string Sprite(string name) {
+		return Scenes.Find(name).GetComponent<SpriteRenderer>().sprite?.name;
+	}
+
+	static bool Shown(string name) {
+		return Scenes.Find(name).activeSelf;
+	}
+
+	// Job 22: a right answer plays the jump, spawns five coins, then scores and moves on to the next question.
+	[Theory]
+	[InlineData("s6_Survive")]
+	[InlineData("s6_Survival")]
+	public void RightAnswerJumpsWithCoins(string scene) {
+		MonoBehaviour practice = Play(scene);
+		string question = Text("questionText");
+		Answer(true);
+		Assert.Contains("correctAnswerSnd", Host.Played);
+		Assert.Equal("jumpFrames0", Sprite("player"));
+		List<GameObject> coins = (List<GameObject>)practice.GetType().GetField("collectCoins", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(practice);
+		Assert.Equal(5, coins.Count(c => c.activeSelf));
+		Host.Run(2.3f);
+		Assert.Equal("20", Text("scoreText"));
+		Assert.Equal(2, Xkcd.levelNum);
+		Assert.NotEqual(question, Text("questionText"));
+		Assert.StartsWith("swimFrames", Sprite("player"));
+	}
+
+	// Job 22: a wrong answer brings the shark and the bullet, costs a heart; replay goes on to the next question.
+	[Theory]
+	[InlineData("s6_Survive")]
+	[InlineData("s6_Survival")]
+	public void WrongAnswerBringsSharkAndBullet(string scene) {
+		Play(scene);
+		Answer(false);
+		Assert.Contains("wrongAnswerSnd", Host.Played);
+		Assert.True(Shown("bullet"));
+		Host.Run(0.1f);
+		Assert.Equal("frames1", Sprite("shark"));
+		Host.Run(2f);
+		Assert.Equal((2, 1), (Xkcd.heartsLeft, Xkcd.mistakes));
+		Scenes.Tap("B_GameButtonsSurvive.replay");
+		Assert.Equal(2, Xkcd.levelNum);
+		Answer(true);
+		Assert.Contains("correctAnswerSnd", Host.Played);
+	}
+
+	// Job 22: the third mistake loses in Survival (replay then shows the lost popup), not in Time.
+	[Theory]
+	[InlineData("s6_Survive", "Survival", true)]
+	[InlineData("s6_Survival", "Survival", true)]
+	[InlineData("s6_Survive", "Time", false)]
+	public void ThirdMistakeLosesInSurvival(string scene, string mode, bool lost) {
+		MonoBehaviour practice = Play(scene, mode);
+		for (int i = 0; i < 3; i++) {
+			if (i > 0)
+				Scenes.Tap("B_GameButtonsSurvive.replay");
+			Answer(false);
+			Host.Run(2.1f);
+		}
+		Assert.Equal(0, Xkcd.heartsLeft);
+		Assert.Equal(lost ? Xkcd.eLevelState.LOSTSCREEN : Xkcd.eLevelState.GAMESCREEN, Xkcd.LevelState);
+		if (!lost)
+			return;
+		if (practice is A6_SurvivalScript old)
+			old.lostReplayPressed();
+		else
+			Scenes.Tap("B_GameButtonsSurvive.replay");
+		Assert.True(Shown("gameLostPopup"));
+		Assert.Equal(Xkcd.eJumpToState.LOSTGAME, Xkcd.JumpState);
+		Assert.Contains("gameLostSnd", Host.Played);
+	}
+
+	// Job 22: answering every question of the chapter right wins, the popup showing the accuracy.
+	[Theory]
+	[InlineData("s6_Survive")]
+	[InlineData("s6_Survival")]
+	public void AllRightWinsWithAccuracy(string scene) {
+		Play(scene);
+		for (int q = 0; q < 16; q++) {
+			Answer(true);
+			Host.Run(2.1f);
+		}
+		Assert.True(Shown("gameWonPopup"));
+		Assert.Equal("16 / 16", Text("winAccuracyText"));
+		Assert.Equal(Xkcd.eLevelState.WINSCREEN, Xkcd.LevelState);
+		Assert.Contains("gameWonSnd", Host.Played);
+		Assert.False(Shown("player"));
+	}
+
+	// Job 22: Time practice has no hearts and ends after 200 s with the won popup; continue goes back to the menu.
+	[Fact]
+	public void TimePracticeEndsAfter200Seconds() {
+		Play("s6_Survive", "Time", 10);
+		Assert.False(Shown("hearts"));
+		Answer(true);
+		Host.Run(190f, 0.5f);
+		Assert.False(Shown("gameWonPopup"));
+		Host.Run(15f, 0.5f);
+		Assert.True(Shown("gameWonPopup"));
+		Assert.Equal("1 / 24", Text("winAccuracyText"));
+		Scenes.Tap("B_GameButtonsSurvive.continue");
+		Assert.Equal(("s3_MenuScene", Xkcd.eJumpToState.WONGAME), (Application.loadedLevelName, Xkcd.JumpState));
+	}
+
+	// Job 22: in Survival a question left to time out is a mistake.
+	[Fact]
+	public void TimeOutIsAMistakeInSurvival() {
+		Play("s6_Survive");
+		Assert.True(Shown("hearts"));
+		Host.Run(19f, 0.5f);
+		Assert.DoesNotContain("wrongAnswerSnd", Host.Played);
+		Host.Run(4f, 0.5f);
+		Assert.Contains("wrongAnswerSnd", Host.Played);
+		Assert.Equal(2, Xkcd.heartsLeft);
+	}
+
+	// Job 22: pause opens the quit popup (answers wait), keep playing shrinks it away, quit goes to the menu.
+	[Fact]
+	public void PauseKeepPlayingAndQuit() {
+		Play("s6_Survive");
+		Scenes.Tap("B_GameButtonsSurvive.pause");
+		Assert.True(Shown("quitPopup"));
+		Answer(true);
+		Assert.DoesNotContain("correctAnswerSnd", Host.Played);
+		Scenes.Tap("B_GameButtonsSurvive.keepPlaying");
+		Host.Run(0.5f);
+		Assert.Equal(0f, Scenes.Find("quitPopup").transform.localScale.x);
+		Assert.Equal(Xkcd.eLevelState.GAMESCREEN, Xkcd.LevelState);
+		Scenes.Tap("B_GameButtonsSurvive.pause");
+		Scenes.Tap("B_GameButtonsSurvive.quit");
+		Assert.Equal(("s3_MenuScene", Xkcd.eJumpToState.QUITGAME), (Application.loadedLevelName, Xkcd.JumpState));
+	}
+
+	// Job 22 (GAPS slip 2): on chapter 10 the video button opens the chapter's own video for the level.
+	[Fact]
+	public void VideoOnChapter10OpensItsLink() {
+		Play("s6_Survive", "Survival", 10);
+		Scenes.Tap("B_GameButtonsSurvive.video");
+		Assert.Equal(new[] { GRead.videoLinks[9, 0] }, Host.OpenedURLs);
+	}
+
+	// Job 22 (GAPS slip 3): notes show the slide and play the sound of the chapter's book code.
+	[Theory]
+	[InlineData("s6_Survive")]
+	[InlineData("s6_Survival")]
+	public void NotesShowTheChaptersSlide(string scene) {
+		for (int seed = 1; seed <= 4; seed++) {
+			Resources.Register("slides/1.1." + seed, new UnityEngine.Sprite { name = "slide 1.1." + seed });
+			Resources.Register("learnSnds/1.1." + seed, new AudioClip { name = "sound 1.1." + seed });
+		}
+		MonoBehaviour practice = Play(scene, "Survival", 10);
+		if (practice is A6_SurvivalScript old)
+			old.notesPressed();
+		else
+			Scenes.Tap("B_GameButtonsSurvive.notes");
+		Assert.True(Shown("learnNote"));
+		Assert.StartsWith("slide 1.1.", Sprite("contentImage"));
+		Assert.Contains(Host.Played, p => p.StartsWith("sound 1.1."));
+	}
+}
