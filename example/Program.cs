@@ -8,7 +8,6 @@ public static class Program {
 
 	public static void Main(string[] args) {
 		Scenes.Start();
-		Application.logMessageReceived += (c, st, t) => { if (t == LogType.Exception) Console.WriteLine("EXC " + c + "\n" + st); };
 		Application.LoadLevel("s2_1_Chapters");
 		Host.Run(2f);
 		Show("Chapter list");
