@@ -1,5 +1,6 @@
-// The host's example: plays the chapter list, the island map and one level of chapter 1 against the
-// server stand-in, with taps on true and false, then prints what each screen showed and the log.
+// The host's example: starts at the login, which shows the serial key screen, then plays the chapter
+// list, the island map and one level of chapter 1 against the server stand-in, with taps on true and
+// false, then prints what each screen showed and the log.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,6 +9,14 @@ public static class Program {
 
 	public static void Main(string[] args) {
 		Scenes.Start();
+		Application.LoadLevel("s2_LoginScene");
+		Host.Step();
+		LoginScript login = Scenes.Find<LoginScript>();
+		login.autoLogin();
+		Host.Run(1f);
+		Show("Login, serial key screen " + (login.serialScreen.activeSelf ? "shown" : "hidden"));
+
+		// Behind the gate, as a registered device would go on.
 		Application.LoadLevel("s2_1_Chapters");
 		Host.Run(2f);
 		Show("Chapter list");

@@ -16,6 +16,7 @@ public static partial class Scenes {
 		RegistrationScreen registration = Spawn<RegistrationScreen>("RegistrationScreen");
 		registration.loginScreen.SetActive(false);
 		registration.otherRegScreen.SetActive(false);
-		Spawn<A2_LoginSceneScript>("touchToContinue");
+		// Nothing in the scripts shows "touch to continue": it waits hidden, like the forms.
+		Spawn<A2_LoginSceneScript>("touchToContinue").gameObject.SetActive(false);
 	}
 }

@@ -189,7 +189,7 @@ public class RegistrationScreen : MonoBehaviour
             bFirstTime = 1;
 
         }
-        else if (bFirstTime == 1 && bErrorFree) //registration succeed and will now Go to Game
+        else if (bFirstTime == 1 && bErrorFree && !bWaiting) //registration succeed and will now Go to Game
         {
             Debug.Log("GotoGame");
             PlayerPrefs.SetInt("loggedIn", 1);
@@ -263,6 +263,7 @@ public class RegistrationScreen : MonoBehaviour
         else if (data["data"][0]["city"] != null)
         {
             this.data = data;
+            bWaiting = false;
             SendReferral();
             
         }

@@ -270,6 +270,19 @@ public class LoginSceneTests {
 		Assert.Equal("s2_LoginScene", Application.loadedLevelName);
 	}
 
+	// Job 4: a second Submit before the answer saves nothing and stays; the refusal then shows.
+	[Fact]
+	public void SecondSubmitBeforeTheAnswerWaits() {
+		RegistrationScreen form = Registration();
+		form.SubmitForm();
+		form.SubmitForm();
+		Assert.Equal(0, PlayerPrefs.GetInt("loggedIn"));
+		Assert.Equal("s2_LoginScene", Application.loadedLevelName);
+		Host.Step();
+		Assert.Equal("Invalid Secure Key", form.errorLabel.text);
+		Assert.Equal("s2_LoginScene", Application.loadedLevelName);
+	}
+
 	// Job 4: each field is checked with its message, and nothing is posted.
 	[Theory]
 	[InlineData("emailInput", "", "Email cannot be blank")]
@@ -352,11 +365,14 @@ public class LoginSceneTests {
 		Assert.False(form.gameObject.activeSelf);
 	}
 
-	// Job 5: a tap on the login scene's "touch to continue" goes on to the menu.
+	// Job 5: "touch to continue" waits hidden behind the gate; shown, a tap goes on to the menu.
 	[Fact]
 	public void TouchToContinueLoadsTheMenu() {
 		Application.LoadLevel("s2_LoginScene");
 		Host.Step();
+		Scenes.Tap("touchToContinue");
+		Assert.Equal("s2_LoginScene", Application.loadedLevelName);
+		Scenes.Find("touchToContinue").SetActive(true);
 		Scenes.Tap("touchToContinue");
 		Assert.Equal("s3_MenuScene", Application.loadedLevelName);
 	}
