@@ -85,6 +85,8 @@ public static partial class Scenes {
 				field.SetValue(actor, child);
 			}
 		Fill(actor);
+		// The inspector's frame rate, as the practice scene's animators have it.
+		script.GetField("framesPerSecond").SetValue(actor, 12f);
 		return go;
 	}
 

@@ -263,6 +263,7 @@ public class MenuTests {
 		Assert.True(menu.popupTreasurePlayed.activeInHierarchy);
 		Assert.Equal("700", menu.popupCoinsEarned.text);
 		Assert.Equal("900", menu.popupScholarship.text);
+		Assert.True(menu.popupReviewButton.activeSelf);
 
 		menu.reviewButtonPressed();
 		Host.Run(1f);

@@ -13,7 +13,7 @@ public class SurviveTests {
 		Xkcd.slideSound = true;
 	}
 
-	// The menu's practice button sets the mode, then the practice scene of the chapter loads.
+	// The menu's practice button sets the mode and loads s6_Survive; the older s6_Survival is loaded after it.
 	static MonoBehaviour Play(string scene, string mode = "Survival", int chapter = 2) {
 		Xkcd.chapterNum = chapter;
 		G_QuestionBank.questions = G_QuestionBank.getQuestionBank(chapter);
@@ -22,7 +22,9 @@ public class SurviveTests {
 			Scenes.Find<A3_MenuController>().playTimeAttack();
 		else
 			Scenes.Find<A3_MenuController>().playSurvivalMode();
-		Application.LoadLevel(scene);
+		Assert.Equal("s6_Survive", Application.loadedLevelName);
+		if (scene != "s6_Survive")
+			Application.LoadLevel(scene);
 		Host.Step();
 		return Scenes.Find<A62_Survive>() ?? (MonoBehaviour)Scenes.Find<A6_SurvivalScript>();
 	}
@@ -174,6 +176,19 @@ public class SurviveTests {
 		Play("s6_Survive", "Survival", 10);
 		Scenes.Tap("B_GameButtonsSurvive.video");
 		Assert.Equal(new[] { GRead.videoLinks[9, 0] }, Host.OpenedURLs);
+	}
+
+	// Job 22: past the first level, the video button opens the video of the question's level.
+	[Fact]
+	public void VideoPastTheFirstLevelOpensThatLevelsLink() {
+		Play("s6_Survive");
+		for (int q = 0; q < 4; q++) {
+			Answer(true);
+			Host.Run(2.1f);
+		}
+		Assert.Equal(5, Xkcd.levelNum);
+		Scenes.Tap("B_GameButtonsSurvive.video");
+		Assert.Equal(new[] { GRead.videoLinks[1, 1] }, Host.OpenedURLs);
 	}
 
 	// Job 22 (GAPS slip 3): notes show the slide and play the sound of the chapter's book code.

@@ -23,8 +23,15 @@ public class TreasureTests {
 		Host.Step();
 	}
 
+	// The unlocked treasure's popup on the island map; its play button loads the treasure scene.
 	static void Load() {
-		Application.LoadLevel("s5_TreasureScene");
+		PlayerPrefs.SetInt("bTreasurePlayed10", 1);
+		Application.LoadLevel("s3_MenuScene");
+		Host.Step();
+		A3_MenuController menu = Scenes.Find<A3_MenuController>();
+		menu.treasureLabelPressed(Vector2.zero);
+		menu.playGameButtonPressed();
+		Assert.Equal("s5_TreasureScene", Application.loadedLevelName);
 		Host.Step();
 	}
 

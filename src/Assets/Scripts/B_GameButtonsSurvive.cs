@@ -84,7 +84,7 @@ public class B_GameButtonsSurvive : MonoBehaviour , ITouchable3D {
 		if(buttonName == "video")
 		{
 			Application.OpenURL(
-				GRead.videoLinks[Xkcd.chapterNum - 1,Xkcd.levelNum - 1 ]
+				GRead.videoLinks[Xkcd.chapterNum - 1,(Xkcd.levelNum - 1) / 4 ]
 				);
 		}
 		

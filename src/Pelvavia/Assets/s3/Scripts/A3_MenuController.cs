@@ -760,7 +760,7 @@ public class A3_MenuController : MonoBehaviour {
 				popupTreasurePlayed.SetActive(true);
 				popupCoinsEarned.text = PlayerPrefs.GetInt("treasureCoins" + Xkcd.chapterNum).ToString();
 				popupScholarship.text = PlayerPrefs.GetInt("treasureScholarship" + Xkcd.chapterNum).ToString();
-				popupTreasurePlayed.SetActive(true);
+				popupReviewButton.SetActive(true);
 				popupReviewButton.transform.localPosition = new Vector3(0, popupReviewButton.transform.localPosition.y, popupReviewButton.transform.localPosition.z);
 			}
 		}
@@ -770,12 +770,14 @@ public class A3_MenuController : MonoBehaviour {
 		Debug.Log("survival mode");
 		Xkcd.practiceLevelType="Survival";
 		L_LoadingScreen.resetAndLoad();
+		Application.LoadLevel("s6_Survive");
 	}
 
 	public void playTimeAttack() {
 		Debug.Log ("Time mode");
 		Xkcd.practiceLevelType="Time";
 		L_LoadingScreen.resetAndLoad();
+		Application.LoadLevel("s6_Survive");
 	}
 
 	public void closeLockedPopup() {
@@ -818,7 +820,10 @@ public class A3_MenuController : MonoBehaviour {
 	}
 
 	public void playGameButtonPressed () {
-		StartCoroutine (GotoGameScreen ());
+		if (Xkcd.isPlayTreasure)
+			playTreasureButtonPressed ();
+		else
+			StartCoroutine (GotoGameScreen ());
 	}
 
 	public void playTreasureButtonPressed() {
