@@ -49,12 +49,6 @@ namespace UnityEngine
 		public int fontSize;
 		public float characterSize = 1;
 		public Color color = Color.white;
-
-		// World width of one line: a character is half the font size (16 when unset) at 0.1 unit a point, times characterSize and the x scale.
-		public float MeasureWidth(string line)
-		{
-			return line.Length * 0.05f * (fontSize > 0 ? fontSize : 16) * characterSize * System.Math.Abs(transform.lossyScale.x);
-		}
 	}
 
 	public sealed class AudioClip : Object { }

@@ -1,2 +1,9 @@
 // Key of a question image: level and question, equal by value
-public record struct QImageTuple(int level, int question);
+public struct QImageTuple {
+	public int level, question;
+
+	public QImageTuple (int level, int question) {
+		this.level = level;
+		this.question = question;
+	}
+}

@@ -92,13 +92,18 @@ public static class Xkcd {
 		return GRead.seasonName[getGameLevel(chapterNum) - 1].Replace(": ", ":\n");
 	}
 
+	// World width of one line: characters x characterSize x font size (16 when unset) x 0.05 x the x scale
+	static float textWidth (string line, TextMesh mesh) {
+		return line.Length * mesh.characterSize * (mesh.fontSize > 0 ? mesh.fontSize : 16) * 0.05f * mesh.transform.lossyScale.x;
+	}
+
 	// Breaks the text between words so no line is wider than boxWidth
 	public static string formatTextToBoxSize (string text, TextMesh mesh, float boxWidth) {
 		string result = "";
 		string line = "";
 		foreach (string word in text.Split(' ')) {
 			string longer = line == "" ? word : line + " " + word;
-			if (line != "" && mesh.MeasureWidth(longer) > boxWidth) {
+			if (line != "" && textWidth(longer, mesh) > boxWidth) {
 				result += line + "\n";
 				line = word;
 			}
@@ -110,7 +115,7 @@ public static class Xkcd {
 	}
 
 	public static bool isTheTitleTooLong (string title, TextMesh mesh) {
-		return mesh.MeasureWidth(title) > 3.5f;
+		return textWidth(title, mesh) > 3.5f;
 	}
 
 	public static void sendAnalytic (string category, string action, string label) {
