@@ -52,9 +52,12 @@ public class ChemistryTests {
 	}
 
 	// Job 28: the next set follows answerOptionPressed's rules; a wrong answer repeats the set, two sets
-	// with mistakes send set 3 on to set 5, and the third mistake loses.
+	// with mistakes send set 3 on to set 5, a used-up set goes on with set 5, 50 points or more win,
+	// and the third mistake loses.
 	[Theory]
 	[InlineData("WRWRRRR", "1122355", "You win!")]
+	[InlineData("RRWRRR", "123335", "You win!")]
+	[InlineData("RWRRRR", "122334", "You win!")]
 	[InlineData("WWW", "111", "You lose!")]
 	[InlineData("RRWWW", "12333", "You lose!")]
 	public void AnswersChooseTheNextSet(string answers, string expectedSets, string result) {

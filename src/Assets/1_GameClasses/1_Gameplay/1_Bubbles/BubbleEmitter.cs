@@ -7,6 +7,7 @@ public class BubbleEmitter : MonoBehaviour {
 	public int particlePerSecond;
 
 	ParticleSystem ps;
+	Coroutine stopBurst;
 	
 	void OnEnable () {
 		ps = gameObject.GetComponent<ParticleSystem>();
@@ -17,17 +18,21 @@ public class BubbleEmitter : MonoBehaviour {
 		if (bTriggerBurst)
 		{
 			ps.Emit((int)(particlePerSecond * Time.deltaTime));
-			StartCoroutine(StopBurst());
+			if (stopBurst == null)
+				stopBurst = StartCoroutine(StopBurst());
 		}
 	}
 
 	public void StartBurst () {
 		bTriggerBurst = true;
+		StopAllCoroutines();
+		stopBurst = null;
 	}
 
 	IEnumerator StopBurst () {
 		yield return new WaitForSeconds (0.2f);
 		bTriggerBurst = false;
+		stopBurst = null;
 	}
 
 }

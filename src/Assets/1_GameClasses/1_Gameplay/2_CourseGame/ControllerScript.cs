@@ -137,6 +137,11 @@ public class ControllerScript : MonoBehaviour {
 		else if(qSetState == QuestionSetState.Q_SET_5){
 			qSet = qSet5;
 		}
+
+		if(!qSet.Exists(q => q >= 0)){
+			qSetState = QuestionSetState.Q_SET_5;	// the set is used up: go on with set 5
+			qSet = qSet5;
+		}
 		
 		int len = qSet.Count;
 		
@@ -215,7 +220,7 @@ public class ControllerScript : MonoBehaviour {
 
 				print (qSetState);
 
-				if(score == 50){
+				if(score >= 50){
 					print ("i won yaay!");
 					EditMe.path = convertListToString(listOfIds);
 					winLostText.text = "You win!";
