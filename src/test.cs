@@ -392,6 +392,10 @@ public class RegistrationScreen : MonoBehaviour
         }
         else {
             Debug.Log("[REF] Update code error, connection failed"); 
+            errorLabel.text = "Please Connect to the internet";
+            TweenAlpha.Begin(errorBox, 0.5f, 1f);
+            StartCoroutine(hideErrorBoxIn5Seconds());
+            AndroidNativeUtility.HidePreloader();
         }
     }
 
@@ -446,6 +450,11 @@ public class RegistrationScreen : MonoBehaviour
                     errorLabel.text = "User already registered to this device. Please login with registered id";
                     TweenAlpha.Begin(errorBox, 0.25f, 1f);
                     StartCoroutine(hideErrorBoxIn5Seconds());
+                } else {
+                    AndroidNativeUtility.HidePreloader();
+                    errorLabel.text = "Login Failed";
+                    TweenAlpha.Begin(errorBox, 0.25f, 1f);
+                    StartCoroutine(hideErrorBoxIn5Seconds());
                 }
 
             }
@@ -460,6 +469,10 @@ public class RegistrationScreen : MonoBehaviour
         else
         {
             Debug.Log("Login Failed");
+            errorLabel.text = "Please Connect to the internet";
+            TweenAlpha.Begin(errorBox, 0.5f, 1f);
+            StartCoroutine(hideErrorBoxIn5Seconds());
+            AndroidNativeUtility.HidePreloader();
         }
     }
     
@@ -488,9 +501,13 @@ public class RegistrationScreen : MonoBehaviour
             Debug.Log("ERROR SENDING SMS:" + smsRequest.error);
     }
 
+    int errorBoxShown; // only the latest message's timer hides the box
+
     IEnumerator hideErrorBoxIn5Seconds()
     {
+        int shown = ++errorBoxShown;
         yield return new WaitForSeconds(5f);
-        TweenAlpha.Begin(errorBox, 0.5f, 0f);
+        if (shown == errorBoxShown)
+            TweenAlpha.Begin(errorBox, 0.5f, 0f);
     }
 }

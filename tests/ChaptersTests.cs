@@ -66,11 +66,13 @@ public class ChaptersTests {
 		Assert.DoesNotContain(Host.Log, line => line.StartsWith("Exception"));
 	}
 
-	// Job 6: a newer version on the server opens the update popup, closable unless below the minimum.
+	// Job 6: a newer version on the server (compared part by part) opens the update popup, closable unless below the minimum.
 	[Theory]
 	[InlineData("14.4", "14.0", false, false)]
 	[InlineData("15.0", "14.0", true, true)]
 	[InlineData("15.0", "15.0", true, false)]
+	[InlineData("14.10", "14.0", true, true)]
+	[InlineData("14.4.1", "14.4.1", true, false)]
 	public void VersionCheckOpensTheUpdatePopup(string version, string minVersion, bool popup, bool closable) {
 		Server.version = version;
 		Server.minVersion = minVersion;

@@ -239,6 +239,26 @@ public class LoginSceneTests {
 		Assert.False(Scenes.Find<LoginScript>().serialScreen.activeSelf);
 	}
 
+	// Job 3: a form the server refuses (used elsewhere, and the logout cannot reach the server) can be sent again.
+	[Theory]
+	[InlineData("doneButtonClicked", "add_user_details")]
+	[InlineData("schoolDoneClick", "add_user_school_details")]
+	public void RefusedFormCanBeSentAgain(string button, string action) {
+		LoginScript login = Profile("01", "01", "1990", "9876543210");
+		login.schoolName.text = "Green Valley";
+		login.gradePopUp.value = "7";
+		Server.users["player-1"].devices.Add("device-0002");
+		MethodInfo send = typeof(LoginScript).GetMethod(button);
+		send.Invoke(login, null);
+		Server.unreachable = true;
+		Host.Step();
+		Host.Step();
+		Assert.Equal("Please connect to the internet", login.errorLabel.text);
+		Server.unreachable = false;
+		send.Invoke(login, null);
+		Assert.Equal(2, Posted(action).Count);
+	}
+
 	static RegistrationScreen Registration() {
 		Login();
 		RegistrationScreen form = Scenes.Find<RegistrationScreen>();
@@ -339,6 +359,23 @@ public class LoginSceneTests {
 		Assert.Equal(level, Application.loadedLevelName);
 		if (!known)
 			Assert.Equal("Invalid Referral Code", form.errorLabel.text);
+	}
+
+	// Job 4: with the server out of reach at the referral check or at the login, the player is told and the
+	// preloader goes.
+	[Theory]
+	[InlineData("FRIEND1")]
+	[InlineData("")]
+	public void RegistrationOfflineAfterTheGateSaysSo(string code) {
+		RegistrationScreen form = Registration();
+		form.refCodeInput.value = code;
+		AndroidNativeUtility.ShowPreloader("Registering...", "Please wait...");
+		Server.unreachable = true;
+		Registered(form);
+		Host.Step();
+		Assert.Equal("Please Connect to the internet", form.errorLabel.text);
+		Assert.False(AndroidNativeUtility.preloaderShown);
+		Assert.Equal("s2_LoginScene", Application.loadedLevelName);
 	}
 
 	// Job 4: a device already linked to another account is refused at the login.

@@ -303,6 +303,18 @@ public class MiscTests {
 		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 	}
 
+	// Job 27: X before anything was sent: the server's "Not Success" is no data, and nothing is read from it.
+	[Fact]
+	public void TestLcKcFetchOfUnsentDataFindsNone() {
+		Scenes.Spawn<TestLcKc>("TestLcKc");
+		Host.Key(KeyCode.X);
+		Host.Step();
+		Host.Step();
+		Assert.Contains(Host.Log, l => l.StartsWith("[LcKcgetAllTheData] Response: {\"data\":[{\"name\":\"Not Success\""));
+		Assert.DoesNotContain("<< success >>", Host.Log);
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+	}
+
 	// Job 27: the treasure JSON is posted and saved for the user; with the server down the error is the result.
 	[Theory]
 	[InlineData(false, "-- Response result: {\"saved\":true}")]

@@ -17,6 +17,7 @@ public class TestAdScript : MonoBehaviour {
 			GoogleMobileAd.Init();
 			SA_Singleton<AndroidAdMobController>.instance.SetInterstisialsUnitID(GRead.VIDEO_AD_UNIT);
 			
+			OnDestroy(); // an earlier Init's handlers go first
 			GoogleMobileAd.OnInterstitialLoaded += OnInterstisialsLoaded;
 			GoogleMobileAd.OnInterstitialOpened += OnInterstisialsOpen;
 			GoogleMobileAd.OnInterstitialClosed += OnInterstisialsClosed;
@@ -47,6 +48,13 @@ public class TestAdScript : MonoBehaviour {
 		}
 		
 		GUI.Label(new Rect(10, 240, 1000, 1000), str);
+	}
+	
+	void OnDestroy()
+	{
+		GoogleMobileAd.OnInterstitialLoaded -= OnInterstisialsLoaded;
+		GoogleMobileAd.OnInterstitialOpened -= OnInterstisialsOpen;
+		GoogleMobileAd.OnInterstitialClosed -= OnInterstisialsClosed;
 	}
 	
 	void OnInterstisialsLoaded()

@@ -59,13 +59,13 @@ public class TestLcKc : MonoBehaviour {
 			Debug.Log ("[" + reqTAG + "] Response: " + request.text);
 			var node = JSONNode.Parse (request.text);
 			if (reqTAG == "LcKcDataRequest"){
-				if ( string.IsNullOrEmpty (gameObject.name) || gameObject.name == "Not Success") {
+				if ( string.IsNullOrEmpty (node["data"][0]["name"]) || node["data"][0]["name"] == "Not Success") {
 
 				}else{
 					Debug.Log("<< success >>");
 				}
 			}else if (reqTAG == "LcKcgetAllTheData"){
-				if ( string.IsNullOrEmpty (gameObject.name) || gameObject.name == "Not Success") {
+				if ( string.IsNullOrEmpty (node["data"][0]["emailid"])) {
 					
 				}else{
 					Debug.Log("<< success >>");

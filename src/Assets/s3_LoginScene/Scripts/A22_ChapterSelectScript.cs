@@ -469,8 +469,8 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 	{
 		string title1 = "You have almost reached the Top keep climbing, human. #PlayToLearn #AlviRo";
 		string title2 = "Don’t give up, you can beat them with your wisdom. #PlayToLearn #AlviRo knowledge.";
-		string title3 = "Go check out your performance and rock" + GRead.productName + "!"; 
-		string title4 = "Hey, you haven't played in a while! How about a dose of" + GRead.productName;
+		string title3 = "Go check out your performance and rock " + GRead.productName + "!"; 
+		string title4 = "Hey, you haven't played in a while! How about a dose of " + GRead.productName;
 		int unlockedTreasures = 0;
 		SA_Singleton<AndroidNotificationManager>.instance.CancelAllLocalNotifications ();
 
@@ -572,6 +572,10 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 		if(num > 0)
 		{
 			StartCoroutine(SendAttemptSnapshots());
+		}
+		else if(GSave.savedTreasureData.Count > 0)
+		{
+			StartCoroutine(SendTreasureSnapshots());
 		}
 	}
 
@@ -731,11 +735,11 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 			
 			string minVersion = json["min_version_required"];
 			
-			float serverVer = Convert.ToSingle(version);
+			Version serverVer = new Version(version);
 	
-			float localVer = Convert.ToSingle(appVersion);
+			Version localVer = new Version(appVersion);
 			
-			float minVer = Convert.ToSingle(minVersion);
+			Version minVer = new Version(minVersion);
 			
 			if(localVer < serverVer)
 			{

@@ -284,6 +284,13 @@ public class LoginScript : MonoBehaviour {
 			
 			if (resJSON != null && resJSON["errors"] != null && resJSON["errors"].Count > 0) {
 				string errorMessage = (string) resJSON["errors"][0];
+				if (reqTAG == "add_user_details") {
+					doneButtonPressed = false;
+				} else if (reqTAG == "schoolRegregister") {
+					schoolDoneButtonPressed = false;
+				} else if (reqTAG == "save_lead") {
+					leadSubmitted = false;
+				}
 				
 				if (errorMessage.Equals("incorrect_dob")) {
 					doneButtonPressed = false;
