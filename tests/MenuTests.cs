@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using GooglePlayGames;
 using UnityEngine;
@@ -43,6 +45,16 @@ public class MenuTests {
 	}
 
 	static string Unwrapped(TextMesh mesh) { return mesh.text.Replace("\n", " "); }
+
+	// Runs with chapter 1's bundles lacking a slide's picture and sound, or with no bundles at all (missing == null).
+	static void WithBundles(string missing, System.Action run) {
+		string shipped = Application.streamingAssetsPath;
+		Application.streamingAssetsPath = Directory.CreateTempSubdirectory().FullName;
+		foreach (string bundle in missing == null ? new string[0] : new[] { "10mc10", "10ma10" })
+			File.WriteAllLines(Path.Combine(Application.streamingAssetsPath, bundle),
+				File.ReadAllLines(Path.Combine(shipped, bundle)).Where(name => !name.EndsWith("." + missing)));
+		try { run(); } finally { Application.streamingAssetsPath = shipped; }
+	}
 
 	// Job 10: the islands show the saved states, the totals go to the overall leaderboards, the third chapter played
 	// unlocks its achievement; a lost island shows its score without a flag; the lamp opens the story.
@@ -160,6 +172,23 @@ public class MenuTests {
 		Assert.Equal(Xkcd.eLevelState.MENUSCREEN, Xkcd.LevelState);
 	}
 
+	// Job 12: with a slide missing from the bundles, or the bundles failing to load, the notes open with the rest and
+	// the loading ends.
+	[Theory]
+	[InlineData("1.3")]
+	[InlineData(null)]
+	public void NotesOpenWithoutAMissingSlide(string missing) {
+		A3_MenuController menu = Menu();
+		WithBundles(missing, () => {
+			menu.lockedIslandPressed(1, Vector2.zero);
+			menu.notesButtonPressed();
+			Host.Run(0.5f);
+		});
+		Assert.True(menu.nGuiNotes.activeSelf);
+		Assert.False(AndroidNativeUtility.preloaderShown);
+		Assert.Equal(missing == null ? 0 : 3, menu.nImgs.Count(i => i.sprite2D != null));
+	}
+
 	// Job 13: the performance screen grades each level and sums the chapter up; a level tab shows its hearts,
 	// scores, times, feedback and mistake notes.
 	[Fact]
@@ -241,6 +270,49 @@ public class MenuTests {
 		Assert.Equal(!right, System.Math.Abs(menu.solutionBox.transform.position.y + 1.22f) < 0.01f);
 		Assert.Equal(!right, menu.testQnA.activeSelf);
 		Assert.Equal(right ? 1 : 0, PlayerPrefs.GetInt("revisedNotesCorrectly"));
+	}
+
+	// Job 13: a mistake note whose slide the bundles lack, or whose bundles fail to load, opens without it and the
+	// loading ends, also when the island's notes were opened before.
+	[Theory]
+	[InlineData("2.2", false)]
+	[InlineData("2.2", true)]
+	[InlineData(null, false)]
+	public void MistakeNoteWithoutItsSlideStopsLoading(string missing, bool islandOpened) {
+		Level(2, 2, 1, 40);
+		PlayerPrefs.SetInt("notes121", 1);
+		A3_MenuController menu = Menu();
+		PerformanceController perf = Scenes.Find<PerformanceController>();
+		WithBundles(missing, () => {
+			if (islandOpened) {
+				menu.lockedIslandPressed(2, Vector2.zero);
+				menu.notesButtonPressed();
+				Host.Run(0.5f);
+				menu.backButtonPressed();
+			}
+			menu.performanceButtonPressed();
+			perf.enablePerfScreen(perf.perfLevel[1]);
+			perf.notes1Pressed();
+			Host.Run(0.5f);
+		});
+		Assert.False(AndroidNativeUtility.preloaderShown);
+		Assert.Null(menu.noteImg.GetComponent<SpriteRenderer>().sprite);
+	}
+
+	// Job 13: a mistake note's question is the same where the device writes decimals with a comma.
+	[Fact]
+	public void NoteQuestionUnderACommaLocale() {
+		A3_MenuController menu = Menu();
+		Xkcd.noteValue = "2.2";
+		CultureInfo shipped = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			menu.questionButtonPressed();
+			Host.Run(1f);
+		} finally {
+			CultureInfo.CurrentCulture = shipped;
+		}
+		Assert.Equal(G_QuestionBank.questions1[16 + 4].Split('@')[0], Unwrapped(menu.testQuestion));
 	}
 
 	// Job 14: the treasure is locked until the last island is cleared; once played it shows coins and scholarship,

@@ -126,6 +126,20 @@ public class SurviveTests {
 		Assert.False(Shown("player"));
 	}
 
+	// Job 22: replay on the last question opens the won popup with the timer stopped.
+	[Fact]
+	public void ReplayOnTheLastQuestionWinsWithTheTimerStopped() {
+		Play("s6_Survival");
+		for (int q = 0; q < 16; q++) {
+			Answer(q < 15);
+			Host.Run(2.1f);
+		}
+		Scenes.Tap("B_GameButtonsSurvive.replay");
+		Host.Run(1f);
+		Assert.True(Shown("gameWonPopup"));
+		Assert.Equal(Xkcd.eTimer.FREEZETIME, Xkcd.timeState);
+	}
+
 	// Job 22: Time practice has no hearts and ends after 200 s with the won popup; continue goes back to the menu.
 	[Fact]
 	public void TimePracticeEndsAfter200Seconds() {
@@ -176,6 +190,14 @@ public class SurviveTests {
 		Play("s6_Survive", "Survival", 10);
 		Scenes.Tap("B_GameButtonsSurvive.video");
 		Assert.Equal(new[] { GRead.videoLinks[9, 0] }, Host.OpenedURLs);
+	}
+
+	// Job 22: on chapter 8 (Coordinate Geometry) the video button opens a full web link.
+	[Fact]
+	public void VideoOnChapter8OpensAWebLink() {
+		Play("s6_Survive", "Survival", 8);
+		Scenes.Tap("B_GameButtonsSurvive.video");
+		Assert.StartsWith("http://", Host.OpenedURLs.Single());
 	}
 
 	// Job 22: past the first level, the video button opens the video of the question's level.

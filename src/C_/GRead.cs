@@ -373,10 +373,10 @@ public static class GRead {
 			"http://www.youtube.com/embed/nVPBnOrsJQY"
 		},
 		{
-			"www.youtube.com/watch?v=QYAnXiZC5kQ",
-			"www.youtube.com/watch?v=yLlXOSAwpDw",
-			"www.youtube.com/watch?v=XYWpfpbqdbA",
-			"www.youtube.com/watch?v=0sFZNb5Tt4g",
+			"http://www.youtube.com/watch?v=QYAnXiZC5kQ",
+			"http://www.youtube.com/watch?v=yLlXOSAwpDw",
+			"http://www.youtube.com/watch?v=XYWpfpbqdbA",
+			"http://www.youtube.com/watch?v=0sFZNb5Tt4g",
 			string.Empty,
 			string.Empty,     
 			string.Empty,

@@ -353,7 +353,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 	{
 		currentQuestion = Xkcd.formatTextToBoxSize (questionList [currentQIndex], questionText, 4.7f);
 		currentAnswer = answerList [currentQIndex];
-		currentSolution = Xkcd.formatTextToBoxSize (solutionList [currentQIndex], questionText, 4.7f);
+		currentSolution = Xkcd.formatTextToBoxSize (solutionList [currentQIndex], solutionText, 4.7f);
 		
 		Xkcd.currentAnswer = currentAnswer;
 		
@@ -449,7 +449,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
 		iTween.ScaleTo(quitPopup.gameObject, iTween.Hash ("scale", new Vector3 (0, 0, 1), 
 		                                                  "time", 0.4f, "easeType", iTween.EaseType.easeOutBounce, 
-		                                                  "oncomplete", "quitPopupClosed", "oncompletetarget", quitPopup.gameObject));
+		                                                  "oncomplete", "quitPopupClosed", "oncompletetarget", gameObject));
 	}
 	
 	void quitPopupClosed ()
@@ -600,8 +600,8 @@ public class A6_SurvivalScript : MonoBehaviour {
 		iTween.MoveTo(solutionBox.gameObject, iTween.Hash("position", new Vector3(solutionBox.transform.position.x, 8, 0.01f), 
 		                                                  "time", 0.5f, "easeType", iTween.EaseType.easeInSine));
 		Xkcd.qBoxState = Xkcd.eQuestionBoxState.CHANGE;
-		NextQuestion ();
 		ResetVars();
+		NextQuestion ();
 	}
 	//------------------------ Buttons ----------------------------------------
 }

@@ -889,7 +889,7 @@ public class A3_MenuController : MonoBehaviour {
 		for (int i = 1; i < 5; i++) {
 			string lowerName = (GRead.chapterCode[Xkcd.chapterNum - 1] + ".C." + GRead.bookCode[Xkcd.chapterNum - 1] + "." + Xkcd.levelNum + "." + i.ToString());
 			Debug.Log ("-- Loading: " + lowerName);
-			Sprite s = Xkcd.slideSprites[lowerName];
+			Sprite s = Xkcd.slideSprites.ContainsKey (lowerName) ? Xkcd.slideSprites[lowerName] : null;
 			if(s != null)
 				slideImgs[i - 1] = s;
 			else {
@@ -901,7 +901,7 @@ public class A3_MenuController : MonoBehaviour {
 		for (int i = 1; i < 5; i ++) {
 			string lowerName = (GRead.chapterCode[Xkcd.chapterNum - 1] + ".A." + GRead.bookCode[Xkcd.chapterNum - 1] + "." + Xkcd.levelNum + "." + i.ToString()); // breatheout.A.NG.2.1
 			Debug.Log ("-- Loading: " + lowerName);
-			AudioClip s = Xkcd.slideAudios[lowerName];
+			AudioClip s = Xkcd.slideAudios.ContainsKey (lowerName) ? Xkcd.slideAudios[lowerName] : null;
 			if(s != null)
 				learnAudio[i - 1] = s;
 			else {
@@ -948,7 +948,7 @@ public class A3_MenuController : MonoBehaviour {
 		Debug.Log ("-- Loading: audioAsset " + audioFilename);
 		Debug.Log ("-- Loading: spriteAsset " + spriteFilename);
 		// SLide images be loaded every time if not loaded yet
-		if (Xkcd.slideSprites == null || !Xkcd.slideSprites.ContainsKey (spriteFilename)) {
+		if (!bWaitingForNotes && (Xkcd.slideSprites == null || !Xkcd.slideSprites.ContainsKey (spriteFilename))) {
 			bWaitingForNotes = true;
 			AndroidNativeUtility.ShowPreloader ("Loading", "Loading Notes...");
 			Xkcd.islandToLoad = levelNum;
@@ -956,8 +956,8 @@ public class A3_MenuController : MonoBehaviour {
 		}
 		else {
 			bWaitingForNotes = false;
-			Sprite s = Xkcd.slideSprites[spriteFilename];
-			AudioClip a = Xkcd.slideAudios[audioFilename];
+			Sprite s = Xkcd.slideSprites.ContainsKey (spriteFilename) ? Xkcd.slideSprites[spriteFilename] : null;
+			AudioClip a = Xkcd.slideAudios.ContainsKey (audioFilename) ? Xkcd.slideAudios[audioFilename] : null;
 			noteImg.GetComponent<SpriteRenderer>().sprite = s;
 			learnAudio[0] =  a;
 			
@@ -994,10 +994,10 @@ public class A3_MenuController : MonoBehaviour {
 	public void getNoteQuestion() {
 		
 		// [qNum]
-		float noteFloat = float.Parse(Xkcd.noteValue)*10%10;
+		float noteFloat = float.Parse(Xkcd.noteValue, System.Globalization.CultureInfo.InvariantCulture)*10%10;
 		qNum = Convert.ToInt32(Math.Round(noteFloat));
 		
-		int noteInt = Convert.ToInt32(Math.Round(float.Parse(Xkcd.noteValue)));
+		int noteInt = Convert.ToInt32(Math.Round(float.Parse(Xkcd.noteValue, System.Globalization.CultureInfo.InvariantCulture)));
 		G_QuestionBank.questions = G_QuestionBank.getQuestionBank(Xkcd.chapterNum);
 		qVal = ( (noteInt - 1) * 16) + (4 * (qNum - 1));
 		
@@ -1130,7 +1130,7 @@ public class A3_MenuController : MonoBehaviour {
 			perfController.reset();
 			performanceScreen.SetActive(false);
 			buttonBack.SetActive(false);
-			buttonBack.SetActive(false);
+			backButton.SetActive(false);
 		}
 		else if (Xkcd.LevelState == Xkcd.eLevelState.RANKSCREEN) {
 			Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + Xkcd.LevelState.ToString ());
@@ -1502,6 +1502,10 @@ public class A3_MenuController : MonoBehaviour {
 		}
 		if (bHasAlready) {
 			Debug.Log ("-- Already Had Assets Ready so not opening bundles again");
+			if (bWaitingForNotes) {
+				AndroidNativeUtility.HidePreloader();
+				onNotes (Xkcd.islandToLoad);
+			}
 			yield break;
 		}
 
@@ -1558,8 +1562,8 @@ public class A3_MenuController : MonoBehaviour {
 				}
 			}
 			spriteBundle.Unload (false);
-			spriteRequest.Dispose ();
 		}
+		spriteRequest.Dispose ();
 		
 		// Load audios
 		string audioBundleName = GRead.bundlePrefix + "a" + GRead.bookCode[Xkcd.chapterNum -1];
@@ -1608,8 +1612,8 @@ public class A3_MenuController : MonoBehaviour {
 				}
 			}
 			audioBundle.Unload (false);
-			audioRequest.Dispose ();
 		}
+		audioRequest.Dispose ();
 		
 		if (bWaitingForNotes) {
 			AndroidNativeUtility.HidePreloader();
