@@ -126,6 +126,18 @@ public class SurviveTests {
 		Assert.False(Shown("player"));
 	}
 
+	// Job 22: the won popup shows the last answer's points, which reach the score text only after it opens.
+	[Fact]
+	public void WonPopupShowsTheFinalScore() {
+		Play("s6_Survive");
+		for (int q = 0; q < 16; q++) {
+			Answer(true);
+			Host.Run(2.3f);
+		}
+		Assert.True(Shown("gameWonPopup"));
+		Assert.Equal(Text("scoreText"), Text("winScoreText"));
+	}
+
 	// Job 22: Time practice has no hearts and ends after 200 s with the won popup; continue goes back to the menu.
 	[Fact]
 	public void TimePracticeEndsAfter200Seconds() {

@@ -1391,7 +1391,7 @@ public class A4_GameController : MonoBehaviour {
 		yield return mailRequest;
 		Debug.Log ("mailRequest completed");
 		if ((amount==50 && GSave.b50Sent == 1) || (amount==100 && GSave.b100Sent ==1)) {
-			yield return null;
+			yield break;
 		}
 		Debug.Log("Not sent SMS so continuing");
 		
@@ -1462,7 +1462,7 @@ public class A4_GameController : MonoBehaviour {
 			}
 		} else {
 			Debug.Log ("ERROR SENDING SMS:" + smsRequest.error);
-			if(GSave.b50Sent==0 && GSave.cached50Pending == 0) {
+			if(amount==50 && GSave.b50Sent==0 && GSave.cached50Pending == 0) {
 				Debug.Log ("(50% sms) sent 5");
 				string smsText = "Your child, " + GSave.pName + " has successfully learnt 50% of " + GRead.gameName[Xkcd.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes. -Team AlviRo";
 				GSave.smsText50 = smsText;
@@ -1470,7 +1470,7 @@ public class A4_GameController : MonoBehaviour {
 				PlayerPrefs.SetString("smsText50"+Xkcd.chapterNum, smsText);
 				PlayerPrefs.Save();
 			}
-			if(GSave.b100Sent==0 && GSave.cached100Pending == 0) {
+			if(amount==100 && GSave.b100Sent==0 && GSave.cached100Pending == 0) {
 				string smsText = "Congratulations! Your child, " + GSave.pName + " has successfully completed learning " + GRead.gameName[Xkcd.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes. -Team AlviRo";
 				GSave.smsText100 = smsText;
 				PlayerPrefs.SetInt("cached100Pending"+Xkcd.chapterNum, 1);

@@ -17,7 +17,10 @@ public class B_SolutionImageScript : MonoBehaviour {
 
 		//-1 means that it is a mentor and we should not show any image
 		if(row == -1)
+		{
+			resetImg();
 			return;
+		}
 
 		QImageTriple qImg = new QImageTriple(level, qnum, row);
 

@@ -38,7 +38,9 @@ public class TestCameraScript : MonoBehaviour
 				
 			}	
 			if(Input.GetTouch(i).phase == TouchPhase.Ended)
-			{			
+			{
+			xVal = 0;
+			yVal = 0;
 			}
 		}	
 	}

@@ -285,6 +285,12 @@ public class A5_TreasureController : MonoBehaviour
         int result = 0;
         int time = 20 - Xkcd.timeLeft;
 
+        QuestionData thisQuestionData = new QuestionData();
+        thisQuestionData.questionID = questionID;
+        thisQuestionData.result = result;
+        thisQuestionData.time = time;
+        Xkcd.levelQuestionData.Add(thisQuestionData);
+
         SendAttemptQuestion(questionID, result, time);
     }
 

@@ -59,9 +59,9 @@ public class AchievementsManager : MonoBehaviour
 
 		if (numUnlocks > 0)
 		{
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < 4; i++)
 			{
-				if (i < numUnlocks)
+				if (i < numUnlocks && i < 3)
 					achTextList [i].text = unlocksThisSession [i];
 				else
 					achTextList [i].text = string.Empty;

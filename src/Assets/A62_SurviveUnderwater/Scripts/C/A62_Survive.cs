@@ -319,7 +319,7 @@ public class A62_Survive : MonoBehaviour
 	{
 		currentQuestion = Xkcd.formatTextToBoxSize (questionList [currentQIndex], questionText, 4.7f);
 		currentAnswer = answerList [currentQIndex];
-		currentSolution = Xkcd.formatTextToBoxSize (solutionList [currentQIndex], questionText, 4.7f);
+		currentSolution = Xkcd.formatTextToBoxSize (solutionList [currentQIndex], solutionText, 4.7f);
 		Xkcd.currentAnswer = currentAnswer;
 		UnityEngine.Debug.Log ("--> " + currentAnswer);
 		questionText.text = currentQuestion;
@@ -358,7 +358,7 @@ public class A62_Survive : MonoBehaviour
 
 		Xkcd.timeState = Xkcd.eTimer.FREEZETIME;
 		Xkcd.LevelState = Xkcd.eLevelState.WINSCREEN;
-		winScoreText.text = scoreText.text;
+		winScoreText.text = Xkcd.levelScore.ToString ();
 		winAccuracyText.text = Xkcd.fourInARow + " / " + questionList.Count;
 		confettiEmitter.createConfetti ();
 		bulletGuy.gameObject.SetActive (false);
