@@ -140,6 +140,20 @@ public class SurviveTests {
 		Assert.Equal(Xkcd.eTimer.FREEZETIME, Xkcd.timeState);
 	}
 
+	// Job 22: the won popup shows the last answer's points, which reach the score text only after it opens.
+	[Theory]
+	[InlineData("s6_Survive")]
+	[InlineData("s6_Survival")]
+	public void WonPopupShowsTheFinalScore(string scene) {
+		Play(scene);
+		for (int q = 0; q < 16; q++) {
+			Answer(true);
+			Host.Run(2.3f);
+		}
+		Assert.True(Shown("gameWonPopup"));
+		Assert.Equal(Text("scoreText"), Text("winScoreText"));
+	}
+
 	// Job 22: Time practice has no hearts and ends after 200 s with the won popup; continue goes back to the menu.
 	[Fact]
 	public void TimePracticeEndsAfter200Seconds() {

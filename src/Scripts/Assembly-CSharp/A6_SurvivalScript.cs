@@ -425,6 +425,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 			scoreText.text = (Xkcd.heartsLeftScore + Xkcd.levelScore).ToString();
 			Debug.Log ("New score shows: " + scoreText.text);
 		}
+		winScoreText.text = scoreText.text;
 	}
 	
 	

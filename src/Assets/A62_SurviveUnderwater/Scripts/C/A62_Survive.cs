@@ -319,7 +319,7 @@ public class A62_Survive : MonoBehaviour
 	{
 		currentQuestion = Xkcd.formatTextToBoxSize (questionList [currentQIndex], questionText, 4.7f);
 		currentAnswer = answerList [currentQIndex];
-		currentSolution = Xkcd.formatTextToBoxSize (solutionList [currentQIndex], questionText, 4.7f);
+		currentSolution = Xkcd.formatTextToBoxSize (solutionList [currentQIndex], solutionText, 4.7f);
 		Xkcd.currentAnswer = currentAnswer;
 		UnityEngine.Debug.Log ("--> " + currentAnswer);
 		questionText.text = currentQuestion;
@@ -382,6 +382,7 @@ public class A62_Survive : MonoBehaviour
 			scoreText.text = (Xkcd.heartsLeftScore + Xkcd.levelScore).ToString ();
 			Debug.Log ("New score shows: " + scoreText.text);
 		}
+		winScoreText.text = scoreText.text;
 	}
 
 	public void openQuitPopup ()
@@ -395,7 +396,7 @@ public class A62_Survive : MonoBehaviour
 	public void closeQuitPopup ()
 	{
 		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
-		iTween.ScaleTo (quitPopup.gameObject, iTween.Hash ("scale", new Vector3 (0.0f, 0.0f, 1.0f), "time", 0.4f, "easeType", iTween.EaseType.easeOutBounce, "oncomplete", "quitPopupClosed", "oncompletetarget", this.quitPopup.gameObject));
+		iTween.ScaleTo (quitPopup.gameObject, iTween.Hash ("scale", new Vector3 (0.0f, 0.0f, 1.0f), "time", 0.4f, "easeType", iTween.EaseType.easeOutBounce, "oncomplete", "quitPopupClosed", "oncompletetarget", this.gameObject));
 	}
 
 	void quitPopupClosed ()
