@@ -124,9 +124,13 @@ public class LoginScript : MonoBehaviour {
 				StartCoroutine(WaitForRequest(request, "login"));
 	}
 	
+	int errorBoxShown; // only the latest message's timer hides the box
+
 	private IEnumerator hideErrorBoxIn5Seconds() {
+		int shown = ++errorBoxShown;
 		yield return new WaitForSeconds (5);
-		TweenAlpha.Begin (errorBox, 0.5f, 0);
+		if (shown == errorBoxShown)
+			TweenAlpha.Begin (errorBox, 0.5f, 0);
 	}
 	
 	private void ShowError(string msg) {
