@@ -109,7 +109,8 @@ public class SurviveTests {
 		Assert.Contains("gameLostSnd", Host.Played);
 	}
 
-	// Job 22: answering every question of the chapter right wins, the popup showing the accuracy.
+	// Job 22: answering every question of the chapter right wins, the popup showing the accuracy and the last
+	// answer's points, which reach the score text only after it opens.
 	[Theory]
 	[InlineData("s6_Survive")]
 	[InlineData("s6_Survival")]
@@ -117,10 +118,11 @@ public class SurviveTests {
 		Play(scene);
 		for (int q = 0; q < 16; q++) {
 			Answer(true);
-			Host.Run(2.1f);
+			Host.Run(2.3f);
 		}
 		Assert.True(Shown("gameWonPopup"));
 		Assert.Equal("16 / 16", Text("winAccuracyText"));
+		Assert.Equal(Text("scoreText"), Text("winScoreText"));
 		Assert.Equal(Xkcd.eLevelState.WINSCREEN, Xkcd.LevelState);
 		Assert.Contains("gameWonSnd", Host.Played);
 		Assert.False(Shown("player"));
@@ -138,20 +140,6 @@ public class SurviveTests {
 		Host.Run(1f);
 		Assert.True(Shown("gameWonPopup"));
 		Assert.Equal(Xkcd.eTimer.FREEZETIME, Xkcd.timeState);
-	}
-
-	// Job 22: the won popup shows the last answer's points, which reach the score text only after it opens.
-	[Theory]
-	[InlineData("s6_Survive")]
-	[InlineData("s6_Survival")]
-	public void WonPopupShowsTheFinalScore(string scene) {
-		Play(scene);
-		for (int q = 0; q < 16; q++) {
-			Answer(true);
-			Host.Run(2.3f);
-		}
-		Assert.True(Shown("gameWonPopup"));
-		Assert.Equal(Text("scoreText"), Text("winScoreText"));
 	}
 
 	// Job 22: Time practice has no hearts and ends after 200 s with the won popup; continue goes back to the menu.
