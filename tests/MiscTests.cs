@@ -77,14 +77,8 @@ public class MiscTests {
 	// Job 23: a fourth label left filled by an earlier popup is cleared, so the three unlocks stay shown.
 	[Fact]
 	public void PopupClearsALeftFourthLabel() {
-		AchievementsManager popup = Scenes.Spawn<AchievementsManager>("AchievementsManager");
-		for (int i = 0; i < 4; i++)
-			popup.achTextList[i] = new GameObject("ach" + i).AddComponent<UILabel>();
+		AchievementsManager popup = Popup("Night fury", "Water jumper", "Birdy beast");
 		popup.achTextList[3].text = "Nadder";
-		Host.Step();
-		popup.StartSession();
-		popup.unlocksThisSession.AddRange(new[] { "Night fury", "Water jumper", "Birdy beast" });
-		popup.numUnlocks = 3;
 		popup.ShowPopup();
 		Host.Run(2f);
 		Assert.Equal("Night fury+|Water jumper+|Birdy beast+|+", Names(popup));
