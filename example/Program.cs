@@ -35,9 +35,9 @@ public static class Program {
 		menu.playGameButtonPressed();
 		Host.Run(2f);
 
-		for (int question = 0; question < 8 && Xkcd.LevelState == Xkcd.eLevelState.GAMESCREEN; question++) {
+		for (int question = 0; question < 8 && GState.LevelState == GState.eLevelState.GAMESCREEN; question++) {
 			Show("Question " + (question + 1));
-			Scenes.Tap(Xkcd.currentAnswer == "T" ? "trueButton" : "falseButton");
+			Scenes.Tap(GState.currentAnswer == "T" ? "trueButton" : "falseButton");
 			Host.Run(6f);
 		}
 		Host.Run(3f);

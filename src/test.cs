@@ -24,7 +24,7 @@ public class RegistrationScreen : MonoBehaviour
 
     void Start()
     {
-        Xkcd.sendAnalytic("SceneNavigation","SceneName","s2_LoginSceneRegistration");
+        GState.sendAnalytic("SceneNavigation","SceneName","s2_LoginSceneRegistration");
         errorLabel.text = string.Empty;
         bFirstTime = 0;
 
@@ -68,7 +68,7 @@ public class RegistrationScreen : MonoBehaviour
 
     public void GotoLogin()
     {
-        Xkcd.sendAnalytic("Buttons", "s2_LoginSceneRegistration", "Login");
+        GState.sendAnalytic("Buttons", "s2_LoginSceneRegistration", "Login");
         loginScreen.SetActive(true);
         this.gameObject.SetActive(false);
     }

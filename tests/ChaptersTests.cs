@@ -8,7 +8,7 @@ public class ChaptersTests {
 
 	public ChaptersTests() {
 		Scenes.Start();
-		Xkcd.chapterNum = 1;
+		GState.chapterNum = 1;
 	}
 
 	static A22_ChapterSelectScript Chapters() {
@@ -103,10 +103,10 @@ public class ChaptersTests {
 		A22_ChapterSelectScript chapters = Chapters();
 		chapters.childCenter.CenterOn(chapters.toPos[3]);
 		Host.Run(1f);
-		Assert.Equal(3, Xkcd.sliderNum);
+		Assert.Equal(3, GState.sliderNum);
 		Assert.Equal(0.7f, chapters.chapterBoxes[0].transform.localScale.x);
 		chapters.ChapterClicked();
-		Assert.Equal(4, Xkcd.chapterNum);
+		Assert.Equal(4, GState.chapterNum);
 		Assert.Same(G_QuestionBank.questions4, G_QuestionBank.questions);
 		Assert.Same(G_QuestionBank.treasureList4A, G_QuestionBank.treasureListA);
 		Assert.Equal("s2_5_story", Application.loadedLevelName);
@@ -120,7 +120,7 @@ public class ChaptersTests {
 		chapters = Chapters();
 		chapters.childCenter.CenterOn(chapters.toPos[4]);
 		chapters.ChapterClicked();
-		Assert.Equal(5, Xkcd.chapterNum);
+		Assert.Equal(5, GState.chapterNum);
 		Assert.Equal("s2_5_story", Application.loadedLevelName);
 	}
 
@@ -225,7 +225,7 @@ public class ChaptersTests {
 		Texture2D blank = new Texture2D(8, 8);
 		Sprite page = Sprite.Create(blank, new Rect(0, 0, 8, 8), Vector2.zero);
 		Resources.Register("Start of season 2/2-Comic-Page-1", page);
-		Xkcd.chapterNum = 2;
+		GState.chapterNum = 2;
 		Application.LoadLevel("s2_5_story");
 		Host.Step();
 		A_Story story = Scenes.Find<A_Story>();
@@ -251,7 +251,7 @@ public class ChaptersTests {
 		Assert.Equal("s3_MenuScene", Application.loadedLevelName);
 	}
 
-	// Jobs 6 and 9 rest on Xkcd: a season's creature, three seasons each of shark, croc and walrus, then the monster.
+	// Jobs 6 and 9 rest on GState: a season's creature, three seasons each of shark, croc and walrus, then the monster.
 	[Theory]
 	[InlineData(1, 0)]
 	[InlineData(3, 0)]
@@ -261,10 +261,10 @@ public class ChaptersTests {
 	[InlineData(10, 3)]
 	[InlineData(13, 3)]
 	public void SeasonCreature(int season, int creature) {
-		Assert.Equal(creature, Xkcd.getGameInt(season));
+		Assert.Equal(creature, GState.getGameInt(season));
 	}
 
-	// Jobs 6 and 9 rest on Xkcd: text breaks between words to fit the box; a word wider than the box keeps its line.
+	// Jobs 6 and 9 rest on GState: text breaks between words to fit the box; a word wider than the box keeps its line.
 	[Theory]
 	[InlineData("Real Numbers", 4.3f, "Real\nNumbers")]
 	[InlineData("Circles", 4.3f, "Circles")]
@@ -272,6 +272,6 @@ public class ChaptersTests {
 	[InlineData("Area of a Cone", 12f, "Area of a Cone")]
 	public void TextBreaksToFitTheBox(string text, float width, string lines) {
 		TextMesh mesh = new GameObject("mesh").AddComponent<TextMesh>();
-		Assert.Equal(lines, Xkcd.formatTextToBoxSize(text, mesh, width));
+		Assert.Equal(lines, GState.formatTextToBoxSize(text, mesh, width));
 	}
 }

@@ -16,15 +16,15 @@ public class GameExtrasTests {
 	public void TimerPowerupAddsFiveSeconds() {
 		Level.Play(1, true);
 		Host.Run(4f);
-		int left = Xkcd.timeLeft;
+		int left = GState.timeLeft;
 		Scenes.Tap("B_GameButtons.powerup1");
 		Host.Step();
-		Assert.Equal(left + 5, Xkcd.timeLeft);
+		Assert.Equal(left + 5, GState.timeLeft);
 		Assert.False(Level.Shown("B_GameButtons.powerup1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("powerup10"));
 		Level.Tap("powerup8");
 		Assert.True(Level.Shown("B_GameButtons.powerup8"));
-		Assert.Equal(1, Xkcd.scoreMultiplier);
+		Assert.Equal(1, GState.scoreMultiplier);
 	}
 
 	// Job 18: the hint shows the question's hint until ok; answers wait meanwhile.
@@ -33,13 +33,13 @@ public class GameExtrasTests {
 		Level.Play(1, true);
 		Level.Tap("powerup2");
 		Assert.Equal(0.18f, Level.Y("hintBox"), 2);
-		string entry = G_QuestionBank.questions[Xkcd.rowNum - 1];
+		string entry = G_QuestionBank.questions[GState.rowNum - 1];
 		Assert.Equal(entry.Split('@')[2], Level.Text("hintTextMesh").Replace("\n", " "));
 		Level.Answer(true);
-		Assert.Equal(0, Xkcd.fourInARow);
+		Assert.Equal(0, GState.fourInARow);
 		Level.Tap("hintOk");
 		Assert.Equal(8f, Level.Y("hintBox"), 2);
-		Assert.Equal(Xkcd.eLevelState.GAMESCREEN, Xkcd.LevelState);
+		Assert.Equal(GState.eLevelState.GAMESCREEN, GState.LevelState);
 	}
 
 	// Job 18: the bird flies to the right answer's button.
@@ -48,7 +48,7 @@ public class GameExtrasTests {
 		Level.Play(1, true);
 		Level.Tap("powerup3");
 		Host.Run(0.3f);
-		string answer = Xkcd.currentAnswer == "T" ? "trueButton" : "falseButton";
+		string answer = GState.currentAnswer == "T" ? "trueButton" : "falseButton";
 		Assert.Equal(Scenes.Find(answer).transform.position, Scenes.Find("powerupBird").transform.position);
 	}
 
@@ -58,20 +58,20 @@ public class GameExtrasTests {
 		Level.Play(1, true);
 		Level.Tap("powerup4");
 		Host.Run(1.6f);
-		Assert.Equal((1, 2, 0), (Xkcd.fourInARow, Xkcd.currentQuestionNum, Xkcd.levelScore));
-		Assert.False(Xkcd.isBooster);
+		Assert.Equal((1, 2, 0), (GState.fourInARow, GState.currentQuestionNum, GState.levelScore));
+		Assert.False(GState.isBooster);
 	}
 
 	// Job 18: flip asks another variant of the same concept.
 	[Fact]
 	public void FlipPowerupAsksAnotherVariant() {
 		Level.Play(1, true);
-		int row = Xkcd.rowNum;
+		int row = GState.rowNum;
 		Level.Tap("powerup5");
 		Host.Run(0.5f);
-		Assert.NotEqual(row, Xkcd.rowNum);
-		Assert.Equal(1, Xkcd.currentQuestionNum);
-		Assert.Equal(G_QuestionBank.questions[Xkcd.rowNum - 1].Split('@')[0], Level.Text("questionTextMesh").Replace("\n", " "));
+		Assert.NotEqual(row, GState.rowNum);
+		Assert.Equal(1, GState.currentQuestionNum);
+		Assert.Equal(G_QuestionBank.questions[GState.rowNum - 1].Split('@')[0], Level.Text("questionTextMesh").Replace("\n", " "));
 	}
 
 	// Job 18: the ice block freezes the shark and the clock for five seconds.
@@ -79,13 +79,13 @@ public class GameExtrasTests {
 	public void IceBlockPowerupStopsTheClock() {
 		Level.Play(1, true);
 		Level.Tap("powerup6");
-		int left = Xkcd.timeLeft;
+		int left = GState.timeLeft;
 		Assert.True(Level.Shark().iceBlock.activeSelf);
 		Host.Run(4f);
-		Assert.Equal(left, Xkcd.timeLeft);
+		Assert.Equal(left, GState.timeLeft);
 		Host.Run(2f);
 		Assert.False(Level.Shark().iceBlock.activeSelf);
-		Assert.True(Xkcd.timeLeft < left);
+		Assert.True(GState.timeLeft < left);
 	}
 
 	// Job 18: the shield takes a wrong answer as right for ten points; the net goes with the question.
@@ -96,8 +96,8 @@ public class GameExtrasTests {
 		Assert.True(Level.Shark().net.activeSelf);
 		Level.Answer(false);
 		Host.Run(4.5f);
-		Assert.Equal((3, 1, 10, 2), (Xkcd.heartsLeft, Xkcd.fourInARow, Xkcd.levelScore, Xkcd.currentQuestionNum));
-		Assert.False(Xkcd.isNet);
+		Assert.Equal((3, 1, 10, 2), (GState.heartsLeft, GState.fourInARow, GState.levelScore, GState.currentQuestionNum));
+		Assert.False(GState.isNet);
 		Assert.False(Level.Shark().net.activeSelf);
 	}
 
@@ -141,16 +141,16 @@ public class GameExtrasTests {
 		Assert.True(Level.Shown("blackBackDrop"));
 		Level.Answer(true);
 		Level.Tap("notes");
-		Assert.Equal(0, Xkcd.fourInARow);
+		Assert.Equal(0, GState.fourInARow);
 		Assert.False(Level.Shown("learnNote"));
 		Level.Tap("keepPlaying");
 		Assert.False(Level.Shown("quitPopup"));
-		Assert.Equal(Xkcd.eLevelState.GAMESCREEN, Xkcd.LevelState);
+		Assert.Equal(GState.eLevelState.GAMESCREEN, GState.LevelState);
 		Host.Key(KeyCode.Escape);
 		Host.Run(0.6f);
 		Assert.True(Level.Shown("quitPopup"));
 		Level.Tap("quit");
-		Assert.Equal(("s3_MenuScene", Xkcd.eJumpToState.QUITGAME), (Application.loadedLevelName, Xkcd.JumpState));
+		Assert.Equal(("s3_MenuScene", GState.eJumpToState.QUITGAME), (Application.loadedLevelName, GState.JumpState));
 	}
 
 	// Job 19: notes show the concept's slide with its sound; the sound button mutes and replays it;
@@ -161,12 +161,12 @@ public class GameExtrasTests {
 		Level.Tap("notes");
 		Assert.True(Level.Shown("learnNote"));
 		Assert.False(Level.Shown("answerQuestionTime"));
-		Assert.Same(Xkcd.slideSprites[Level.Slide("C", 1, 1)], Scenes.Find("contentImage").GetComponent<SpriteRenderer>().sprite);
+		Assert.Same(GState.slideSprites[Level.Slide("C", 1, 1)], Scenes.Find("contentImage").GetComponent<SpriteRenderer>().sprite);
 		Assert.Equal(1, Host.Played.Count(clip => clip == "slide1"));
 		Level.Tap("slideAudio");
-		Assert.Equal((false, 0, "on"), (Xkcd.slideSound, PlayerPrefs.GetInt("slideAudio"), Level.Image("B_GameButtons.slideAudio")));
+		Assert.Equal((false, 0, "on"), (GState.slideSound, PlayerPrefs.GetInt("slideAudio"), Level.Image("B_GameButtons.slideAudio")));
 		Level.Tap("slideAudio");
-		Assert.Equal((true, "off"), (Xkcd.slideSound, Level.Image("B_GameButtons.slideAudio")));
+		Assert.Equal((true, "off"), (GState.slideSound, Level.Image("B_GameButtons.slideAudio")));
 		Assert.Equal(2, Host.Played.Count(clip => clip == "slide1"));
 		Level.Tap("backButton");
 		Assert.False(Level.Shown("learnNote"));
@@ -216,7 +216,7 @@ public class GameExtrasTests {
 		}
 		Assert.True(max >= 7 && min < -5);
 		Assert.Equal(0f, Scenes.Find("questionBox").transform.position.x, 2);
-		Assert.Equal(Xkcd.eQuestionBoxState.IDLE, Xkcd.qBoxState);
+		Assert.Equal(GState.eQuestionBoxState.IDLE, GState.qBoxState);
 	}
 
 	// Job 20: the music loops at 0.7, silent with the music off.
@@ -239,8 +239,8 @@ public class GameExtrasTests {
 		Sprite picture = Sprite.Create(new Texture2D(1, 1), new Rect(), Vector2.zero);
 		GSave.qImageSpriteList = GSave.qImageOnlySpriteList = GSave.solutionSpriteList = new[] { picture };
 		GSave.qImageDict[new QImageTuple(1, 1)] = 0;
-		GSave.qImageOnlyDict[new QImageTriple(1, 1, Xkcd.rowNum)] = 0;
-		GSave.solutionDict[new QImageTriple(1, 1, Xkcd.rowNum)] = 0;
+		GSave.qImageOnlyDict[new QImageTriple(1, 1, GState.rowNum)] = 0;
+		GSave.solutionDict[new QImageTriple(1, 1, GState.rowNum)] = 0;
 		Host.Step();
 		foreach (string box in new[] { "questionBox", "questionOnlyImage", "solutionBox" })
 			Assert.Same(picture, Scenes.Find(box).GetComponent<SpriteRenderer>().sprite);

@@ -10,16 +10,16 @@ static class Level {
 
 	public static void Play(int level, bool powerups = false) {
 		Random.InitState(level);
-		Xkcd.sliderNum = 0;
-		Xkcd.chapterNum = 1;
-		Xkcd.levelNum = level;
-		Xkcd.isNet = Xkcd.isBooster = false;
+		GState.sliderNum = 0;
+		GState.chapterNum = 1;
+		GState.levelNum = level;
+		GState.isNet = GState.isBooster = false;
 		for (int i = 0; powerups && i < 8; i++)
 			PlayerPrefs.SetInt("powerup1" + i, 1);
 		for (int i = 1; i <= 4; i++) {
-			Xkcd.slideSprites[Slide("C", level, i)] = Sprite.Create(new Texture2D(1, 1), new Rect(), Vector2.zero);
-			Xkcd.slideAudios[Slide("A", level, i)] = new AudioClip();
-			Xkcd.slideAudios[Slide("A", level, i)].name = "slide" + i;
+			GState.slideSprites[Slide("C", level, i)] = Sprite.Create(new Texture2D(1, 1), new Rect(), Vector2.zero);
+			GState.slideAudios[Slide("A", level, i)] = new AudioClip();
+			GState.slideAudios[Slide("A", level, i)].name = "slide" + i;
 		}
 		G_QuestionBank.questions = G_QuestionBank.getQuestionBank(1);
 		GSave.init();
@@ -37,7 +37,7 @@ static class Level {
 	}
 
 	public static void Answer(bool right) {
-		Scenes.Tap((Xkcd.currentAnswer == "T") == right ? "trueButton" : "falseButton");
+		Scenes.Tap((GState.currentAnswer == "T") == right ? "trueButton" : "falseButton");
 	}
 
 	// A right answer and the boat's trip to the next screen, where the next question waits.
@@ -107,7 +107,7 @@ public class GameTests {
 		for (int n = 1; n <= 3; n++) {
 			Level.Right();
 			Assert.Equal(12 * n, Scenes.Find("answerQuestionTime").transform.position.x);
-			Assert.Equal(n + 1, Xkcd.currentQuestionNum);
+			Assert.Equal(n + 1, GState.currentQuestionNum);
 		}
 		Level.Answer(true);
 		Host.Run(6f);
@@ -171,27 +171,27 @@ public class GameTests {
 	[InlineData(true)]
 	public void WrongAnswerOrTimeUpCostsAHeart(bool timeUp) {
 		Level.Play(1);
-		int row = Xkcd.rowNum;
+		int row = GState.rowNum;
 		if (timeUp)
 			Host.Run(21.5f);
 		else
 			Level.Answer(false);
 		Host.Run(1.5f);
-		Assert.Equal(2, Xkcd.heartsLeft);
+		Assert.Equal(2, GState.heartsLeft);
 		Assert.Equal("lostHeart", Level.Image("heart1"));
 		Assert.Equal(Camera.main.transform.position.x - 0.21f, Level.Shark().transform.position.x, 2);
 		Assert.Equal(0.18f, Level.Y("solutionBox"), 2);
 		Assert.Equal("-1", Level.Sent("attempt_question").Single().fields["result"]);
 		Level.Answer(true);
 		Host.Run(1f);
-		Assert.Equal((2, 0), (Xkcd.heartsLeft, Xkcd.fourInARow));
+		Assert.Equal((2, 0), (GState.heartsLeft, GState.fourInARow));
 
 		Level.Tap("replay");
 		Assert.Equal(8f, Level.Y("solutionBox"), 2);
-		Assert.Equal(1, Xkcd.currentQuestionNum);
-		Assert.NotEqual(row, Xkcd.rowNum);
+		Assert.Equal(1, GState.currentQuestionNum);
+		Assert.NotEqual(row, GState.rowNum);
 		Assert.Equal("idle", Level.Image("questionCircles"));
-		Assert.Equal(20, Xkcd.timeLeft);
+		Assert.Equal(20, GState.timeLeft);
 	}
 
 	// Job 17: the third mistake loses; replay opens the lost popup, which saves the skill state 3 and
@@ -202,8 +202,8 @@ public class GameTests {
 		Level.Wrong(true);
 		Level.Wrong(true);
 		Level.Wrong(false);
-		Assert.Equal(Xkcd.eLevelState.LOSTSCREEN, Xkcd.LevelState);
-		Assert.Equal(0, Xkcd.heartsLeft);
+		Assert.Equal(GState.eLevelState.LOSTSCREEN, GState.LevelState);
+		Assert.Equal(0, GState.heartsLeft);
 		Level.Tap("replay");
 		Assert.True(Level.Shown("gameLostPopup"));
 		Assert.Equal(3, PlayerPrefs.GetInt("skillState13"));
@@ -229,7 +229,7 @@ public class GameTests {
 		Level.Tap("notes1");
 		Assert.True(Level.Shown("learnNote"));
 		Assert.False(Level.Shown("gamePerformancePopup"));
-		Assert.Same(Xkcd.slideSprites[Level.Slide("C", 5, 1)], Scenes.Find("contentImage").GetComponent<SpriteRenderer>().sprite);
+		Assert.Same(GState.slideSprites[Level.Slide("C", 5, 1)], Scenes.Find("contentImage").GetComponent<SpriteRenderer>().sprite);
 		Assert.Contains("slide1", Host.Played);
 		Level.Tap("backButton");
 		Assert.False(Level.Shown("learnNote"));

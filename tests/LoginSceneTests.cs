@@ -59,11 +59,11 @@ public class LoginSceneTests {
 	// Job 1: with the server unreachable the game goes on to the chapters with chapter 1.
 	[Fact]
 	public void AutoLoginOfflineGoesToChapterOne() {
-		Xkcd.chapterNum = 4;
+		GState.chapterNum = 4;
 		Server.unreachable = true;
 		LoggedIn();
 		Assert.Equal("s2_1_Chapters", Application.loadedLevelName);
-		Assert.Equal(1, Xkcd.chapterNum);
+		Assert.Equal(1, GState.chapterNum);
 	}
 
 	// Job 2: an empty or untouched serial key is refused at once.

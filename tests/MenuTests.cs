@@ -9,23 +9,23 @@ public class MenuTests {
 
 	public MenuTests() {
 		Scenes.Start();
-		Xkcd.slideSprites.Clear();
-		Xkcd.slideAudios.Clear();
-		Xkcd.bTreasureRevision = false;
-		Xkcd.slideSound = true;
+		GState.slideSprites.Clear();
+		GState.slideAudios.Clear();
+		GState.bTreasureRevision = false;
+		GState.slideSound = true;
 		GSave.achievementsUnlocked.Clear();
 		AndroidDialog.shown.Clear();
 		AndroidDialog.hostAnswer = AndroidDialogResult.YES;
 	}
 
 	// Chapter 1's islands opened from the chapter list (A22.ChapterClicked loads its saves); jump is how the menu is reached.
-	static A3_MenuController Menu(Xkcd.eJumpToState jump = Xkcd.eJumpToState.MENUSTARTED) {
+	static A3_MenuController Menu(GState.eJumpToState jump = GState.eJumpToState.MENUSTARTED) {
 		Application.LoadLevel("s2_1_Chapters");
 		Host.Step();
-		Xkcd.sliderNum = 0;
+		GState.sliderNum = 0;
 		PlayerPrefs.SetInt("showStory1", 1);
 		Scenes.Find<A22_ChapterSelectScript>().ChapterClicked();
-		Xkcd.JumpState = jump;
+		GState.JumpState = jump;
 		Host.Step();
 		return Scenes.Find<A3_MenuController>();
 	}
@@ -96,7 +96,7 @@ public class MenuTests {
 	[Fact]
 	public void WonLevelUnlocksTheNextIslandAlongItsPath() {
 		Level(1, 2, 3, 90);
-		A3_MenuController menu = Menu(Xkcd.eJumpToState.WONGAME);
+		A3_MenuController menu = Menu(GState.eJumpToState.WONGAME);
 		Host.Run(5f);
 
 		Assert.Equal(1, PlayerPrefs.GetInt("skillState12"));
@@ -141,8 +141,8 @@ public class MenuTests {
 		menu.playGameButtonPressed();
 		Host.Run(0.2f);
 		Assert.Equal("s4_Game", Application.loadedLevelName);
-		Assert.Equal(Slide("c", "2.4"), Xkcd.slideSprites["10M0010.C.10.2.4"].name);
-		Assert.Equal(Slide("a", "2.1"), Xkcd.slideAudios["10M0010.A.10.2.1"].name);
+		Assert.Equal(Slide("c", "2.4"), GState.slideSprites["10M0010.C.10.2.4"].name);
+		Assert.Equal(Slide("a", "2.1"), GState.slideAudios["10M0010.A.10.2.1"].name);
 	}
 
 	// Job 12: the notes show the island's four slides and say the first; a second press while loading is ignored;
@@ -169,7 +169,7 @@ public class MenuTests {
 		menu.backButtonPressed();
 		Assert.True(menu.allIslands.activeSelf);
 		Assert.False(menu.nGuiNotes.activeSelf);
-		Assert.Equal(Xkcd.eLevelState.MENUSCREEN, Xkcd.LevelState);
+		Assert.Equal(GState.eLevelState.MENUSCREEN, GState.LevelState);
 	}
 
 	// Job 12: with a slide missing from the bundles, or the bundles failing to load, the notes open with the rest and
@@ -248,7 +248,7 @@ public class MenuTests {
 		PlayerPrefs.SetInt("notes121", 1);
 		A3_MenuController menu = Menu();
 		PerformanceController perf = Scenes.Find<PerformanceController>();
-		Xkcd.islandToLoad = 1;
+		GState.islandToLoad = 1;
 		menu.performanceButtonPressed();
 		perf.enablePerfScreen(perf.perfLevel[1]);
 		perf.notes1Pressed();
@@ -266,7 +266,7 @@ public class MenuTests {
 		Assert.Equal(saved, GSave.notes[1, 1]);
 		Assert.Equal(saved, PlayerPrefs.GetInt("notes121"));
 		Assert.Equal(question[2], Unwrapped(menu.testSolution));
-		Assert.Equal(right, Xkcd.LevelState == Xkcd.eLevelState.PERFORMANCESCREEN);
+		Assert.Equal(right, GState.LevelState == GState.eLevelState.PERFORMANCESCREEN);
 		Assert.Equal(!right, System.Math.Abs(menu.solutionBox.transform.position.y + 1.22f) < 0.01f);
 		Assert.Equal(!right, menu.testQnA.activeSelf);
 		Assert.Equal(right ? 1 : 0, PlayerPrefs.GetInt("revisedNotesCorrectly"));
@@ -303,7 +303,7 @@ public class MenuTests {
 	[Fact]
 	public void NoteQuestionUnderACommaLocale() {
 		A3_MenuController menu = Menu();
-		Xkcd.noteValue = "2.2";
+		GState.noteValue = "2.2";
 		CultureInfo shipped = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		try {
@@ -380,13 +380,13 @@ public class MenuTests {
 		Assert.Equal(Slide("c", "3.1"), menu.noteImg.GetComponent<SpriteRenderer>().sprite.name);
 		menu.questionButtonPressed();
 		Host.Run(1f);
-		Scenes.Tap(Xkcd.currentAnswer == "T" ? "trueButton" : "falseButton");
+		Scenes.Tap(GState.currentAnswer == "T" ? "trueButton" : "falseButton");
 		Host.Run(1.5f);
 
 		Assert.Equal(2, PlayerPrefs.GetInt("notes130"));
 		Assert.False(revision.gameObject.activeSelf);
 		Assert.True(menu.popup.activeSelf);
-		Assert.True(Xkcd.isPlayTreasure);
+		Assert.True(GState.isPlayTreasure);
 		Assert.Equal(GRead.treasureDescriptionUnlocked, Unwrapped(menu.popupContentText));
 		Assert.Equal(0, PlayerPrefs.GetInt("revisedNotesCorrectly"));
 	}
@@ -421,7 +421,7 @@ public class MenuTests {
 
 		menu.backButtonPressed();
 		Assert.Equal("s2_1_Chapters", Application.loadedLevelName);
-		Assert.False(Xkcd.bTimeTrackingEnabled);
+		Assert.False(GState.bTimeTrackingEnabled);
 	}
 
 	// Job 15: the first menu of a run asks for a rating on the third visit: Rate 5 opens the store and stops asking,
@@ -432,7 +432,7 @@ public class MenuTests {
 	public void RateDialogOnTheThirdVisit(AndroidDialogResult answer, int saved) {
 		AndroidDialog.hostAnswer = answer;
 		PlayerPrefs.SetInt("rateTheApp", 2);
-		Menu(Xkcd.eJumpToState.NONE);
+		Menu(GState.eJumpToState.NONE);
 		Host.Step();
 		Assert.Equal(new[] { "Rate Us" }, AndroidDialog.shown);
 		Assert.Equal(saved, PlayerPrefs.GetInt("rateTheApp"));

@@ -9,7 +9,7 @@ public class MiscTests {
 
 	public MiscTests() {
 		Scenes.Start();
-		Xkcd.chapterNum = 1;
+		GState.chapterNum = 1;
 		GSave.achievementsUnlocked = new Dictionary<string, bool>();
 	}
 
@@ -98,30 +98,30 @@ public class MiscTests {
 	[Fact]
 	public void TimeInAppCountsAndKeepsTotals() {
 		PlayerPrefs.SetFloat("TotalTime2", 3590);
-		Xkcd.chapterNum = 2;
-		Xkcd.bTimeTrackingEnabled = true;
+		GState.chapterNum = 2;
+		GState.bTimeTrackingEnabled = true;
 		Scenes.Spawn<G_AppTimeCount>("G_AppTimeCount");
 		Host.Run(12f, 0.5f);
-		Assert.Equal("01:00:02", Xkcd.ttlStringTimeInApp[1]);
+		Assert.Equal("01:00:02", GState.ttlStringTimeInApp[1]);
 		Host.Pause(true);
 		Assert.Equal(3602f, PlayerPrefs.GetFloat("TotalTime2"));
-		Xkcd.bTimeTrackingEnabled = false;
+		GState.bTimeTrackingEnabled = false;
 		Host.Run(5f, 0.5f);
-		Xkcd.bTimeTrackingEnabled = true;
+		GState.bTimeTrackingEnabled = true;
 		Host.Run(3f, 0.5f);
 		Application.Quit();
-		Xkcd.bTimeTrackingEnabled = false;
+		GState.bTimeTrackingEnabled = false;
 		Assert.Equal(3605f, PlayerPrefs.GetFloat("TotalTime2"));
-		Assert.Equal(3605, Xkcd.happyTime[1]);
+		Assert.Equal(3605, GState.happyTime[1]);
 		Assert.Equal(0f, PlayerPrefs.GetFloat("TotalTime1"));
 	}
 
 	// Job 25: a chapter's skill data, notes, previous scores and powerups come back as saved.
 	[Fact]
 	public void SkillDataRoundTrips() {
-		Xkcd.chapterNum = 2;
-		Xkcd.levelNum = 3;
-		Xkcd.currentIslandNum = 3;
+		GState.chapterNum = 2;
+		GState.levelNum = 3;
+		GState.currentIslandNum = 3;
 		GSave.init();
 		GSave.skillState[2] = 3;
 		GSave.levelTotalScore[2] = 80;
@@ -141,7 +141,7 @@ public class MiscTests {
 		Assert.Equal(new[] { 3, 80, 7, 1, 1, 50, 80, 7, 1 }, new[] { GSave.skillState[2], GSave.levelTotalScore[2], GSave.levelTPQ[2],
 			GSave.notes[2, 1], GSave.notes[2, 2], GSave.oldScores[2, 3], GSave.oldScores[2, 4], GSave.oldSpeeds[2, 4], GSave.powerupsActive[5] });
 		Assert.Equal(3, PlayerPrefs.GetInt("currentIslandNum2"));
-		Xkcd.chapterNum = 1;
+		GState.chapterNum = 1;
 		GSave.loadPowerupValues();
 		Assert.Equal(0, GSave.powerupsActive[5]);
 	}

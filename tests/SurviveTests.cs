@@ -9,13 +9,13 @@ public class SurviveTests {
 
 	public SurviveTests() {
 		Scenes.Start();
-		Xkcd.gameSound = true;
-		Xkcd.slideSound = true;
+		GState.gameSound = true;
+		GState.slideSound = true;
 	}
 
 	// The menu's practice button sets the mode and loads s6_Survive; the older s6_Survival is loaded after it.
 	static MonoBehaviour Play(string scene, string mode = "Survival", int chapter = 2) {
-		Xkcd.chapterNum = chapter;
+		GState.chapterNum = chapter;
 		G_QuestionBank.questions = G_QuestionBank.getQuestionBank(chapter);
 		Application.LoadLevel("s3_MenuScene");
 		if (mode == "Time")
@@ -30,7 +30,7 @@ public class SurviveTests {
 	}
 
 	static void Answer(bool right) {
-		Scenes.Tap((Xkcd.currentAnswer == "T") == right ? "trueButton" : "falseButton");
+		Scenes.Tap((GState.currentAnswer == "T") == right ? "trueButton" : "falseButton");
 	}
 
 	static string Text(string name) {
@@ -59,7 +59,7 @@ public class SurviveTests {
 		Assert.Equal(5, coins.Count(c => c.activeSelf));
 		Host.Run(2.3f);
 		Assert.Equal("20", Text("scoreText"));
-		Assert.Equal(2, Xkcd.levelNum);
+		Assert.Equal(2, GState.levelNum);
 		Assert.NotEqual(question, Text("questionText"));
 		Assert.StartsWith("swimFrames", Sprite("player"));
 	}
@@ -76,9 +76,9 @@ public class SurviveTests {
 		Host.Run(0.1f);
 		Assert.Equal("frames1", Sprite("shark"));
 		Host.Run(2f);
-		Assert.Equal((2, 1), (Xkcd.heartsLeft, Xkcd.mistakes));
+		Assert.Equal((2, 1), (GState.heartsLeft, GState.mistakes));
 		Scenes.Tap("B_GameButtonsSurvive.replay");
-		Assert.Equal(2, Xkcd.levelNum);
+		Assert.Equal(2, GState.levelNum);
 		Answer(true);
 		Assert.Contains("correctAnswerSnd", Host.Played);
 	}
@@ -96,8 +96,8 @@ public class SurviveTests {
 			Answer(false);
 			Host.Run(2.1f);
 		}
-		Assert.Equal(0, Xkcd.heartsLeft);
-		Assert.Equal(lost ? Xkcd.eLevelState.LOSTSCREEN : Xkcd.eLevelState.GAMESCREEN, Xkcd.LevelState);
+		Assert.Equal(0, GState.heartsLeft);
+		Assert.Equal(lost ? GState.eLevelState.LOSTSCREEN : GState.eLevelState.GAMESCREEN, GState.LevelState);
 		if (!lost)
 			return;
 		if (practice is A6_SurvivalScript old)
@@ -105,7 +105,7 @@ public class SurviveTests {
 		else
 			Scenes.Tap("B_GameButtonsSurvive.replay");
 		Assert.True(Shown("gameLostPopup"));
-		Assert.Equal(Xkcd.eJumpToState.LOSTGAME, Xkcd.JumpState);
+		Assert.Equal(GState.eJumpToState.LOSTGAME, GState.JumpState);
 		Assert.Contains("gameLostSnd", Host.Played);
 	}
 
@@ -123,7 +123,7 @@ public class SurviveTests {
 		Assert.True(Shown("gameWonPopup"));
 		Assert.Equal("16 / 16", Text("winAccuracyText"));
 		Assert.Equal(Text("scoreText"), Text("winScoreText"));
-		Assert.Equal(Xkcd.eLevelState.WINSCREEN, Xkcd.LevelState);
+		Assert.Equal(GState.eLevelState.WINSCREEN, GState.LevelState);
 		Assert.Contains("gameWonSnd", Host.Played);
 		Assert.False(Shown("player"));
 	}
@@ -139,7 +139,7 @@ public class SurviveTests {
 		Scenes.Tap("B_GameButtonsSurvive.replay");
 		Host.Run(1f);
 		Assert.True(Shown("gameWonPopup"));
-		Assert.Equal(Xkcd.eTimer.FREEZETIME, Xkcd.timeState);
+		Assert.Equal(GState.eTimer.FREEZETIME, GState.timeState);
 	}
 
 	// Job 22: Time practice has no hearts and ends after 200 s with the won popup; continue goes back to the menu.
@@ -154,7 +154,7 @@ public class SurviveTests {
 		Assert.True(Shown("gameWonPopup"));
 		Assert.Equal("1 / 24", Text("winAccuracyText"));
 		Scenes.Tap("B_GameButtonsSurvive.continue");
-		Assert.Equal(("s3_MenuScene", Xkcd.eJumpToState.WONGAME), (Application.loadedLevelName, Xkcd.JumpState));
+		Assert.Equal(("s3_MenuScene", GState.eJumpToState.WONGAME), (Application.loadedLevelName, GState.JumpState));
 	}
 
 	// Job 22: in Survival a question left to time out is a mistake.
@@ -166,7 +166,7 @@ public class SurviveTests {
 		Assert.DoesNotContain("wrongAnswerSnd", Host.Played);
 		Host.Run(4f, 0.5f);
 		Assert.Contains("wrongAnswerSnd", Host.Played);
-		Assert.Equal(2, Xkcd.heartsLeft);
+		Assert.Equal(2, GState.heartsLeft);
 	}
 
 	// Job 22: pause opens the quit popup (answers wait), keep playing shrinks it away, quit goes to the menu.
@@ -180,10 +180,10 @@ public class SurviveTests {
 		Scenes.Tap("B_GameButtonsSurvive.keepPlaying");
 		Host.Run(0.5f);
 		Assert.Equal(0f, Scenes.Find("quitPopup").transform.localScale.x);
-		Assert.Equal(Xkcd.eLevelState.GAMESCREEN, Xkcd.LevelState);
+		Assert.Equal(GState.eLevelState.GAMESCREEN, GState.LevelState);
 		Scenes.Tap("B_GameButtonsSurvive.pause");
 		Scenes.Tap("B_GameButtonsSurvive.quit");
-		Assert.Equal(("s3_MenuScene", Xkcd.eJumpToState.QUITGAME), (Application.loadedLevelName, Xkcd.JumpState));
+		Assert.Equal(("s3_MenuScene", GState.eJumpToState.QUITGAME), (Application.loadedLevelName, GState.JumpState));
 	}
 
 	// Job 22 (GAPS slip 2): on chapter 10 the video button opens the chapter's own video for the level.
@@ -210,7 +210,7 @@ public class SurviveTests {
 			Answer(true);
 			Host.Run(2.1f);
 		}
-		Assert.Equal(5, Xkcd.levelNum);
+		Assert.Equal(5, GState.levelNum);
 		Scenes.Tap("B_GameButtonsSurvive.video");
 		Assert.Equal(new[] { GRead.videoLinks[1, 1] }, Host.OpenedURLs);
 	}

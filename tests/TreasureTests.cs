@@ -11,8 +11,8 @@ public class TreasureTests {
 	// Chapter 10's treasure; its six levels scored 100 coins each; the player signed in to Play Games.
 	public TreasureTests() {
 		Scenes.Start();
-		Xkcd.chapterNum = 10;
-		Xkcd.gameSound = true;
+		GState.chapterNum = 10;
+		GState.gameSound = true;
 		G_QuestionBank.treasureListA = G_QuestionBank.treasureList10A;
 		G_QuestionBank.treasureListB = G_QuestionBank.treasureList10B;
 		GSave.init();
@@ -36,7 +36,7 @@ public class TreasureTests {
 	}
 
 	static void Answer(bool right) {
-		Scenes.Tap((Xkcd.currentAnswer == "T") == right ? "trueButton" : "falseButton");
+		Scenes.Tap((GState.currentAnswer == "T") == right ? "trueButton" : "falseButton");
 	}
 
 	// Plays the ten questions, the first `wrong` ones answered wrongly; the score shown after each answer.
@@ -112,7 +112,7 @@ public class TreasureTests {
 		PlayerPrefs.SetInt("isSuperBrainiac", 1);
 		Load();
 		Scenes.Tap("B_TreaureButtons.playButton");
-		string first = Xkcd.currentAnswer == "T" ? "True" : "False";
+		string first = GState.currentAnswer == "T" ? "True" : "False";
 		Host.Run(21f);
 		Assert.Equal("0", Sent("attempt_treasure_question").Single()["result"]);
 		for (int q = 1; q < 10; q++) {

@@ -144,38 +144,38 @@ public class A4_GameController : MonoBehaviour {
         bWonGame = false;
         bHintPowerUsed = false;
 
-		Xkcd.sendAnalytic("SceneNavigation", "SceneName", "s4_Game");
+		GState.sendAnalytic("SceneNavigation", "SceneName", "s4_Game");
 
 		i = j = k = 0;
 		questionColumnValue = 0;
-		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
-		Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-		Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.TOUCHABLE;
-		Xkcd.rowNum = -1;
-		Xkcd.mistakes = 0;
-		Xkcd.heartsLeft = 3;
-		Xkcd.heartsLeftScore = 0;
-		Xkcd.levelScore = 0;
-		Xkcd.levelTotalScore = 0;
-		Xkcd.levelTPQ = 0;
-		Xkcd.levelHighScore = PlayerPrefs.GetInt((string)("levelHighscore" + Xkcd.chapterNum + Xkcd.levelNum));
-		Xkcd.currentQuestionNum = 1;
-		Xkcd.scoreMultiplier = 1;
+		GState.LevelState = GState.eLevelState.GAMESCREEN;
+		GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+		GState.tfTouchState = GState.eTouchTrueFalse.TOUCHABLE;
+		GState.rowNum = -1;
+		GState.mistakes = 0;
+		GState.heartsLeft = 3;
+		GState.heartsLeftScore = 0;
+		GState.levelScore = 0;
+		GState.levelTotalScore = 0;
+		GState.levelTPQ = 0;
+		GState.levelHighScore = PlayerPrefs.GetInt((string)("levelHighscore" + GState.chapterNum + GState.levelNum));
+		GState.currentQuestionNum = 1;
+		GState.scoreMultiplier = 1;
 
 		//Populate the levelQuestionData
-		Xkcd.levelQuestionData = new List<QuestionData>();
+		GState.levelQuestionData = new List<QuestionData>();
 
 		//Pick up questions into our var
 		pickAndSetQuestions();
 
 		//Handle showing the questions firsrt time around
 		getCurrentQuestion();
-		Xkcd.timeState = Xkcd.eTimer.STARTTIME;
-		Xkcd.resetLevelState = false;
+		GState.timeState = GState.eTimer.STARTTIME;
+		GState.resetLevelState = false;
 		GSave.getGameAudioMusic();
-		Xkcd.questionCount = 0;
-		Xkcd.fourInARow=0;
-		Xkcd.isPowerupClickable = true;
+		GState.questionCount = 0;
+		GState.fourInARow=0;
+		GState.isPowerupClickable = true;
 
 		tpqSpeed = 0;
 		tpqAttempt = 0;
@@ -195,18 +195,18 @@ public class A4_GameController : MonoBehaviour {
 			collectCoins.Add(myCoin);
 		}
 
-		if(Xkcd.getGameInt(Xkcd.getGameLevel(Xkcd.chapterNum)) == 0){
+		if(GState.getGameInt(GState.getGameLevel(GState.chapterNum)) == 0){
 			createCreature("creatureShark");
-		}else if(Xkcd.getGameInt(Xkcd.getGameLevel(Xkcd.chapterNum)) == 1 ){
+		}else if(GState.getGameInt(GState.getGameLevel(GState.chapterNum)) == 1 ){
 			createCreature("creatureCroc");
-		}else if(Xkcd.getGameInt(Xkcd.getGameLevel(Xkcd.chapterNum)) == 2){
+		}else if(GState.getGameInt(GState.getGameLevel(GState.chapterNum)) == 2){
 			createCreature("creatureWalrus");
-		}else if(Xkcd.getGameInt(Xkcd.getGameLevel(Xkcd.chapterNum)) == 3 ){
+		}else if(GState.getGameInt(GState.getGameLevel(GState.chapterNum)) == 3 ){
 			createCreature("creatureMonster");
 		}
 		createPlayer();
 
-		pinkBoat.GetComponent<SpriteRenderer>().sprite = boatIconSprites[GRead.animalStartIndex[Xkcd.chapterNum-1]];
+		pinkBoat.GetComponent<SpriteRenderer>().sprite = boatIconSprites[GRead.animalStartIndex[GState.chapterNum-1]];
 		SendStartAttempt();
 	}
 
@@ -231,17 +231,17 @@ public class A4_GameController : MonoBehaviour {
 
 	private void createPlayer() {
 		string nameOfPlayer = string.Empty;
-		if(Xkcd.levelNum < 8 && GRead.animalStartIndex[Xkcd.chapterNum-1] == 0){
+		if(GState.levelNum < 8 && GRead.animalStartIndex[GState.chapterNum-1] == 0){
 			nameOfPlayer = "playerBoat1Brown";
-		}else if(Xkcd.levelNum >= 8 && GRead.animalStartIndex[Xkcd.chapterNum-1] == 0){
+		}else if(GState.levelNum >= 8 && GRead.animalStartIndex[GState.chapterNum-1] == 0){
 			nameOfPlayer = "playerBoat2Pink";
-		}else if(Xkcd.levelNum < 8 && GRead.animalStartIndex[Xkcd.chapterNum-1] == 1){
+		}else if(GState.levelNum < 8 && GRead.animalStartIndex[GState.chapterNum-1] == 1){
 			nameOfPlayer = "playerBoat2Pink";
-		}else if(Xkcd.levelNum >= 8 && GRead.animalStartIndex[Xkcd.chapterNum-1] == 1){
+		}else if(GState.levelNum >= 8 && GRead.animalStartIndex[GState.chapterNum-1] == 1){
 			nameOfPlayer = "playerBoat3Green";
-		}else if(Xkcd.levelNum < 8 && GRead.animalStartIndex[Xkcd.chapterNum-1] == 2){
+		}else if(GState.levelNum < 8 && GRead.animalStartIndex[GState.chapterNum-1] == 2){
 			nameOfPlayer = "playerBoat3Green";
-		}else if(Xkcd.levelNum >= 8 && GRead.animalStartIndex[Xkcd.chapterNum-1] == 2){
+		}else if(GState.levelNum >= 8 && GRead.animalStartIndex[GState.chapterNum-1] == 2){
 			nameOfPlayer = "playerBoat4Blue";
 		}
 
@@ -310,71 +310,71 @@ public class A4_GameController : MonoBehaviour {
 	}
 
 	private void createContentImagesAndAudio() {
-		Debug.Log("slideSprites = " + Xkcd.slideSprites.Count);
-		Debug.Log("slideAudios = " + Xkcd.slideAudios.Count);
+		Debug.Log("slideSprites = " + GState.slideSprites.Count);
+		Debug.Log("slideAudios = " + GState.slideAudios.Count);
 		for (int i = 1; i < 5; i++) {
-			string slideKey = GRead.chapterCode[Xkcd.chapterNum - 1] + ".C." + GRead.bookCode[Xkcd.chapterNum - 1] + "." + Xkcd.levelNum + "." + i;
-			string slideAudioKey = GRead.chapterCode[Xkcd.chapterNum - 1] + ".A." + GRead.bookCode[Xkcd.chapterNum - 1] + "." + Xkcd.levelNum + "." + i;
+			string slideKey = GRead.chapterCode[GState.chapterNum - 1] + ".C." + GRead.bookCode[GState.chapterNum - 1] + "." + GState.levelNum + "." + i;
+			string slideAudioKey = GRead.chapterCode[GState.chapterNum - 1] + ".A." + GRead.bookCode[GState.chapterNum - 1] + "." + GState.levelNum + "." + i;
 			
 			Sprite slideToDisplay;
-			if (Xkcd.slideSprites.TryGetValue(slideKey, out slideToDisplay)) {
+			if (GState.slideSprites.TryGetValue(slideKey, out slideToDisplay)) {
 				slides[i - 1] = slideToDisplay;
 			}
 			
 			AudioClip slideAudioToPlay;
-			if (Xkcd.slideAudios.TryGetValue(slideAudioKey, out slideAudioToPlay)) {
+			if (GState.slideAudios.TryGetValue(slideAudioKey, out slideAudioToPlay)) {
 				learnAudio[i - 1] = slideAudioToPlay;
 			}
 		}
 	}
 
 	private void setPowerupPopupDescription(){
-		if (Xkcd.levelNum%2==0 && Xkcd.levelNum!=GRead.totalNumberOfLevels[Xkcd.chapterNum-1]) { 
-			i = Xkcd.levelNum/2 - 1;		//2, 4, 6
-			int chapterWisePowerup = GRead.animalStartIndex[Xkcd.chapterNum-1]*8+Xkcd.levelNum/2 - 1;
+		if (GState.levelNum%2==0 && GState.levelNum!=GRead.totalNumberOfLevels[GState.chapterNum-1]) { 
+			i = GState.levelNum/2 - 1;		//2, 4, 6
+			int chapterWisePowerup = GRead.animalStartIndex[GState.chapterNum-1]*8+GState.levelNum/2 - 1;
 			
 			uPowerup.GetComponent<SpriteRenderer>().sprite = collectPowerUp[i];
 			uPowerupCollect.GetComponent<SpriteRenderer>().sprite = collectPowerUp[i];
 			
 			uTitleText.text = powerupTitleString[i];
-			uPowerupDescriptionText.text = Xkcd.formatTextToBoxSize(powerupDescriptionString[i], feedbackTextDummy, 2.8f);
+			uPowerupDescriptionText.text = GState.formatTextToBoxSize(powerupDescriptionString[i], feedbackTextDummy, 2.8f);
 			
 			objPowerUpFish.GetComponent<SpriteRenderer>().sprite = collectPowerUpFish[chapterWisePowerup];
 			objCollectPowerUp.GetComponent<SpriteRenderer>().sprite = collectPowerUp[i];
-		}else if(Xkcd.levelNum == GRead.totalNumberOfLevels[Xkcd.chapterNum-1]){
+		}else if(GState.levelNum == GRead.totalNumberOfLevels[GState.chapterNum-1]){
 			uPowerup.GetComponent<SpriteRenderer>().sprite = knowledgeLamp.GetComponent<SpriteRenderer>().sprite;
 			uTitleText.text = "Knowledge Lamp Acquired";
-			string spasi = GRead.gameName[Xkcd.chapterNum-1] + " mastered! Collect the remaining lamps to become the enlightened one.";
-			uPowerupDescriptionText.text = Xkcd.formatTextToBoxSize(spasi, feedbackTextDummy, 2.8f);
-		}else if(Xkcd.levelNum == 7){
-            uPowerup.GetComponent<SpriteRenderer>().sprite = boatIconSprites[GRead.animalStartIndex[Xkcd.chapterNum - 1]];
+			string spasi = GRead.gameName[GState.chapterNum-1] + " mastered! Collect the remaining lamps to become the enlightened one.";
+			uPowerupDescriptionText.text = GState.formatTextToBoxSize(spasi, feedbackTextDummy, 2.8f);
+		}else if(GState.levelNum == 7){
+            uPowerup.GetComponent<SpriteRenderer>().sprite = boatIconSprites[GRead.animalStartIndex[GState.chapterNum - 1]];
 			uTitleText.text = "You just won a new boat";
 			string spasi = "You deserve a new ride! Your boat just got an upgrade!";
-			uPowerupDescriptionText.text = Xkcd.formatTextToBoxSize(spasi, feedbackTextDummy, 2.8f);
+			uPowerupDescriptionText.text = GState.formatTextToBoxSize(spasi, feedbackTextDummy, 2.8f);
 		}
 	}
 
 	void Update() {
-		if (Xkcd.resetLevelState == true) {
-			Xkcd.resetLevelState = false;
+		if (GState.resetLevelState == true) {
+			GState.resetLevelState = false;
 		}
 
 		sharkBitesThePlayer();
 		checkIfAnsweredRight();
 
-		if (Xkcd.isReplayPressed == true && Xkcd.LevelState != Xkcd.eLevelState.LOSTSCREEN) {
-			Xkcd.isReplayPressed=false;
+		if (GState.isReplayPressed == true && GState.LevelState != GState.eLevelState.LOSTSCREEN) {
+			GState.isReplayPressed=false;
 			resetButtonPressed();
 		}
 
-		if (Xkcd.timeState == Xkcd.eTimer.TIMEUP) {
-			if(Xkcd.tfTouchState==Xkcd.eTouchTrueFalse.TOUCHABLE){
-				Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.NOTTOUCHABLE;
-				if(Xkcd.isNet == false){
+		if (GState.timeState == GState.eTimer.TIMEUP) {
+			if(GState.tfTouchState==GState.eTouchTrueFalse.TOUCHABLE){
+				GState.tfTouchState = GState.eTouchTrueFalse.NOTTOUCHABLE;
+				if(GState.isNet == false){
 					answeredWrong();
 				}else{
-					Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-					Xkcd.questionCount++;
+					GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+					GState.questionCount++;
 					answeredRight();
 				}
 
@@ -393,7 +393,7 @@ public class A4_GameController : MonoBehaviour {
 
 		cameraUpdate();
 
-		quitTimer.text = Xkcd.timeLeft.ToString();
+		quitTimer.text = GState.timeLeft.ToString();
 
 		blackBackDrop.SetActive(quitPopup.activeSelf);
 
@@ -410,8 +410,8 @@ public class A4_GameController : MonoBehaviour {
 
 	private void sharkBitesThePlayer(){
 		if(camState == eCamState.FOCUS_QUESTION){
-			if(Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.WRONG || Xkcd.timeState == Xkcd.eTimer.TIMEUP){
-				if(Xkcd.tfTouchState != Xkcd.eTouchTrueFalse.NOTTOUCHABLE && Xkcd.isNet == false){
+			if(GState.answeredCorrectOrWrong == GState.eCorrectWrong.WRONG || GState.timeState == GState.eTimer.TIMEUP){
+				if(GState.tfTouchState != GState.eTouchTrueFalse.NOTTOUCHABLE && GState.isNet == false){
 					iTween.MoveTo (shark.gameObject, iTween.Hash ("position", new Vector3(Camera.main.transform.position.x-0.21f, shark.transform.position.y, shark.transform.position.z), 
 					                                         "time", 0.5f, "easeType", iTween.EaseType.easeInOutCubic, "oncomplete", "sharkBite", "oncompletetarget", this.gameObject ));
 					Debug.Log("whats happening");
@@ -434,7 +434,7 @@ public class A4_GameController : MonoBehaviour {
 			if(player.transform.position.x > twelve*nextScrVal+1.25f)
 			{
 				player.stopBoat();
-				if(Xkcd.fourInARow == 4){
+				if(GState.fourInARow == 4){
 					player.stopBoatAnim();
 				}
 
@@ -443,13 +443,13 @@ public class A4_GameController : MonoBehaviour {
 				camState = eCamState.FOCUS_TRANSITION;
 			}
 		}else if(camState == eCamState.FOCUS_TRANSITION){
-			if(Xkcd.fourInARow!=4){
+			if(GState.fourInARow!=4){
 				iTween.MoveTo (Camera.main.gameObject, iTween.Hash ("position", new Vector3(twelve*nextScrVal, 0, -10), "time", 0.5f, "easeType", iTween.EaseType.easeInOutCubic, "oncomplete", "camChangeState", "oncompletetarget", this.gameObject ));
 				camState = eCamState.FOCUS_SWITCH;
 			}
 		}
 
-		if (Xkcd.fourInARow == 4 && !finallyWin) {
+		if (GState.fourInARow == 4 && !finallyWin) {
 			winTimer += Time.deltaTime;
             if(winTimer > 5f)
 			{
@@ -466,59 +466,59 @@ public class A4_GameController : MonoBehaviour {
 	}
 
 	private void checkIfAnsweredRight() {
-		if(Xkcd.isNet==false){
-			if(Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.CORRECT || Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.WRONG){
+		if(GState.isNet==false){
+			if(GState.answeredCorrectOrWrong == GState.eCorrectWrong.CORRECT || GState.answeredCorrectOrWrong == GState.eCorrectWrong.WRONG){
 				iTween.MoveTo (powerupBird.gameObject, iTween
 				               .Hash ("position", new Vector3(-7f,0,0), "time", 0.5f));
 			}
 
-			if(Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.CORRECT){
-				Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-				Xkcd.questionCount++;
+			if(GState.answeredCorrectOrWrong == GState.eCorrectWrong.CORRECT){
+				GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+				GState.questionCount++;
 				answeredRight();
 				if(shark.isSharkFrozen == true){
 					shark.unFreezeShark();
 				}
 			}
-			if(Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.WRONG){
-				Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-				Xkcd.questionCount++;
+			if(GState.answeredCorrectOrWrong == GState.eCorrectWrong.WRONG){
+				GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+				GState.questionCount++;
 				answeredWrong ();
 
 				if(shark.isSharkFrozen == true){
 					shark.justUnfreeze();
 				}
 			}
-		} else if(Xkcd.isNet==true && Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.CORRECT){
-			Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-			Xkcd.questionCount++;
+		} else if(GState.isNet==true && GState.answeredCorrectOrWrong == GState.eCorrectWrong.CORRECT){
+			GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+			GState.questionCount++;
 			answeredRight();
-		} else if(Xkcd.isNet==true && Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.WRONG){
-			Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.CORRECT;
+		} else if(GState.isNet==true && GState.answeredCorrectOrWrong == GState.eCorrectWrong.WRONG){
+			GState.answeredCorrectOrWrong = GState.eCorrectWrong.CORRECT;
 		}
 	}
 
 	private void answeredRight() {
-		if(Xkcd.gameSound==true) {
+		if(GState.gameSound==true) {
 			GetComponent<AudioSource>().PlayOneShot(correctAnswerSnd, 1f);
 		}
 		answers [randRowValue, questionColumnValue] = "V";
 		
-		Xkcd.fourInARow++;
-		Debug.Log ("Four in a row: " + Xkcd.fourInARow);
+		GState.fourInARow++;
+		Debug.Log ("Four in a row: " + GState.fourInARow);
         nextScrVal++;
 
 		//Save the number of questions attempted
-		GSave.levelQAttempted[Xkcd.levelNum-1] = GSave.levelQAttempted[Xkcd.levelNum-1]+1;
+		GSave.levelQAttempted[GState.levelNum-1] = GSave.levelQAttempted[GState.levelNum-1]+1;
 		
 		//Get score for this answer
 		int scoreToAdd = 0;
-		if(Xkcd.isNet == false){
-			scoreToAdd = ((int)Mathf.RoundToInt((Xkcd.timeLeft > 20 ? 20 : Xkcd.timeLeft)*0.5f)*Xkcd.scoreMultiplier) + 10;
+		if(GState.isNet == false){
+			scoreToAdd = ((int)Mathf.RoundToInt((GState.timeLeft > 20 ? 20 : GState.timeLeft)*0.5f)*GState.scoreMultiplier) + 10;
 		}else{
 			scoreToAdd = 10;
 		}
-		if(Xkcd.isBooster) {
+		if(GState.isBooster) {
 			scoreToAdd = 0;
 		}
         if(bHintPowerUsed == true)
@@ -526,12 +526,12 @@ public class A4_GameController : MonoBehaviour {
             bHintPowerUsed = false;
             AchievementsManager.UnlockAchievement("ACHIEVEMENT_ID_HINT_USED");
         }
-		Xkcd.levelScore = Xkcd.levelScore + scoreToAdd;
-		if (Xkcd.levelScore > 80)
-			Xkcd.levelScore = 80;
+		GState.levelScore = GState.levelScore + scoreToAdd;
+		if (GState.levelScore > 80)
+			GState.levelScore = 80;
 
 		tpqAttempt++;
-		tpqSpeed = tpqSpeed + (20 - Xkcd.timeLeft);
+		tpqSpeed = tpqSpeed + (20 - GState.timeLeft);
 		
 		bool isOdd = false;
 		for (i=0; i < scoreToAdd; i++) {
@@ -560,17 +560,17 @@ public class A4_GameController : MonoBehaviour {
 		QuestionData myAttempt = new QuestionData();
 		myAttempt.questionID = questionIDs[randRowValue, questionColumnValue];
 		myAttempt.result = 1;
-		myAttempt.time = 20-Xkcd.timeLeft;
-		Xkcd.levelQuestionData.Add(myAttempt);
+		myAttempt.time = 20-GState.timeLeft;
+		GState.levelQuestionData.Add(myAttempt);
 
 		SendAttemptQuestion (myAttempt.questionID, myAttempt.result, myAttempt.time);
 
-		if(Xkcd.levelNum%2!=0 && GRead.animalStartIndex[Xkcd.chapterNum-1] != 0){
+		if(GState.levelNum%2!=0 && GRead.animalStartIndex[GState.chapterNum-1] != 0){
 			animalIsland.transform.position = new Vector3(Camera.main.transform.position.x+3.2f+i*0.2f, -2f, animalIsland.transform.position.z);
         }
         camState = eCamState.FOCUS_PLAYER;
 
-		if(Xkcd.isBooster == false)
+		if(GState.isBooster == false)
 		{
 			player.moveBoat();
 		}else{
@@ -579,32 +579,32 @@ public class A4_GameController : MonoBehaviour {
 
 		shark.hideShark();
 
-		if(Xkcd.fourInARow==4) {
-			Xkcd.JumpState = Xkcd.eJumpToState.WONGAME;
+		if(GState.fourInARow==4) {
+			GState.JumpState = GState.eJumpToState.WONGAME;
 
 			islandObject.transform.position = new Vector3(twelve*nextScrVal+4.64f, islandObject.transform.position.y, islandObject.transform.position.z);
 
-			if(Xkcd.heartsLeft==3){
+			if(GState.heartsLeft==3){
 				bonusCoin.GetComponent<SpriteRenderer>().sprite = heartCoinSprite[1];
 			}
-			if(Xkcd.heartsLeft==2){
+			if(GState.heartsLeft==2){
 				bonusCoin.GetComponent<SpriteRenderer>().sprite = heartCoinSprite[0];
 			}
 			
 			bonusCoin.SetActive(true);
 			bonusCoin.transform.position = new Vector3(twelve*nextScrVal-1.5f, bonusCoin.transform.position.y, bonusCoin.transform.position.z);
 
-			if(Xkcd.levelNum%2==0 && Xkcd.levelNum!=GRead.totalNumberOfLevels[Xkcd.chapterNum-1]){
+			if(GState.levelNum%2==0 && GState.levelNum!=GRead.totalNumberOfLevels[GState.chapterNum-1]){
 				objPowerUpFish.transform.position = new Vector3(bonusCoin.transform.position.x+1, objPowerUpFish.transform.position.y, objPowerUpFish.transform.position.z);
 				uPowerupCollect.transform.position = new Vector3(bonusCoin.transform.position.x+1, uPowerupCollect.transform.position.y, uPowerupCollect.transform.position.z);
-			}else if(Xkcd.levelNum == GRead.totalNumberOfLevels[Xkcd.chapterNum-1]){
+			}else if(GState.levelNum == GRead.totalNumberOfLevels[GState.chapterNum-1]){
 				knowledgeLamp.transform.position = new Vector3(twelve*nextScrVal-0.5f, bonusCoin.transform.position.y, bonusCoin.transform.position.z);
-			}else if(Xkcd.levelNum == 7){
+			}else if(GState.levelNum == 7){
 				pinkBoat.transform.position = new Vector3(twelve*nextScrVal-0.5f, bonusCoin.transform.position.y, bonusCoin.transform.position.z);
 			}
 		}
 
-		Xkcd.openScorePopups = true;
+		GState.openScorePopups = true;
 		StartCoroutine (waitForAWhileNUpdateScore (2.2f));
 	}
 
@@ -624,64 +624,64 @@ public class A4_GameController : MonoBehaviour {
         {
             questionColumnValue = 0;
         }
-        Xkcd.currentQuestionNum = questionColumnValue + 1;
+        GState.currentQuestionNum = questionColumnValue + 1;
 
-        if (Xkcd.fourInARow == 4) {
+        if (GState.fourInARow == 4) {
             openGameWonPopup();
-            if (Xkcd.gameSound == true) {
+            if (GState.gameSound == true) {
                 GetComponent<AudioSource>().PlayOneShot(gameWonSnd, 1f);
             }
             //Set the levelNum
-            if (Xkcd.levelNum + 1 > PlayerPrefs.GetInt("currentIslandNum" + Xkcd.chapterNum)) {
-                int lNum = Xkcd.levelNum;
-                Xkcd.currentIslandNum = lNum;
-                PlayerPrefs.SetInt("currentIslandNum" + Xkcd.chapterNum, Xkcd.levelNum);
+            if (GState.levelNum + 1 > PlayerPrefs.GetInt("currentIslandNum" + GState.chapterNum)) {
+                int lNum = GState.levelNum;
+                GState.currentIslandNum = lNum;
+                PlayerPrefs.SetInt("currentIslandNum" + GState.chapterNum, GState.levelNum);
                 PlayerPrefs.Save();
             }
 
             heartCheck();
             //Game won so set the skill state to cleared
-            GSave.skillState[Xkcd.levelNum - 1] = 2;
-            Debug.Log("-- GSave.skillState[" + (Xkcd.levelNum - 1) + "] = 2;");
+            GSave.skillState[GState.levelNum - 1] = 2;
+            Debug.Log("-- GSave.skillState[" + (GState.levelNum - 1) + "] = 2;");
             setPerformanceValues();
 
             SendFinishAttempt();
 
-            GSave.saveSkillData(Xkcd.levelNum, true);
+            GSave.saveSkillData(GState.levelNum, true);
             GSave.updatePreviousScores();
             GSave.savePreviousScores();
 
             GSave.savePowerupValues();
 
-            wonScoreText.text = (Xkcd.heartsLeftScore+Xkcd.levelScore).ToString();
+            wonScoreText.text = (GState.heartsLeftScore+GState.levelScore).ToString();
 
             fishEmitter.SetActive(false);
 
 
-            int numLevels = GRead.totalNumberOfLevels[Xkcd.chapterNum - 1];
+            int numLevels = GRead.totalNumberOfLevels[GState.chapterNum - 1];
             int totalScore = 0;
             for (i = 0; i < numLevels; ++i) {
                 totalScore += GSave.levelTotalScore[i];
             }
             Debug.Log("Sending totalScore" + totalScore +
-                      " to  leaderBoard " + GRead.learningLeaderBoard[Xkcd.chapterNum - 1]);
+                      " to  leaderBoard " + GRead.learningLeaderBoard[GState.chapterNum - 1]);
             bool isNewHighScore = false;
-            int pastLeaderHighScore = PlayerPrefs.GetInt("leaderHighScore" + Xkcd.chapterNum);
+            int pastLeaderHighScore = PlayerPrefs.GetInt("leaderHighScore" + GState.chapterNum);
             if (pastLeaderHighScore < totalScore) {
                 isNewHighScore = true;
             }
-            Social.ReportScore(totalScore, GRead.learningLeaderBoard[Xkcd.chapterNum - 1], (bool success) =>
+            Social.ReportScore(totalScore, GRead.learningLeaderBoard[GState.chapterNum - 1], (bool success) =>
             {
                 Debug.Log("Leaderboard update: " + success);
-                PlayerPrefs.SetInt("leaderHighScore" + Xkcd.chapterNum, totalScore);
+                PlayerPrefs.SetInt("leaderHighScore" + GState.chapterNum, totalScore);
                 PlayerPrefs.Save();
             });
             if (isNewHighScore) {
-                Xkcd.signInToGooglePlayLeaderboard(GRead.learningLeaderBoard[Xkcd.chapterNum - 1]);
+                GState.signInToGooglePlayLeaderboard(GRead.learningLeaderBoard[GState.chapterNum - 1]);
             }
         }
 		else{
-            Xkcd.qBoxState = Xkcd.eQuestionBoxState.CHANGE;
+            GState.qBoxState = GState.eQuestionBoxState.CHANGE;
             getCurrentQuestion();
             resetVars();
         }
@@ -689,45 +689,45 @@ public class A4_GameController : MonoBehaviour {
 
 	IEnumerator waitForAWhileNUpdateScore(float time){
 		yield return new WaitForSeconds(time);
-		scoreText.text = Xkcd.levelScore.ToString();
-		if(Xkcd.fourInARow==4){
+		scoreText.text = GState.levelScore.ToString();
+		if(GState.fourInARow==4){
 			heartCheck();
-			scoreText.text = (Xkcd.heartsLeftScore+Xkcd.levelScore).ToString();
+			scoreText.text = (GState.heartsLeftScore+GState.levelScore).ToString();
 			Debug.Log("New score shows: " + scoreText.text);
 			bWonGame = true;
 		}
 	}
 
 	private void answeredWrong() {
-		if(Xkcd.gameSound == true) {
+		if(GState.gameSound == true) {
 			GetComponent<AudioSource>().PlayOneShot(wrongAnswerSnd, 1f);
 		}
 		
 		//Second way to update the tpq
 		tpqAttempt++;
-		tpqSpeed = tpqSpeed + (20 - Xkcd.timeLeft);
+		tpqSpeed = tpqSpeed + (20 - GState.timeLeft);
 
 		//Save the number of questions attempted
-		GSave.levelQAttempted[Xkcd.levelNum-1] = GSave.levelQAttempted[Xkcd.levelNum-1]+1;
+		GSave.levelQAttempted[GState.levelNum-1] = GSave.levelQAttempted[GState.levelNum-1]+1;
 
 		//Record the attempt
 		QuestionData myAttempt = new QuestionData();
 		myAttempt.questionID = questionIDs[randRowValue, questionColumnValue];
 		myAttempt.result = -1;
-		myAttempt.time = 20-Xkcd.timeLeft;
-		Xkcd.levelQuestionData.Add(myAttempt);
+		myAttempt.time = 20-GState.timeLeft;
+		GState.levelQuestionData.Add(myAttempt);
 
 		SendAttemptQuestion (myAttempt.questionID, myAttempt.result, myAttempt.time);
 
-		if(Xkcd.mistakes<3){
+		if(GState.mistakes<3){
 			answers [randRowValue, questionColumnValue] = "X";
 			Handheld.Vibrate();
 			StartCoroutine (waitAfterWrongAnswer(1.0f));
-			Xkcd.fourInARow = 0;
+			GState.fourInARow = 0;
 		}
-		if(Xkcd.mistakes==2){
-			Xkcd.LevelState = Xkcd.eLevelState.LOSTSCREEN;
-			Xkcd.timeState = Xkcd.eTimer.FREEZETIME;
+		if(GState.mistakes==2){
+			GState.LevelState = GState.eLevelState.LOSTSCREEN;
+			GState.timeState = GState.eTimer.FREEZETIME;
 			Debug.Log("game over you lost");
 			fishEmitter.SetActive(false);
 
@@ -743,33 +743,33 @@ public class A4_GameController : MonoBehaviour {
 
 	IEnumerator waitAfterWrongAnswer(float time){
 		yield return new WaitForSeconds(time);
-		Xkcd.heartsLeft--;
-		Xkcd.mistakes = 3 - Xkcd.heartsLeft;
-		Xkcd.levelScore = 0;
+		GState.heartsLeft--;
+		GState.mistakes = 3 - GState.heartsLeft;
+		GState.levelScore = 0;
 		scoreText.text = "0";
 		iTween.MoveTo (solutionBox.gameObject, iTween
 		               .Hash ("position", new Vector3(questionBox.transform.position.x, 0.18f, 0.01f), "time", 0.5f, "easeType", iTween.EaseType.easeOutExpo));
 	}
 
 	private void resetVars() {
-		Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.TOUCHABLE;
-		Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-		Xkcd.timeState = Xkcd.eTimer.RESETTIME;
-		Xkcd.resetLevelState = true;
+		GState.tfTouchState = GState.eTouchTrueFalse.TOUCHABLE;
+		GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+		GState.timeState = GState.eTimer.RESETTIME;
+		GState.resetLevelState = true;
 		player.stopBooster();
 		shark.unNetShark();
 		shark.resetShark();
 		trueButton.resetToOrange();
 		falseButton.resetToOrange();
-		Xkcd.scoreMultiplier = 1;
-		Xkcd.isPowerupClickable = true;
+		GState.scoreMultiplier = 1;
+		GState.isPowerupClickable = true;
 	}
 
 	public void resetButtonPressed() {
 		if (quitPopup.activeSelf == false) {
 			iTween.MoveTo (solutionBox.gameObject, iTween
 			               .Hash ("position", new Vector3(questionBox.transform.position.x, 8f, 0.01f), "time", 0.5f, "easeType", iTween.EaseType.easeInSine));
-			Xkcd.qBoxState = Xkcd.eQuestionBoxState.CHANGE;
+			GState.qBoxState = GState.eQuestionBoxState.CHANGE;
 			getCurrentQuestion();
 			resetVars();
 			player.transform.position = new Vector3(twelve*nextScrVal+1.25f, player.transform.position.y, player.transform.position.z);
@@ -777,7 +777,7 @@ public class A4_GameController : MonoBehaviour {
 	}
 
 	private void pickAndSetQuestions() {
-		int i1 = (Xkcd.levelNum - 1)*16;
+		int i1 = (GState.levelNum - 1)*16;
 		int questionIndex = i1;
 		for(i=0; i<4; i++) {
 			for(j=0; j<4; j++) {
@@ -793,7 +793,7 @@ public class A4_GameController : MonoBehaviour {
 	}
 
 	public void openQuitPopup() {
-		Xkcd.LevelState = Xkcd.eLevelState.PAUSESCREEN;
+		GState.LevelState = GState.eLevelState.PAUSESCREEN;
 		quitPopup.SetActive (true);
 		quitPopup.transform.localScale = new Vector3 (0, 0, 1);
 		iTween.ScaleTo (quitPopup.gameObject, iTween
@@ -801,8 +801,8 @@ public class A4_GameController : MonoBehaviour {
 	}
 
 	public void closeQuitPopup() {
-		if (Xkcd.LevelState != Xkcd.eLevelState.LOSTSCREEN && Xkcd.LevelState != Xkcd.eLevelState.WINSCREEN) {
-			Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
+		if (GState.LevelState != GState.eLevelState.LOSTSCREEN && GState.LevelState != GState.eLevelState.WINSCREEN) {
+			GState.LevelState = GState.eLevelState.GAMESCREEN;
 		}
 		iTween.ScaleTo (quitPopup.gameObject, iTween
 		                .Hash ("scale", new Vector3 (0, 0, 1), "time", 0.4f, "easeType", iTween.EaseType.easeOutBounce, "oncomplete", "quitPopupClosed", "oncompletetarget", this.gameObject));
@@ -818,8 +818,8 @@ public class A4_GameController : MonoBehaviour {
 			closeQuitPopup();
 		}
 		answerQuestionTime.SetActive (false);
-		Xkcd.timeState = Xkcd.eTimer.FREEZETIME;
-		Xkcd.LevelState = Xkcd.eLevelState.WINSCREEN;
+		GState.timeState = GState.eTimer.FREEZETIME;
+		GState.LevelState = GState.eLevelState.WINSCREEN;
 		confettiEmitter.createConfetti();
 		gameWonPopup.SetActive (true);
 
@@ -834,7 +834,7 @@ public class A4_GameController : MonoBehaviour {
 	}
 
 	public void quitPressed() {
-		Xkcd.JumpState = Xkcd.eJumpToState.QUITGAME;
+		GState.JumpState = GState.eJumpToState.QUITGAME;
 		loadTheMenuLevel();
 	}
 
@@ -846,7 +846,7 @@ public class A4_GameController : MonoBehaviour {
 		gamePerformancePopup.transform.localScale = new Vector3(0,0,1);
 		iTween.ScaleTo(gamePerformancePopup.gameObject, iTween.Hash("scale", new Vector3(0.6f,0.6f,1), "time", 0.4f, "delay", 0.4f, "easeType", iTween.EaseType.easeOutBounce));
 
-		if(Xkcd.heartsLeft == 3){
+		if(GState.heartsLeft == 3){
 			int clearWithoutHeart = PlayerPrefs.GetInt("clearedWithoutLosingHeart", 0);
 			clearWithoutHeart++;
 			if(clearWithoutHeart >= 10){
@@ -856,7 +856,7 @@ public class A4_GameController : MonoBehaviour {
 			PlayerPrefs.Save();
 		}
 		int numA1s = PlayerPrefs.GetInt("numA1s", 0);
-		int lScore = Xkcd.heartsLeftScore + Xkcd.levelScore;
+		int lScore = GState.heartsLeftScore + GState.levelScore;
 		if(lScore >= 90){
 			numA1s++;
 		}
@@ -890,27 +890,27 @@ public class A4_GameController : MonoBehaviour {
 
 	public void lostReplayPressed() {
 		if (quitPopup.activeSelf == false) {
-			if(Xkcd.gameSound == true){
+			if(GState.gameSound == true){
 				GetComponent<AudioSource>().PlayOneShot(gameLostSnd, 1f);
 			}
 		
 			answerQuestionTime.SetActive(false);
 			gameLostPopup.SetActive (true);
-			lostShark.GetComponent<Animator> ().SetInteger ("animal", Xkcd.getGameInt (Xkcd.getGameLevel(Xkcd.chapterNum)));
+			lostShark.GetComponent<Animator> ().SetInteger ("animal", GState.getGameInt (GState.getGameLevel(GState.chapterNum)));
 			gameLostPopup.transform.localScale = new Vector3 (0, 0, 1);
-			Xkcd.timeState = Xkcd.eTimer.FREEZETIME;
+			GState.timeState = GState.eTimer.FREEZETIME;
 			iTween.MoveTo (solutionBox.gameObject, iTween.Hash ("position", 
 			       new Vector3(questionBox.transform.position.x, 8f, 0.01f), "time", 0.5f, "easeType", iTween.EaseType.easeInSine));
 			player.gameObject.SetActive (false);
 			shark.gameObject.SetActive (false);
 			iTween.ScaleTo (gameLostPopup.gameObject, iTween.Hash ("scale", 
 			                   new Vector3 (0.6f, 0.6f, 1), "time", 0.4f, "easeType", iTween.EaseType.easeOutBounce));
-			Xkcd.JumpState = Xkcd.eJumpToState.LOSTGAME;
+			GState.JumpState = GState.eJumpToState.LOSTGAME;
 			heartCheck();
 			bWonGame = false;
 			//Game lost so update the skill state
-			GSave.skillState[Xkcd.levelNum-1] = 3;
-			if(Xkcd.levelNum == GRead.totalNumberOfLevels[Xkcd.chapterNum-1]){
+			GSave.skillState[GState.levelNum-1] = 3;
+			if(GState.levelNum == GRead.totalNumberOfLevels[GState.chapterNum-1]){
 				int lostToLastIsland = PlayerPrefs.GetInt("lastIslandLosses", 0);
 				lostToLastIsland++;
 				if(lostToLastIsland >= 2){
@@ -924,7 +924,7 @@ public class A4_GameController : MonoBehaviour {
 
 			SendFinishAttempt();
 
-			GSave.saveSkillData(Xkcd.levelNum, false);
+			GSave.saveSkillData(GState.levelNum, false);
 			GSave.updatePreviousScores();
 			GSave.savePreviousScores();
 		}
@@ -942,7 +942,7 @@ public class A4_GameController : MonoBehaviour {
 	
 	private void playLearnAudio(int slideNum) {
 		GetComponent<AudioSource>().Stop();
-		if(Xkcd.slideSound==true){
+		if(GState.slideSound==true){
 			GetComponent<AudioSource>().PlayOneShot(learnAudio[slideNum]);
 		}
 	}
@@ -965,52 +965,52 @@ public class A4_GameController : MonoBehaviour {
 	}
 
 	private void heartCheck(){
-		if (Xkcd.heartsLeft == 3) {
-			Xkcd.heartsLeftScore = 20;
-		} else if (Xkcd.heartsLeft == 2) {
-			Xkcd.heartsLeftScore = 10;
-		} else if (Xkcd.heartsLeft == 1) {
-			Xkcd.heartsLeftScore = 5;
+		if (GState.heartsLeft == 3) {
+			GState.heartsLeftScore = 20;
+		} else if (GState.heartsLeft == 2) {
+			GState.heartsLeftScore = 10;
+		} else if (GState.heartsLeft == 1) {
+			GState.heartsLeftScore = 5;
 		} else {
-			Xkcd.heartsLeftScore = 0;
+			GState.heartsLeftScore = 0;
 		}
 	}
 
 	private void setPerformanceValues() {
-		pSkillName.text = GRead.levelNames [Xkcd.chapterNum-1, (Xkcd.levelNum-1)];
-		if (Xkcd.heartsLeft == 3) {
+		pSkillName.text = GRead.levelNames [GState.chapterNum-1, (GState.levelNum-1)];
+		if (GState.heartsLeft == 3) {
 
-		} else if (Xkcd.heartsLeft == 2) {
+		} else if (GState.heartsLeft == 2) {
 			pHearts[2].GetComponent<SpriteRenderer>().sprite = pLostHeart;
-		} else if (Xkcd.heartsLeft == 1) {
+		} else if (GState.heartsLeft == 1) {
 			pHearts[2].GetComponent<SpriteRenderer>().sprite = pLostHeart;
 			pHearts[1].GetComponent<SpriteRenderer>().sprite = pLostHeart;
-		} else if (Xkcd.heartsLeft == 0) {
+		} else if (GState.heartsLeft == 0) {
 			pHearts[2].GetComponent<SpriteRenderer>().sprite = pLostHeart;
 			pHearts[1].GetComponent<SpriteRenderer>().sprite = pLostHeart;
 			pHearts[0].GetComponent<SpriteRenderer>().sprite = pLostHeart;
 		}
-		pHeartScore.text = Xkcd.heartsLeftScore + "/20";
-		pSkillScore.text = Xkcd.levelScore + "/80";
+		pHeartScore.text = GState.heartsLeftScore + "/20";
+		pSkillScore.text = GState.levelScore + "/80";
 
-		int pTotalScores = Xkcd.heartsLeftScore + Xkcd.levelScore;
+		int pTotalScores = GState.heartsLeftScore + GState.levelScore;
 		pTotalScore.text = pTotalScores + "/100";
 
 		float pTpqCurrent = tpqSpeed/tpqAttempt;
-		Xkcd.levelTPQ = (int)pTpqCurrent;
-		pTpq.text = Xkcd.levelTPQ + " Sec";
+		GState.levelTPQ = (int)pTpqCurrent;
+		pTpq.text = GState.levelTPQ + " Sec";
 
-		if (pTotalScores > Xkcd.levelHighScore) {
-			Xkcd.levelHighScore = pTotalScores;
+		if (pTotalScores > GState.levelHighScore) {
+			GState.levelHighScore = pTotalScores;
 		}
-		pHighScore.text = Xkcd.levelHighScore +"%";
+		pHighScore.text = GState.levelHighScore +"%";
 
-		GSave.levelHearts[Xkcd.levelNum - 1] = Xkcd.heartsLeft;
-		GSave.levelSkillScore[Xkcd.levelNum - 1] = Xkcd.levelScore;
-		GSave.levelHeartScore[Xkcd.levelNum - 1] = Xkcd.heartsLeftScore;
-		GSave.levelTPQ[Xkcd.levelNum - 1] = Xkcd.levelTPQ;
-		GSave.levelTotalScore[Xkcd.levelNum - 1] = pTotalScores;
-		GSave.levelHighscore[Xkcd.levelNum - 1] = Xkcd.levelHighScore;
+		GSave.levelHearts[GState.levelNum - 1] = GState.heartsLeft;
+		GSave.levelSkillScore[GState.levelNum - 1] = GState.levelScore;
+		GSave.levelHeartScore[GState.levelNum - 1] = GState.heartsLeftScore;
+		GSave.levelTPQ[GState.levelNum - 1] = GState.levelTPQ;
+		GSave.levelTotalScore[GState.levelNum - 1] = pTotalScores;
+		GSave.levelHighscore[GState.levelNum - 1] = GState.levelHighScore;
 
 		if (pTotalScores == 0) {
             int numZeroScores = PlayerPrefs.GetInt("numZeroScores", 0);
@@ -1022,49 +1022,49 @@ public class A4_GameController : MonoBehaviour {
             PlayerPrefs.Save();
 		}
 
-		if (Xkcd.heartsLeft == 0) {
-			if (Xkcd.levelTPQ >= 0 && Xkcd.levelTPQ <= 7) {
+		if (GState.heartsLeft == 0) {
+			if (GState.levelTPQ >= 0 && GState.levelTPQ <= 7) {
 				im = "Lack conceptual Clarity, Go through Notes! You answer fast. Take time to answer correctly." ;
 			}
-			if (Xkcd.levelTPQ > 7 && Xkcd.levelTPQ <= 14) {
+			if (GState.levelTPQ > 7 && GState.levelTPQ <= 14) {
 				im = "Lack conceptual Clarity, Go through Notes! Your speed is Average. Practice more." ;
 			}
-			if (Xkcd.levelTPQ > 14  && Xkcd.levelTPQ <= 20) {
+			if (GState.levelTPQ > 14  && GState.levelTPQ <= 20) {
 				im = "Lack conceptual Clarity, Go through Notes! You answer slow. Practice hard." ;
 			}
-		} else if (Xkcd.heartsLeft == 1) {
-			if (Xkcd.levelTPQ >= 0 && Xkcd.levelTPQ <= 7) {
+		} else if (GState.heartsLeft == 1) {
+			if (GState.levelTPQ >= 0 && GState.levelTPQ <= 7) {
 				im = "Fair conceptual Clarity, Go through Notes! You answer fast. Take time to answer correctly." ;
 			}
-			if (Xkcd.levelTPQ > 7 && Xkcd.levelTPQ <= 14) {
+			if (GState.levelTPQ > 7 && GState.levelTPQ <= 14) {
 				im = "Fair conceptual Clarity, Go through Notes! Your speed is Average. Practice more to answer faster." ;
 			}
-			if (Xkcd.levelTPQ > 14  && Xkcd.levelTPQ <= 20) {
+			if (GState.levelTPQ > 14  && GState.levelTPQ <= 20) {
 				im = "Fair conceptual Clarity, Go through Notes! You answer slow. Practice hard to answer faster." ;
 			}
-		} else if (Xkcd.heartsLeft == 2) {
-			if (Xkcd.levelTPQ >= 0 && Xkcd.levelTPQ <= 7) {
+		} else if (GState.heartsLeft == 2) {
+			if (GState.levelTPQ >= 0 && GState.levelTPQ <= 7) {
 				im = "Good conceptual Clarity, Go through Notes! You answer fast. Take time to answer correctly." ;
 			}
-			if (Xkcd.levelTPQ > 7 && Xkcd.levelTPQ <= 14) {
+			if (GState.levelTPQ > 7 && GState.levelTPQ <= 14) {
 				im = "Good conceptual Clarity, Go through Notes! Your speed is Average. Practice more to answer faster." ;
 			}
-			if (Xkcd.levelTPQ > 14  && Xkcd.levelTPQ <= 20) {
+			if (GState.levelTPQ > 14  && GState.levelTPQ <= 20) {
 				im = "Good conceptual Clarity, Go through Notes! You answer slow. Practice hard to answer faster." ;
 			}
-		} else if (Xkcd.heartsLeft == 3) {
-			if (Xkcd.levelTPQ >= 0 && Xkcd.levelTPQ <= 7) {
+		} else if (GState.heartsLeft == 3) {
+			if (GState.levelTPQ >= 0 && GState.levelTPQ <= 7) {
 				im = "Strong conceptual Clarity! You answer fast. You're doing great !!!" ;
 			}
-			if (Xkcd.levelTPQ > 7 && Xkcd.levelTPQ <= 14) {
+			if (GState.levelTPQ > 7 && GState.levelTPQ <= 14) {
 				im = "Strong conceptual Clarity! Your speed is Average. Answer faster with a little practice." ;
 			}
-			if (Xkcd.levelTPQ > 14  && Xkcd.levelTPQ <= 20) {
+			if (GState.levelTPQ > 14  && GState.levelTPQ <= 20) {
 				im = "Strong conceptual Clarity! You answer slow. Need more practice to answer faster." ;
 			}
 		}
 
-		feedbackText.text = Xkcd.formatTextToBoxSize(im, feedbackTextDummy, 3.1f);
+		feedbackText.text = GState.formatTextToBoxSize(im, feedbackTextDummy, 3.1f);
         remark = im;
 
 		int[] notesIdArray = new int[4];
@@ -1076,13 +1076,13 @@ public class A4_GameController : MonoBehaviour {
 			}
 		}
 		for (i = 0; i < 4; i++) {
-			GSave.notes[Xkcd.levelNum-1,i] = notesIdArray[i];
+			GSave.notes[GState.levelNum-1,i] = notesIdArray[i];
 		}
 
 		notesArray = new int[] { -1, -1, -1 };
 		int notesPointer= 0;
 		for (i = 0; i < 4; i++) {
-			if(GSave.notes[Xkcd.levelNum-1, i]==1){
+			if(GSave.notes[GState.levelNum-1, i]==1){
 				notesArray[notesPointer] = i;
 				notesPointer++;
 			}
@@ -1136,14 +1136,14 @@ public class A4_GameController : MonoBehaviour {
 		uBg.SetActive(false);
 		objPowerUpFish.SetActive(false);
 		fishEmitter.SetActive(false);
-		if(Xkcd.levelNum%2==0){
-			i = Xkcd.levelNum/2-1;
+		if(GState.levelNum%2==0){
+			i = GState.levelNum/2-1;
 			GSave.powerupsActive[i] = 1;
 		}
 	}
 
 	public void powerupPressed(int powValue) {
-		Xkcd.isPowerupClickable = false;
+		GState.isPowerupClickable = false;
 		GSave.powerupsActive[powValue-1] = 0;
 		GSave.savePowerupValues();
 		powerupButtons[powValue-1].SetActive(false);
@@ -1176,11 +1176,11 @@ public class A4_GameController : MonoBehaviour {
 	}
 
 	private void timer5Plus(){
-		Xkcd.add5ToTimer = true;
+		GState.add5ToTimer = true;
 	}
 
 	private void scoreMultiplier(){
-		Xkcd.scoreMultiplier = 2;
+		GState.scoreMultiplier = 2;
 	}
 
 	private void flipQuestion(){
@@ -1219,7 +1219,7 @@ public class A4_GameController : MonoBehaviour {
 
 	private void showHint(){
         bHintPowerUsed = true;
-		Xkcd.LevelState = Xkcd.eLevelState.HINTSCREEN;
+		GState.LevelState = GState.eLevelState.HINTSCREEN;
 		iTween.MoveTo (hintBox.gameObject, iTween
 		               .Hash ("position", new Vector3(solutionBox.transform.position.x, 0.18f, 0.01f), "time", 0.5f, "easeType", iTween.EaseType.easeOutExpo));
 	}
@@ -1231,14 +1231,14 @@ public class A4_GameController : MonoBehaviour {
 	public void hintOkPressed(){
 		iTween.MoveTo (hintBox.gameObject, iTween
 		               .Hash ("position", new Vector3( solutionBox.transform.position.x, 8f, 0.01f), "time", 0.5f, "easeType", iTween.EaseType.easeInSine));
-		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
+		GState.LevelState = GState.eLevelState.GAMESCREEN;
 	}
 
 	public void booster() {
 		player.startBooster();
-		Xkcd.isBooster = true;
-		Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.CORRECT;
-		Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.NOTTOUCHABLE;
+		GState.isBooster = true;
+		GState.answeredCorrectOrWrong = GState.eCorrectWrong.CORRECT;
+		GState.tfTouchState = GState.eTouchTrueFalse.NOTTOUCHABLE;
 	}
 
 	private void loadTheMenuLevel(){
@@ -1253,7 +1253,7 @@ public class A4_GameController : MonoBehaviour {
 
 	private void getCurrentQuestion() {
 		randRowValue = UnityEngine.Random.Range(0, 4);
-		while (Xkcd.mistakes < 4) {
+		while (GState.mistakes < 4) {
 			if(answers[randRowValue, questionColumnValue] == "V" || answers[randRowValue, questionColumnValue] == "X" || answers[randRowValue, questionColumnValue] == "O") {
 				randRowValue = UnityEngine.Random.Range(0, 4);
 			}
@@ -1261,12 +1261,12 @@ public class A4_GameController : MonoBehaviour {
 				break;
 			}
 		}
-		Xkcd.rowNum = randRowValue + 1;
+		GState.rowNum = randRowValue + 1;
 
-		currentQuestion = Xkcd.formatTextToBoxSize (questions [randRowValue, questionColumnValue], questionTextMeshDummy, 4.7f);
+		currentQuestion = GState.formatTextToBoxSize (questions [randRowValue, questionColumnValue], questionTextMeshDummy, 4.7f);
 		currentAnswer = answers [randRowValue, questionColumnValue];
-		currentHint = Xkcd.formatTextToBoxSize (hints [randRowValue, questionColumnValue], questionTextMeshDummy, 4.7f);
-		Xkcd.currentAnswer = currentAnswer;
+		currentHint = GState.formatTextToBoxSize (hints [randRowValue, questionColumnValue], questionTextMeshDummy, 4.7f);
+		GState.currentAnswer = currentAnswer;
 		Debug.Log ("--> " + currentAnswer);
 		questionTextMesh.text = currentQuestion;
 		StartCoroutine (delaySolutionDisplay ());
@@ -1283,7 +1283,7 @@ public class A4_GameController : MonoBehaviour {
 
 	//Social leader board button clicked to show leader board
 	public void leaderboardPressed() {
-		Xkcd.signInToGooglePlayLeaderboard(GRead.learningLeaderBoard[Xkcd.chapterNum - 1]);
+		GState.signInToGooglePlayLeaderboard(GRead.learningLeaderBoard[GState.chapterNum - 1]);
 	}
 
 	private void UpdateServer() {
@@ -1292,11 +1292,11 @@ public class A4_GameController : MonoBehaviour {
 		WWWForm formUpdate = new WWWForm ();
 		formUpdate.AddField ("action", "ScoreUpdate");
 		formUpdate.AddField ("email_id", GSave.pEmail);
-		formUpdate.AddField ("chaptercode", GRead.chapterCode [Xkcd.chapterNum - 1]);
+		formUpdate.AddField ("chaptercode", GRead.chapterCode [GState.chapterNum - 1]);
 
-		int skillNumServer = Xkcd.levelNum - 1;
-		int skillsArrNum = Xkcd.levelNum - 1;
-		skillNumServer = skillNumServer + GRead.chapterSkillStartValue [Xkcd.chapterNum - 1];
+		int skillNumServer = GState.levelNum - 1;
+		int skillsArrNum = GState.levelNum - 1;
+		skillNumServer = skillNumServer + GRead.chapterSkillStartValue [GState.chapterNum - 1];
 		formUpdate.AddField ("skillcode", "SK" + skillNumServer);
 		formUpdate.AddField ("currentscore", GSave.levelTotalScore[skillsArrNum].ToString ());
 		formUpdate.AddField ("prevscore4", GSave.oldScores [skillsArrNum, 0].ToString ());
@@ -1333,19 +1333,19 @@ public class A4_GameController : MonoBehaviour {
 			WWWForm coinForm = new WWWForm ();
 			coinForm.AddField ("action", "UpdateCoinsEarned");
 			coinForm.AddField ("email_id", GSave.pEmail);
-			coinForm.AddField ("chaptercode", GRead.chapterCode [Xkcd.chapterNum - 1]);
+			coinForm.AddField ("chaptercode", GRead.chapterCode [GState.chapterNum - 1]);
 			int coinsForLevels = 0;
 			int totalCoins = 0;
-			int NUM_OF_LEVELS = GRead.totalNumberOfLevels [Xkcd.chapterNum - 1];
+			int NUM_OF_LEVELS = GRead.totalNumberOfLevels [GState.chapterNum - 1];
 			for (i = 0; i < NUM_OF_LEVELS; i += 1) {
 				coinsForLevels += GSave.levelTotalScore [i];
 			}
 			totalCoins = coinsForLevels + GSave.treasureCoins;
 			coinForm.AddField ("coins", totalCoins);
 			coinForm.AddField ("scholar", GSave.scholarship);
-			timeTaken = Xkcd.happyTime [Xkcd.chapterNum - 1].ToString ();
+			timeTaken = GState.happyTime [GState.chapterNum - 1].ToString ();
 			coinForm.AddField ("timespent", timeTaken);
-			string[] hoursMins = Xkcd.ttlStringTimeInApp [Xkcd.chapterNum - 1].Split (':');
+			string[] hoursMins = GState.ttlStringTimeInApp [GState.chapterNum - 1].Split (':');
 			timeTaken = hoursMins [0] + " hours, " + hoursMins [1] + "mins";
 			WWW coinRequest = new WWW (coinURL, coinForm);
 			StartCoroutine (WaitForCoinUpdate (coinRequest));
@@ -1378,7 +1378,7 @@ public class A4_GameController : MonoBehaviour {
 		WWWForm formMail = new WWWForm ();
 		formMail.AddField ("action", "ScoreMail");
 		formMail.AddField ("email_id", GSave.pEmail);
-		formMail.AddField ("chapter", GRead.gameName [Xkcd.chapterNum - 1]);
+		formMail.AddField ("chapter", GRead.gameName [GState.chapterNum - 1]);
 		formMail.AddField ("time", timeTaken);
 		formMail.AddField ("type", amount);
 		formMail.AddField ("scholaramt", 0);
@@ -1402,13 +1402,13 @@ public class A4_GameController : MonoBehaviour {
 			if(amount==50) {
 				Debug.Log ("(50% sms) sent 2");
 				if(GSave.cached50Pending == 0){
-					smsText = "Your child, " + GSave.pName + " has successfully learnt 50% of " + GRead.gameName[Xkcd.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes.  -Team AlviRo";
+					smsText = "Your child, " + GSave.pName + " has successfully learnt 50% of " + GRead.gameName[GState.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes.  -Team AlviRo";
 				}else{
 					smsText = GSave.smsText50;
 				}
 			} else if(amount==100) {
 				if(GSave.cached100Pending == 0){
-					smsText = "Congratulations! Your child, " + GSave.pName + " has successfully completed learning " + GRead.gameName[Xkcd.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes. -Team AlviRo";
+					smsText = "Congratulations! Your child, " + GSave.pName + " has successfully completed learning " + GRead.gameName[GState.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes. -Team AlviRo";
 				}else{
 					smsText = GSave.smsText100;
 				}
@@ -1429,16 +1429,16 @@ public class A4_GameController : MonoBehaviour {
 			Debug.Log ("mailRequest Failed with error:" + mailRequest.error);
 			if (amount == 50 && GSave.b50Sent == 0 && GSave.cached50Pending == 0) {
 				Debug.Log ("(50% sms) sent 3");
-				string smsText = "Your child, " + GSave.pName + " has successfully learnt 50% of " + GRead.gameName [Xkcd.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes. -Team AlviRo";
+				string smsText = "Your child, " + GSave.pName + " has successfully learnt 50% of " + GRead.gameName [GState.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes. -Team AlviRo";
 				GSave.smsText50 = smsText;
-				PlayerPrefs.SetInt ("cached50Pending" + Xkcd.chapterNum, 1);
-				PlayerPrefs.SetString ("smsText50" + Xkcd.chapterNum, smsText);
+				PlayerPrefs.SetInt ("cached50Pending" + GState.chapterNum, 1);
+				PlayerPrefs.SetString ("smsText50" + GState.chapterNum, smsText);
 				PlayerPrefs.Save ();
 			} else if (amount == 100 && GSave.b100Sent == 0 && GSave.cached100Pending == 0) {
-				string smsText = "Congratulations! Your child, " + GSave.pName + " has successfully completed learning " + GRead.gameName [Xkcd.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes. -Team AlviRo";
+				string smsText = "Congratulations! Your child, " + GSave.pName + " has successfully completed learning " + GRead.gameName [GState.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes. -Team AlviRo";
 				GSave.smsText100 = smsText;
-				PlayerPrefs.SetInt ("cached100Pending" + Xkcd.chapterNum, 1);
-				PlayerPrefs.SetString ("smsText100" + Xkcd.chapterNum, smsText);
+				PlayerPrefs.SetInt ("cached100Pending" + GState.chapterNum, 1);
+				PlayerPrefs.SetString ("smsText100" + GState.chapterNum, smsText);
 				PlayerPrefs.Save ();
 			}
 		}
@@ -1453,28 +1453,28 @@ public class A4_GameController : MonoBehaviour {
 			if(amount==50) {
 				Debug.Log ("(50% sms) sent 4");
 				GSave.b50Sent = 1;
-				PlayerPrefs.SetInt("b50Sent"+Xkcd.chapterNum, 1);
+				PlayerPrefs.SetInt("b50Sent"+GState.chapterNum, 1);
 				PlayerPrefs.Save();
 			} else if(amount==100) {
 				GSave.b100Sent = 1;
-				PlayerPrefs.SetInt("b100Sent"+Xkcd.chapterNum, 1);
+				PlayerPrefs.SetInt("b100Sent"+GState.chapterNum, 1);
 				PlayerPrefs.Save();
 			}
 		} else {
 			Debug.Log ("ERROR SENDING SMS:" + smsRequest.error);
 			if(amount==50 && GSave.b50Sent==0 && GSave.cached50Pending == 0) {
 				Debug.Log ("(50% sms) sent 5");
-				string smsText = "Your child, " + GSave.pName + " has successfully learnt 50% of " + GRead.gameName[Xkcd.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes. -Team AlviRo";
+				string smsText = "Your child, " + GSave.pName + " has successfully learnt 50% of " + GRead.gameName[GState.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes. -Team AlviRo";
 				GSave.smsText50 = smsText;
-				PlayerPrefs.SetInt("cached50Pending"+Xkcd.chapterNum, 1);
-				PlayerPrefs.SetString("smsText50"+Xkcd.chapterNum, smsText);
+				PlayerPrefs.SetInt("cached50Pending"+GState.chapterNum, 1);
+				PlayerPrefs.SetString("smsText50"+GState.chapterNum, smsText);
 				PlayerPrefs.Save();
 			}
 			if(amount==100 && GSave.b100Sent==0 && GSave.cached100Pending == 0) {
-				string smsText = "Congratulations! Your child, " + GSave.pName + " has successfully completed learning " + GRead.gameName[Xkcd.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes. -Team AlviRo";
+				string smsText = "Congratulations! Your child, " + GSave.pName + " has successfully completed learning " + GRead.gameName[GState.chapterNum - 1] + " through games in a span of " + timeTaken + "!. Check your child performance in the app & use our revision feature to rectify mistakes. -Team AlviRo";
 				GSave.smsText100 = smsText;
-				PlayerPrefs.SetInt("cached100Pending"+Xkcd.chapterNum, 1);
-				PlayerPrefs.SetString("smsText100"+Xkcd.chapterNum, smsText);
+				PlayerPrefs.SetInt("cached100Pending"+GState.chapterNum, 1);
+				PlayerPrefs.SetString("smsText100"+GState.chapterNum, smsText);
 				PlayerPrefs.Save();
 			}
 		}
@@ -1497,8 +1497,8 @@ public class A4_GameController : MonoBehaviour {
         form.AddField("action", "attempt_skill");
         form.AddField("userID", GooglePlayGames.PlayGamesPlatform.Instance.GetUserId());
 
-        int skillNumServer = Xkcd.levelNum - 1;
-        skillNumServer = skillNumServer + GRead.chapterSkillStartValue[Xkcd.chapterNum - 1];
+        int skillNumServer = GState.levelNum - 1;
+        skillNumServer = skillNumServer + GRead.chapterSkillStartValue[GState.chapterNum - 1];
         form.AddField("skillID", skillNumServer);
         WWW updateRequest = new WWW(GRead.regURL, form);
         StartCoroutine(WaitForRequest2(updateRequest, tag));
@@ -1512,9 +1512,9 @@ public class A4_GameController : MonoBehaviour {
         form.AddField("action", "finish_skill_attempt");
         form.AddField("skillAttemptID", skillAttemptID);
         form.AddField("success", bWonGame ? 1 : 0);
-        form.AddField("learningCurrency", (Xkcd.heartsLeftScore + Xkcd.levelScore));
+        form.AddField("learningCurrency", (GState.heartsLeftScore + GState.levelScore));
         form.AddField("remark", remark);
-        form.AddField("stars", Xkcd.heartsLeft);
+        form.AddField("stars", GState.heartsLeft);
         WWW updateRequest = new WWW(GRead.regURL, form);
         StartCoroutine(WaitForRequest2(updateRequest, tag));
     }
@@ -1583,13 +1583,13 @@ public class A4_GameController : MonoBehaviour {
 
         AttemptData saveAttempt = new AttemptData();
         saveAttempt.success = bWonGame;
-        saveAttempt.currency = (Xkcd.heartsLeftScore + Xkcd.levelScore);
+        saveAttempt.currency = (GState.heartsLeftScore + GState.levelScore);
         saveAttempt.timeStamp = System.DateTime.Now.ToString();
-        saveAttempt.questions = Xkcd.levelQuestionData;
-        int skillNumServer = Xkcd.levelNum - 1;
-        skillNumServer = skillNumServer + GRead.chapterSkillStartValue[Xkcd.chapterNum - 1];
+        saveAttempt.questions = GState.levelQuestionData;
+        int skillNumServer = GState.levelNum - 1;
+        skillNumServer = skillNumServer + GRead.chapterSkillStartValue[GState.chapterNum - 1];
         saveAttempt.skillID = skillNumServer;
-        saveAttempt.stars = Xkcd.heartsLeft;
+        saveAttempt.stars = GState.heartsLeft;
         saveAttempt.remark = remark;
 
         string data = JsonMapper.ToJson(saveAttempt);

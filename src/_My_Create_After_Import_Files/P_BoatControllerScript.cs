@@ -29,7 +29,7 @@ public class P_BoatControllerScript : MonoBehaviour
 	}
 
 	public void stopBooster(){
-		Xkcd.isBooster = false;
+		GState.isBooster = false;
 		if(velocity > 0)
 			velocity = speed;
 	}

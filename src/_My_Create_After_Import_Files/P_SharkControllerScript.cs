@@ -60,14 +60,14 @@ public class P_SharkControllerScript : MonoBehaviour
 		isSharkFrozen = true;
 		frozenLeft = freezeTime;
 		iceBlock.SetActive(true);
-		if(Xkcd.timeState == Xkcd.eTimer.STARTTIME)
-			Xkcd.timeState = Xkcd.eTimer.FREEZETIME;
+		if(GState.timeState == GState.eTimer.STARTTIME)
+			GState.timeState = GState.eTimer.FREEZETIME;
 	}
 
 	public void unFreezeShark(){
 		justUnfreeze();
-		if(Xkcd.timeState == Xkcd.eTimer.FREEZETIME)
-			Xkcd.timeState = Xkcd.eTimer.STARTTIME;
+		if(GState.timeState == GState.eTimer.FREEZETIME)
+			GState.timeState = GState.eTimer.STARTTIME;
 	}
 
 	public void justUnfreeze(){
@@ -76,12 +76,12 @@ public class P_SharkControllerScript : MonoBehaviour
 	}
 
 	public void netShark(){
-		Xkcd.isNet = true;
+		GState.isNet = true;
 		net.SetActive(true);
 	}
 
 	public void unNetShark(){
-		Xkcd.isNet = false;
+		GState.isNet = false;
 		net.SetActive(false);
 	}
 }

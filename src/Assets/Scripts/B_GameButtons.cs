@@ -15,14 +15,14 @@ public class B_GameButtons : MonoBehaviour , ITouchable3D {
 
 		normal 	= new Vector3(transform.localScale.x, transform.localScale.y, 1);
 		shrunk 	= new Vector3(transform.localScale.x * 0.9f, transform.localScale.y * 0.9f, 1);
-		Xkcd.isReplayPressed = false;
+		GState.isReplayPressed = false;
 	}
 
 	void Update () {
 
 		if(Input.GetKeyDown(KeyCode.Escape) && 
 		   buttonName == "pause" && 
-		   Xkcd.LevelState == Xkcd.eLevelState.GAMESCREEN )
+		   GState.LevelState == GState.eLevelState.GAMESCREEN )
 		{
 			buttonActivated();
 		}
@@ -32,7 +32,7 @@ public class B_GameButtons : MonoBehaviour , ITouchable3D {
 	
 	public void OnTouchBegan() 
     {
-		if(Xkcd.gameSound && buttonName != "slideAudio")
+		if(GState.gameSound && buttonName != "slideAudio")
 		{
 			GetComponent<AudioSource>().PlayOneShot(buttonPressedSnd);
 		}
@@ -79,11 +79,11 @@ public class B_GameButtons : MonoBehaviour , ITouchable3D {
 	{
 		if(buttonName == "slideAudio")
 		{
-			if(Xkcd.slideSound)
+			if(GState.slideSound)
 			{
 				GetComponent<SpriteRenderer>().sprite = off;
 			}
-			else if(!Xkcd.slideSound)
+			else if(!GState.slideSound)
 			{
 				GetComponent<SpriteRenderer>().sprite = on;
 			}
@@ -94,97 +94,97 @@ public class B_GameButtons : MonoBehaviour , ITouchable3D {
 	{
 		if(buttonName == "notes")
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Notes");
+			GState.sendAnalytic("Buttons", "s4_Game", "Notes");
 			gameController.notesPressed();	
 		}
 		if(buttonName == "replay")
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Replay");
+			GState.sendAnalytic("Buttons", "s4_Game", "Replay");
 
-			if(Xkcd.LevelState == Xkcd.eLevelState.LOSTSCREEN)
+			if(GState.LevelState == GState.eLevelState.LOSTSCREEN)
 			{
 				gameController.lostReplayPressed();
 			}
 			else
 			{
-				Xkcd.isReplayPressed = true;
+				GState.isReplayPressed = true;
 			}
 		}
 		if(buttonName == "video")
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Video");
+			GState.sendAnalytic("Buttons", "s4_Game", "Video");
 
-			Application.OpenURL(GRead.videoLinks[Xkcd.chapterNum - 1, Xkcd.levelNum - 1 ]);
+			Application.OpenURL(GRead.videoLinks[GState.chapterNum - 1, GState.levelNum - 1 ]);
 		}
 
-		if(buttonName == "pause" && Xkcd.LevelState == Xkcd.eLevelState.GAMESCREEN)
+		if(buttonName == "pause" && GState.LevelState == GState.eLevelState.GAMESCREEN)
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Pause");
+			GState.sendAnalytic("Buttons", "s4_Game", "Pause");
 			gameController.openQuitPopup();
 		}
 		
 		if(buttonName == "keepPlaying")
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Dialog keep playing");
+			GState.sendAnalytic("Buttons", "s4_Game", "Dialog keep playing");
 			gameController.closeQuitPopup();
 		}
 		
 		if(buttonName == "quit")
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Dialog Quit");
+			GState.sendAnalytic("Buttons", "s4_Game", "Dialog Quit");
 			gameController.quitPressed();
 		}
 		
 		if(buttonName == "continue")
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Win Continue");
+			GState.sendAnalytic("Buttons", "s4_Game", "Win Continue");
 			gameController.continuePressed();
 		}
 		if(buttonName == "next")
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "To menu");
+			GState.sendAnalytic("Buttons", "s4_Game", "To menu");
 			gameController.performanceNextPressed();
 		}
 		if(buttonName == "learn")
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Loose Learn");
+			GState.sendAnalytic("Buttons", "s4_Game", "Loose Learn");
 			gameController.lostLearnPressed();
 		}
 		if(buttonName == "backButton")
 		{
-			Xkcd.sendAnalytic( "Buttons","s4_Game", "Back");
+			GState.sendAnalytic( "Buttons","s4_Game", "Back");
 			gameController.backButtonPressed();
 		}
 		if(buttonName == "notes1")
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "MistakeNotes1");
+			GState.sendAnalytic("Buttons", "s4_Game", "MistakeNotes1");
 			gameController.gameOverNotesPressed(1);
 		}
 		if(buttonName == "notes2")
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "MistakeNotes2");
+			GState.sendAnalytic("Buttons", "s4_Game", "MistakeNotes2");
 			gameController.gameOverNotesPressed(2);
 		}
 		if(buttonName == "notes3")
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "MistakeNotes3");
+			GState.sendAnalytic("Buttons", "s4_Game", "MistakeNotes3");
 			gameController.gameOverNotesPressed(3);
 		}
 
 		if(buttonName == "slideAudio")
 		{
-			if(Xkcd.slideSound)
+			if(GState.slideSound)
 			{
-				Xkcd.sendAnalytic("Buttons", "s4_Game", "Mute slides audio");
-				Xkcd.slideSound = false;
+				GState.sendAnalytic("Buttons", "s4_Game", "Mute slides audio");
+				GState.slideSound = false;
 				GSave.setSlideAudio(0);
 				GetComponent<SpriteRenderer>().sprite = on;
 				Debug.Log("one");
 			}
-			else if(!Xkcd.slideSound)
+			else if(!GState.slideSound)
 			{
-				Xkcd.sendAnalytic("Buttons", "s4_Game", "Enable slide audio");
-				Xkcd.slideSound = true;
+				GState.sendAnalytic("Buttons", "s4_Game", "Enable slide audio");
+				GState.slideSound = true;
 				GSave.setSlideAudio(1);
 				GetComponent<SpriteRenderer>().sprite = off;
 				Debug.Log("two");
@@ -202,50 +202,50 @@ public class B_GameButtons : MonoBehaviour , ITouchable3D {
 			gameController.hintOkPressed();
 		}
 
-		if(buttonName == "powerup1" && Xkcd.isPowerupClickable)
+		if(buttonName == "powerup1" && GState.isPowerupClickable)
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Powerup1");
+			GState.sendAnalytic("Buttons", "s4_Game", "Powerup1");
 			gameController.powerupPressed(1);
 		}
-		if(buttonName == "powerup2" && Xkcd.isPowerupClickable)
+		if(buttonName == "powerup2" && GState.isPowerupClickable)
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Powerup2");
+			GState.sendAnalytic("Buttons", "s4_Game", "Powerup2");
 			gameController.powerupPressed(2);
 		}
-		if(buttonName == "powerup3" && Xkcd.isPowerupClickable)
+		if(buttonName == "powerup3" && GState.isPowerupClickable)
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Powerup3");
+			GState.sendAnalytic("Buttons", "s4_Game", "Powerup3");
 			gameController.powerupPressed(3);
 		}
-		if(buttonName == "powerup4" && Xkcd.isPowerupClickable)
+		if(buttonName == "powerup4" && GState.isPowerupClickable)
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Powerup4");
+			GState.sendAnalytic("Buttons", "s4_Game", "Powerup4");
 			gameController.powerupPressed(4);
 		}
 
-		if(buttonName == "powerup5" && Xkcd.isPowerupClickable)
+		if(buttonName == "powerup5" && GState.isPowerupClickable)
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Powerup5");
+			GState.sendAnalytic("Buttons", "s4_Game", "Powerup5");
 			gameController.powerupPressed(5);
 		}
-		if(buttonName == "powerup6" && Xkcd.isPowerupClickable)
+		if(buttonName == "powerup6" && GState.isPowerupClickable)
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Powerup6");
+			GState.sendAnalytic("Buttons", "s4_Game", "Powerup6");
 			gameController.powerupPressed(6);
 		}
-		if(buttonName == "powerup7" && Xkcd.isPowerupClickable)
+		if(buttonName == "powerup7" && GState.isPowerupClickable)
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Powerup7");
+			GState.sendAnalytic("Buttons", "s4_Game", "Powerup7");
 			gameController.powerupPressed(7);
 		}
-		if(buttonName == "powerup8" && Xkcd.isPowerupClickable)
+		if(buttonName == "powerup8" && GState.isPowerupClickable)
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Powerup8");
+			GState.sendAnalytic("Buttons", "s4_Game", "Powerup8");
 			gameController.powerupPressed(8);
 		}
 		if(buttonName == "leaderboard" )
 		{
-			Xkcd.sendAnalytic("Buttons", "s4_Game", "Leaderboard");
+			GState.sendAnalytic("Buttons", "s4_Game", "Leaderboard");
 			gameController.leaderboardPressed();
 		}
 		

@@ -15,13 +15,13 @@ public class B_GameButtonsSurvive : MonoBehaviour , ITouchable3D {
 
 		normal 	= new Vector3(transform.localScale.x, transform.localScale.y, 1);
 		shrunk 	= new Vector3(transform.localScale.x * 0.9f, transform.localScale.y * 0.9f, 1);
-		Xkcd.isReplayPressed = false;
+		GState.isReplayPressed = false;
 	}
 	
 	
 	public void OnTouchBegan() 
     {
-		if(Xkcd.gameSound  && buttonName != "slideAudio")
+		if(GState.gameSound  && buttonName != "slideAudio")
 		{
 			GetComponent<AudioSource>().PlayOneShot(buttonPressedSnd);
 		}
@@ -72,23 +72,23 @@ public class B_GameButtonsSurvive : MonoBehaviour , ITouchable3D {
 		}
 		if(buttonName == "replay")
 		{
-			if(Xkcd.LevelState == Xkcd.eLevelState.LOSTSCREEN)
+			if(GState.LevelState == GState.eLevelState.LOSTSCREEN)
 			{
 				gameController.lostReplayPressed();
 			}
 			else
 			{
-				Xkcd.isReplayPressed = true;
+				GState.isReplayPressed = true;
 			}
 		}
 		if(buttonName == "video")
 		{
 			Application.OpenURL(
-				GRead.videoLinks[Xkcd.chapterNum - 1,(Xkcd.levelNum - 1) / 4 ]
+				GRead.videoLinks[GState.chapterNum - 1,(GState.levelNum - 1) / 4 ]
 				);
 		}
 		
-		if(buttonName == "pause" && Xkcd.LevelState == Xkcd.eLevelState.GAMESCREEN)
+		if(buttonName == "pause" && GState.LevelState == GState.eLevelState.GAMESCREEN)
 		{			
 			gameController.openQuitPopup();
 
@@ -147,18 +147,18 @@ public class B_GameButtonsSurvive : MonoBehaviour , ITouchable3D {
 		
 		if(buttonName == "slideAudio")
 		{
-			if(Xkcd.slideSound)
+			if(GState.slideSound)
 			{
 
-				Xkcd.slideSound = false;
+				GState.slideSound = false;
 
 				GSave.setSlideAudio(0);
 
 			}
-			else if(!Xkcd.slideSound)
+			else if(!GState.slideSound)
 			{
 
-				Xkcd.slideSound = true;
+				GState.slideSound = true;
 
 				GSave.setSlideAudio(1);
 

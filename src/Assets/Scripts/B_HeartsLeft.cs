@@ -9,19 +9,19 @@ public class B_HeartsLeft : MonoBehaviour {
 
 	void Update () {
 	
-		if(Xkcd.heartsLeft == 3)
+		if(GState.heartsLeft == 3)
 		{
 
 		}
-		else if(Xkcd.heartsLeft == 2)
+		else if(GState.heartsLeft == 2)
 		{
 			heart1.GetComponent<SpriteRenderer>().sprite = lostHeart;
 		}
-		else if(Xkcd.heartsLeft == 1)
+		else if(GState.heartsLeft == 1)
 		{
 			heart2.GetComponent<SpriteRenderer>().sprite = lostHeart;
 		}
-		else if(Xkcd.heartsLeft == 0)
+		else if(GState.heartsLeft == 0)
 		{
 			heart3.GetComponent<SpriteRenderer>().sprite = lostHeart;
 		}

@@ -18,7 +18,7 @@ public class B_LampIcon : MonoBehaviour,ITouchable3D {
 		currentPos = transform.position;
 		hidePos = new Vector3(0, -100, 0);
 		scaleUp();
-		GetComponent<SpriteRenderer>().sprite = lamps[Xkcd.getGameInt(Xkcd.getGameLevel(Xkcd.chapterNum))];
+		GetComponent<SpriteRenderer>().sprite = lamps[GState.getGameInt(GState.getGameLevel(GState.chapterNum))];
 	}
 
 
@@ -36,7 +36,7 @@ public class B_LampIcon : MonoBehaviour,ITouchable3D {
 
 	void Update()
 	{
-		if(Xkcd.LevelState == Xkcd.eLevelState.MENUSCREEN)
+		if(GState.LevelState == GState.eLevelState.MENUSCREEN)
 		{
 			transform.position = currentPos;
 		}
@@ -91,7 +91,7 @@ public class B_LampIcon : MonoBehaviour,ITouchable3D {
 
 	public void triggerHere()
 	{
-		Xkcd.sendAnalytic("Buttons", "s3_MenuScene", "Lamp");
+		GState.sendAnalytic("Buttons", "s3_MenuScene", "Lamp");
 		menuController.lampIconPressed();
 	}
 

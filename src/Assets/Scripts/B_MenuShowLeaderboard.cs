@@ -76,8 +76,8 @@ public class B_MenuShowLeaderboard : MonoBehaviour,ITouchable3D {
 	{
 		if(gameObject.name == "leaderboard" )
 		{
-			Xkcd.sendAnalytic("Buttons", "s3_MenuScene", "Leaderboard");
-			GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI( GRead.learningLeaderBoard[Xkcd.chapterNum -1]);
+			GState.sendAnalytic("Buttons", "s3_MenuScene", "Leaderboard");
+			GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI( GRead.learningLeaderBoard[GState.chapterNum -1]);
 			print("show leaderboard ");
 		}
 
@@ -93,7 +93,7 @@ public class B_MenuShowLeaderboard : MonoBehaviour,ITouchable3D {
 		if(rankRequest.error == null)
 		{
 			
-			Xkcd.sendAnalytic("Buttons", "s3_MenuScene", "Leaderboard");
+			GState.sendAnalytic("Buttons", "s3_MenuScene", "Leaderboard");
 			Debug.Log("response: " + rankRequest.text);
 			var jsonData = SimpleJSON.JSONNode.Parse(rankRequest.text);
 			
@@ -122,8 +122,8 @@ public class B_MenuShowLeaderboard : MonoBehaviour,ITouchable3D {
 				{
 					GSave.globalRank = 	singleRow.globalRank;
 					GSave.classRank =	singleRow.classRank;
-					PlayerPrefs.SetInt("globalRank" + Xkcd.chapterNum, GSave.globalRank);
-					PlayerPrefs.SetInt("classRank" + Xkcd.chapterNum, GSave.classRank);
+					PlayerPrefs.SetInt("globalRank" + GState.chapterNum, GSave.globalRank);
+					PlayerPrefs.SetInt("classRank" + GState.chapterNum, GSave.classRank);
 					PlayerPrefs.Save();
 
 					globalRankText.text = jsonData["data"][i]["myglobalrank"];
@@ -151,9 +151,9 @@ public class B_MenuShowLeaderboard : MonoBehaviour,ITouchable3D {
 				}
 			}
 			
-			rankRupeeText.text = PlayerPrefs.GetInt("treasureScholarship" + Xkcd.chapterNum).ToString();
-			rankCoinText.text = PlayerPrefs.GetInt("treasureCoins" + Xkcd.chapterNum).ToString();
-			Xkcd.LevelState = Xkcd.eLevelState.RANKSCREEN;
+			rankRupeeText.text = PlayerPrefs.GetInt("treasureScholarship" + GState.chapterNum).ToString();
+			rankCoinText.text = PlayerPrefs.GetInt("treasureCoins" + GState.chapterNum).ToString();
+			GState.LevelState = GState.eLevelState.RANKSCREEN;
 			menuController.leaderboardActivated();
 		}
 		else

@@ -18,10 +18,10 @@ public class B_MusicScript : MonoBehaviour {
 
 	void Update () {
 
-		if(Xkcd.gameMusic)
+		if(GState.gameMusic)
 		{
 			GetComponent<AudioSource>().volume = 0.7f;
-			if(Xkcd.LevelState == Xkcd.eLevelState.NOTESSCREEN)
+			if(GState.LevelState == GState.eLevelState.NOTESSCREEN)
 			{
 				GetComponent<AudioSource>().volume = 0.2f;
 			}

@@ -24,12 +24,12 @@ public class B_QuestionBoxMove : MonoBehaviour {
 		posState 	= eState.CENTER;
 		moveToPos	= posCenter;
 		move		= false;
-		Xkcd.qBoxState = Xkcd.eQuestionBoxState.IDLE;
+		GState.qBoxState = GState.eQuestionBoxState.IDLE;
 
 	}
 	void Update () 
 	{
-		if(Xkcd.qBoxState == Xkcd.eQuestionBoxState.CHANGE && move == false && posState == eState.CENTER)
+		if(GState.qBoxState == GState.eQuestionBoxState.CHANGE && move == false && posState == eState.CENTER)
 		{
 			posState     = eState.RIGHT;
 			moveToPos    = posRight;
@@ -48,7 +48,7 @@ public class B_QuestionBoxMove : MonoBehaviour {
 			moveToPos = posCenter;
 			move = false;
 			posState = eState.CENTER;
-			Xkcd.qBoxState = Xkcd.eQuestionBoxState.IDLE;
+			GState.qBoxState = GState.eQuestionBoxState.IDLE;
 		}
 		transform.position = Vector3.Lerp(transform.position, moveToPos, speedOfBox * Time.deltaTime);		
 	}

@@ -11,9 +11,9 @@ public class B_QuestionImageOnlyScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		int level = Xkcd.levelNum;
-		int qnum = Xkcd.currentQuestionNum;
-		int row = Xkcd.rowNum;
+		int level = GState.levelNum;
+		int qnum = GState.currentQuestionNum;
+		int row = GState.rowNum;
 
 		//-1 means that it is a mentor and we should not show any image
 		if(row == -1)

@@ -11,8 +11,8 @@ public class B_QuestionImageScript : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		int level = Xkcd.levelNum;
-		int qnum = Xkcd.currentQuestionNum;
+		int level = GState.levelNum;
+		int qnum = GState.currentQuestionNum;
 	
 		QImageTuple qImg = new QImageTuple(level, qnum);
 		if(GSave.qImageDict.ContainsKey(qImg))

@@ -22,45 +22,45 @@ public class B_QuestionNumberCircles : MonoBehaviour {
 	void Update () {
 
 
-		if(Xkcd.fourInARow == 0 && Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.CORRECT)
+		if(GState.fourInARow == 0 && GState.answeredCorrectOrWrong == GState.eCorrectWrong.CORRECT)
 		{
 			GetComponent<SpriteRenderer>().sprite = won1;
 		}	
-		else if(Xkcd.fourInARow == 0 && Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.WRONG)
+		else if(GState.fourInARow == 0 && GState.answeredCorrectOrWrong == GState.eCorrectWrong.WRONG)
 		{
 			GetComponent<SpriteRenderer>().sprite = lost1;
 		}
-		else if(Xkcd.fourInARow == 1 && Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.CORRECT)
+		else if(GState.fourInARow == 1 && GState.answeredCorrectOrWrong == GState.eCorrectWrong.CORRECT)
 		{
 			GetComponent<SpriteRenderer>().sprite = won2;
 		}	
-		else if(Xkcd.fourInARow == 1 && Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.WRONG)
+		else if(GState.fourInARow == 1 && GState.answeredCorrectOrWrong == GState.eCorrectWrong.WRONG)
 		{
 			GetComponent<SpriteRenderer>().sprite = lost2;
 		}
-		else if(Xkcd.fourInARow == 2 && Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.CORRECT)
+		else if(GState.fourInARow == 2 && GState.answeredCorrectOrWrong == GState.eCorrectWrong.CORRECT)
 		{
 			GetComponent<SpriteRenderer>().sprite = won3;
 		}
-		else if(Xkcd.fourInARow == 2 && Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.WRONG)
+		else if(GState.fourInARow == 2 && GState.answeredCorrectOrWrong == GState.eCorrectWrong.WRONG)
 		{
 			GetComponent<SpriteRenderer>().sprite = lost3;
 		}
-		else if(Xkcd.fourInARow == 3 && Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.CORRECT)
+		else if(GState.fourInARow == 3 && GState.answeredCorrectOrWrong == GState.eCorrectWrong.CORRECT)
 		{
 			GetComponent<SpriteRenderer>().sprite = won4;
 		}
-		else if(Xkcd.fourInARow == 3 && Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.WRONG)
+		else if(GState.fourInARow == 3 && GState.answeredCorrectOrWrong == GState.eCorrectWrong.WRONG)
 		{
 			GetComponent<SpriteRenderer>().sprite = lost4;
 		}
-		if(Xkcd.isReplayPressed)
+		if(GState.isReplayPressed)
 		{
 			resetSprites();
 		}
 
 		if(Input.GetKeyDown(KeyCode.G))
-			Debug.Log(Xkcd.fourInARow);
+			Debug.Log(GState.fourInARow);
 
 	
 	}//Update()

@@ -66,15 +66,15 @@ public class B_StoryBtns : MonoBehaviour, ITouchable3D {
 		switch(gameObject.name)
 		{
 		case "Next":
-			Xkcd.sendAnalytic("Buttons", "s2_5_story","Next");
+			GState.sendAnalytic("Buttons", "s2_5_story","Next");
 			storyController.nextPressed();
 			break;
 		case "Back":
-			Xkcd.sendAnalytic("Buttons", "s2_5_story","Previous");
+			GState.sendAnalytic("Buttons", "s2_5_story","Previous");
 			storyController.backPressed();
 			break;
 		case "Skip":
-			Xkcd.sendAnalytic("Buttons", "s2_5_story","Skip");
+			GState.sendAnalytic("Buttons", "s2_5_story","Skip");
 			storyController.skipPressed();
 			break;
 		}

@@ -70,9 +70,9 @@ public class PerformanceController : MonoBehaviour {
 	void OnEnable()
 	{
 		Debug.Log("perf enabled");
-		for(int j=0; j < GRead.totalNumberOfLevels[Xkcd.chapterNum-1]; j++){
+		for(int j=0; j < GRead.totalNumberOfLevels[GState.chapterNum-1]; j++){
 			perfLevel[j].SetActive(true);
-			sTitleText[j].text = GRead.levelNames[Xkcd.chapterNum-1, j];
+			sTitleText[j].text = GRead.levelNames[GState.chapterNum-1, j];
 			if(GSave.levelTotalScore[j]>=70)
 				sCircle[j].sprite2D = greenCircle;
 			else if(GSave.levelTotalScore[j] >= 40 )
@@ -109,19 +109,19 @@ public class PerformanceController : MonoBehaviour {
 		//--------result page----------
 		int totalLearnedConcepts = 0;
 		
-		for(int i=0; i<GRead.totalNumberOfLevels[Xkcd.chapterNum-1]; i++)
+		for(int i=0; i<GRead.totalNumberOfLevels[GState.chapterNum-1]; i++)
 		{
 			if(GSave.skillState[i] == 2)
 			{
 				totalLearnedConcepts += 1;
 			}
 		}
-		goalCleared.text = string.Empty+totalLearnedConcepts+"/"+GRead.totalNumberOfLevels[Xkcd.chapterNum-1];
+		goalCleared.text = string.Empty+totalLearnedConcepts+"/"+GRead.totalNumberOfLevels[GState.chapterNum-1];
 		
 		int totalScore = 0;
 		int averageScore = 0;
 		
-		for(int i=0; i<GRead.totalNumberOfLevels[Xkcd.chapterNum-1]; i++)
+		for(int i=0; i<GRead.totalNumberOfLevels[GState.chapterNum-1]; i++)
 		{
 			if(GSave.skillState[i] == 2)
 			{
@@ -135,7 +135,7 @@ public class PerformanceController : MonoBehaviour {
 		
 		coinsEarned.text = string.Empty + averageScore + "%";
 		
-		string[] timeSpentPerChapter = Xkcd.ttlStringTimeInApp[Xkcd.chapterNum-1].Split(':');
+		string[] timeSpentPerChapter = GState.ttlStringTimeInApp[GState.chapterNum-1].Split(':');
 		if(timeSpentPerChapter[0].Length == 1)
 			timeSpentPerChapter[0] = "0"+timeSpentPerChapter[0];
 		if(timeSpentPerChapter[1].Length == 1)
@@ -160,13 +160,13 @@ public class PerformanceController : MonoBehaviour {
 	{
 		lastObject = go;
 		if(Application.platform != RuntimePlatform.WindowsEditor)
-			Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "PerfLevel-"+go.name);
+			GState.sendAnalytic ("Buttons", "s3_MenuScene", "PerfLevel-"+go.name);
 		string levelName = go.name;
 		levelName = levelName.Replace("perfTab",string.Empty);
 		int.TryParse(levelName, out tLevelNum);
 		tLevelNum--;
 		
-		titleText.text = GRead.levelNames[Xkcd.chapterNum-1,tLevelNum]; 
+		titleText.text = GRead.levelNames[GState.chapterNum-1,tLevelNum]; 
 		
 		if(GSave.levelTotalScore[tLevelNum]>=70)
 			circle.sprite2D = greenCircle;
@@ -322,7 +322,7 @@ public class PerformanceController : MonoBehaviour {
 		{
 			Debug.Log("notes array: " + GSave.notes[tLevelNum,notesArray[0]-1]);
 			notes1.gameObject.SetActive(true);
-			if(Xkcd.perfNoteNumPressed==0){
+			if(GState.perfNoteNumPressed==0){
 				if(GSave.notes[tLevelNum,notesArray[0]-1]==1 )
 				{
 					miniNoteStatus1.sprite2D = blankNote;
@@ -337,7 +337,7 @@ public class PerformanceController : MonoBehaviour {
 				}
 			}
 			else
-			if(Xkcd.perfNoteNumPressed==1 && Xkcd.revisePressed ){
+			if(GState.perfNoteNumPressed==1 && GState.revisePressed ){
 				flipSprite(miniNoteStatus1);
 			}
 		}
@@ -345,7 +345,7 @@ public class PerformanceController : MonoBehaviour {
 		if(notesArray[1] >0)
 		{
 			notes2.gameObject.SetActive(true);
-			if(Xkcd.perfNoteNumPressed==0){
+			if(GState.perfNoteNumPressed==0){
 				if(GSave.notes[tLevelNum,notesArray[1]-1]==1 )
 				{
 					miniNoteStatus2.sprite2D = blankNote;
@@ -360,7 +360,7 @@ public class PerformanceController : MonoBehaviour {
 				}
 			}
 			else
-			if(Xkcd.perfNoteNumPressed==2 && Xkcd.revisePressed ){
+			if(GState.perfNoteNumPressed==2 && GState.revisePressed ){
 				flipSprite(miniNoteStatus2);
 			}
 		}
@@ -368,7 +368,7 @@ public class PerformanceController : MonoBehaviour {
 		if(notesArray[2] >0)
 		{
 			notes3.gameObject.SetActive(true);
-			if(Xkcd.perfNoteNumPressed==0){
+			if(GState.perfNoteNumPressed==0){
 				if(GSave.notes[tLevelNum,notesArray[2]-1]==1 )
 				{
 					miniNoteStatus3.sprite2D = blankNote;
@@ -383,7 +383,7 @@ public class PerformanceController : MonoBehaviour {
 				}
 			}
 			else
-			if(Xkcd.perfNoteNumPressed==3 && Xkcd.revisePressed ){
+			if(GState.perfNoteNumPressed==3 && GState.revisePressed ){
 				flipSprite(miniNoteStatus3);
 			}
 		}
@@ -403,7 +403,7 @@ public class PerformanceController : MonoBehaviour {
 	}
 	
 	void flipSpriteBack(){
-		if(Xkcd.perfNoteNumPressed==1){
+		if(GState.perfNoteNumPressed==1){
 			if(GSave.notes[tLevelNum,notesArray[0]-1]==1 )
 			{
 				miniNoteStatus1.sprite2D = blankNote;
@@ -420,7 +420,7 @@ public class PerformanceController : MonoBehaviour {
 			iTween.ScaleTo(miniNoteStatus1.gameObject, iTween.Hash("scale",new Vector3(1f,1f,1f), "time",0.5f, "easetype", iTween.EaseType.easeInCubic));
 		}
 		else
-		if(Xkcd.perfNoteNumPressed==2){
+		if(GState.perfNoteNumPressed==2){
 			if(GSave.notes[tLevelNum,notesArray[1]-1]==1 )
 			{
 				miniNoteStatus2.sprite2D = blankNote;
@@ -437,7 +437,7 @@ public class PerformanceController : MonoBehaviour {
 			iTween.ScaleTo(miniNoteStatus2.gameObject, iTween.Hash("scale",new Vector3(1f,1f,1f), "time",0.5f, "easetype", iTween.EaseType.easeInCubic));
 		}
 		else
-		if(Xkcd.perfNoteNumPressed==3){
+		if(GState.perfNoteNumPressed==3){
 			if(GSave.notes[tLevelNum,notesArray[2]-1]==1 )
 			{
 				miniNoteStatus3.sprite2D = blankNote;
@@ -456,33 +456,33 @@ public class PerformanceController : MonoBehaviour {
 	}
 	//---------------------notes button callbacks--------------------
 	public void notes1Pressed(){
-		Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "MistakeNotes1");
+		GState.sendAnalytic ("Buttons", "s3_MenuScene", "MistakeNotes1");
 		header.gameObject.SetActive(false);
 		int levelToShow = tLevelNum+1;
-		Xkcd.noteValue = string.Empty + levelToShow + "." + notesArray[0];
+		GState.noteValue = string.Empty + levelToShow + "." + notesArray[0];
 		menuController.onNotes(levelToShow);
-		Xkcd.perfNoteNumPressed = 1;
-		Xkcd.notesStatusCircle = miniNoteStatus1.sprite2D;
+		GState.perfNoteNumPressed = 1;
+		GState.notesStatusCircle = miniNoteStatus1.sprite2D;
 	}
 	
 	public void notes2Pressed(){
-		Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "MistakeNotes2");
+		GState.sendAnalytic ("Buttons", "s3_MenuScene", "MistakeNotes2");
 		header.gameObject.SetActive(false);
 		int levelToShow = tLevelNum+1;
-		Xkcd.noteValue = string.Empty + levelToShow + "." + notesArray[1];
+		GState.noteValue = string.Empty + levelToShow + "." + notesArray[1];
 		menuController.onNotes(levelToShow);
-		Xkcd.perfNoteNumPressed = 2;
-		Xkcd.notesStatusCircle = miniNoteStatus2.sprite2D;
+		GState.perfNoteNumPressed = 2;
+		GState.notesStatusCircle = miniNoteStatus2.sprite2D;
 	}
 	
 	public void notes3Pressed(){
-		Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "MistakeNotes3");
+		GState.sendAnalytic ("Buttons", "s3_MenuScene", "MistakeNotes3");
 		header.gameObject.SetActive(false);
 		int levelToShow = tLevelNum+1;
-		Xkcd.noteValue = string.Empty + levelToShow + "." + notesArray[2];
+		GState.noteValue = string.Empty + levelToShow + "." + notesArray[2];
 		menuController.onNotes(levelToShow);
-		Xkcd.perfNoteNumPressed = 3;
-		Xkcd.notesStatusCircle = miniNoteStatus3.sprite2D;
+		GState.perfNoteNumPressed = 3;
+		GState.notesStatusCircle = miniNoteStatus3.sprite2D;
 	}
 	//----------------------------------------------------------------
 	public void reset()
@@ -499,9 +499,9 @@ public class PerformanceController : MonoBehaviour {
 	public void disablePerfScreen(GameObject go)
 	{
 		Debug.Log("disable perf screen");
-		Xkcd.perfNoteNumPressed = 0;
-		Xkcd.revisePressed = false;
-		Xkcd.notesStatusCircle = null;
+		GState.perfNoteNumPressed = 0;
+		GState.revisePressed = false;
+		GState.notesStatusCircle = null;
 		notes1.gameObject.SetActive(false);
 		notes2.gameObject.SetActive(false);
 		notes3.gameObject.SetActive(false);

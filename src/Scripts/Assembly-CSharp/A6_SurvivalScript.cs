@@ -81,29 +81,29 @@ public class A6_SurvivalScript : MonoBehaviour {
 	{
 		currentQIndex = 0;
 
-		Xkcd.levelNum = 1;
-		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
-		Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE; 
-		Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.TOUCHABLE;
-		Xkcd.mistakes = 0;
-		Xkcd.heartsLeft = 3;
-		Xkcd.heartsLeftScore = 0;
-		Xkcd.levelScore = 0;
-		Xkcd.levelTotalScore = 0;
-		Xkcd.levelTPQ = 0;
-		Xkcd.levelHighScore = PlayerPrefs.GetInt ("levelHighscore"+Xkcd.levelNum);		
-		Xkcd.currentQuestionNum = 1;
-		Xkcd.scoreMultiplier = 1;
+		GState.levelNum = 1;
+		GState.LevelState = GState.eLevelState.GAMESCREEN;
+		GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE; 
+		GState.tfTouchState = GState.eTouchTrueFalse.TOUCHABLE;
+		GState.mistakes = 0;
+		GState.heartsLeft = 3;
+		GState.heartsLeftScore = 0;
+		GState.levelScore = 0;
+		GState.levelTotalScore = 0;
+		GState.levelTPQ = 0;
+		GState.levelHighScore = PlayerPrefs.GetInt ("levelHighscore"+GState.levelNum);		
+		GState.currentQuestionNum = 1;
+		GState.scoreMultiplier = 1;
 
 		GenerateQuestions();
 		ShowQuestion();
 
 		
-		Xkcd.timeState = Xkcd.eTimer.STARTTIME;
-		Xkcd.resetLevelState = false;		
-		Xkcd.questionCount = 0;	
-		Xkcd.fourInARow = 0;
-		Xkcd.isPowerupClickable = true;
+		GState.timeState = GState.eTimer.STARTTIME;
+		GState.resetLevelState = false;		
+		GState.questionCount = 0;	
+		GState.fourInARow = 0;
+		GState.isPowerupClickable = true;
 
 		tpqSpeed = 0;
 		tpqAttempt = 0;
@@ -123,26 +123,26 @@ public class A6_SurvivalScript : MonoBehaviour {
 
 	void Update ()
 	{
-		if (Xkcd.resetLevelState) {
-			Xkcd.resetLevelState = false;
+		if (GState.resetLevelState) {
+			GState.resetLevelState = false;
 		}
 		
-		if (Xkcd.isReplayPressed) {
-			if (Xkcd.LevelState != Xkcd.eLevelState.LOSTSCREEN) {
-				Xkcd.isReplayPressed = false;
+		if (GState.isReplayPressed) {
+			if (GState.LevelState != GState.eLevelState.LOSTSCREEN) {
+				GState.isReplayPressed = false;
 				resetButtonPressed();
 			}
 		}
 		
 		//----no time left
-		if (Xkcd.timeState == Xkcd.eTimer.TIMEUP) {
-			if(Xkcd.tfTouchState == Xkcd.eTouchTrueFalse.TOUCHABLE){
-				Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.NOTTOUCHABLE;
+		if (GState.timeState == GState.eTimer.TIMEUP) {
+			if(GState.tfTouchState == GState.eTouchTrueFalse.TOUCHABLE){
+				GState.tfTouchState = GState.eTouchTrueFalse.NOTTOUCHABLE;
 				
 				if (GAME_MODE == "Survival") {
 					answeredWrong();
 				} else {
-					if (Xkcd.gameSound) 
+					if (GState.gameSound) 
 						GetComponent<AudioSource>().PlayOneShot(gameWonSnd, 1);
 					openGameWonPopup();
 				}
@@ -178,7 +178,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 		int qNum;
 		int seed;
 		
-		int chapterStart = GRead.totalNumberOfLevels[Xkcd.chapterNum - 1];
+		int chapterStart = GRead.totalNumberOfLevels[GState.chapterNum - 1];
 		int levelStart = chapterStart * 4 ;
 		int end = levelStart * 4;
 		
@@ -201,15 +201,15 @@ public class A6_SurvivalScript : MonoBehaviour {
 
 	void CheckAnswer ()
 	{
-		if (Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.CORRECT) {
-			Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-			Xkcd.questionCount++;
+		if (GState.answeredCorrectOrWrong == GState.eCorrectWrong.CORRECT) {
+			GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+			GState.questionCount++;
 			answeredRight ();
 		}
 		
-		if (Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.WRONG) {
-			Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-			Xkcd.questionCount++;
+		if (GState.answeredCorrectOrWrong == GState.eCorrectWrong.WRONG) {
+			GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+			GState.questionCount++;
 			answeredWrong ();			
 		}		
 	}
@@ -228,21 +228,21 @@ public class A6_SurvivalScript : MonoBehaviour {
 
 	void answeredRight ()
 	{
-		if (Xkcd.gameSound) 
+		if (GState.gameSound) 
 			GetComponent<AudioSource>().PlayOneShot (correctAnswerSnd, 1);
 		
 		answerList [currentQIndex] = "V";
-		Xkcd.fourInARow++;
+		GState.fourInARow++;
 		
-		int num = Mathf.RoundToInt (Xkcd.timeLeft * 0.5f) * Xkcd.scoreMultiplier + 10;
-		Xkcd.levelScore += num;
+		int num = Mathf.RoundToInt (GState.timeLeft * 0.5f) * GState.scoreMultiplier + 10;
+		GState.levelScore += num;
 
 		tpqAttempt ++;
-		tpqSpeed += 20 - Xkcd.timeLeft;
+		tpqSpeed += 20 - GState.timeLeft;
 
 		SpawnCoins();
 
-		Xkcd.openScorePopups = true;
+		GState.openScorePopups = true;
 		StartCoroutine (waitForAWhileNUpdateScore(2.2f));
 
 		PlayJumpAnim();
@@ -271,16 +271,16 @@ public class A6_SurvivalScript : MonoBehaviour {
 		bubbleEmitter.SetActive(true);
 
 		currentQIndex++;
-		Xkcd.levelNum = currentQIndex + 1;
+		GState.levelNum = currentQIndex + 1;
 
 		if (currentQIndex == questionList.Count) {
 			openGameWonPopup();
 
-			if (Xkcd.gameSound) 
+			if (GState.gameSound) 
 				GetComponent<AudioSource>().PlayOneShot (gameWonSnd, 1);
 		}
 		else {
-			Xkcd.qBoxState = Xkcd.eQuestionBoxState.CHANGE;
+			GState.qBoxState = GState.eQuestionBoxState.CHANGE;
 			ShowQuestion();
 			ResetVars();
 		}
@@ -315,13 +315,13 @@ public class A6_SurvivalScript : MonoBehaviour {
 	
 	void answeredWrong ()
 	{
-		if (Xkcd.gameSound) 
+		if (GState.gameSound) 
 			GetComponent<AudioSource>().PlayOneShot (wrongAnswerSnd, 1);
 
 		tpqAttempt ++;
-		tpqSpeed += 20 - Xkcd.timeLeft;
+		tpqSpeed += 20 - GState.timeLeft;
 
-		if (Xkcd.mistakes < 3 || GAME_MODE == "Time") {
+		if (GState.mistakes < 3 || GAME_MODE == "Time") {
 			answerList [currentQIndex] = "X";
 
 			Handheld.Vibrate ();
@@ -331,9 +331,9 @@ public class A6_SurvivalScript : MonoBehaviour {
 			bulletGuy.FireBullet();
 		}
 		
-		if (Xkcd.mistakes == 2 && GAME_MODE == "Survival") {
-			Xkcd.LevelState = Xkcd.eLevelState.LOSTSCREEN;
-			Xkcd.timeState = Xkcd.eTimer.FREEZETIME;
+		if (GState.mistakes == 2 && GAME_MODE == "Survival") {
+			GState.LevelState = GState.eLevelState.LOSTSCREEN;
+			GState.timeState = GState.eTimer.FREEZETIME;
 			Debug.Log ("game over you lost");
 		}
 	}
@@ -341,8 +341,8 @@ public class A6_SurvivalScript : MonoBehaviour {
 	IEnumerator waitAfterWrongAnswer (float time)
 	{
 		yield return new WaitForSeconds (time);
-		Xkcd.heartsLeft--;
-		Xkcd.mistakes = 3 - Xkcd.heartsLeft;
+		GState.heartsLeft--;
+		GState.mistakes = 3 - GState.heartsLeft;
 		
 		iTween.MoveTo(solutionBox.gameObject, iTween.Hash("position", new Vector3(solutionBox.transform.position.x, 0, 0.01f), 
 		                                                  "time", 0.5f, "easeType", iTween.EaseType.easeOutExpo));
@@ -351,11 +351,11 @@ public class A6_SurvivalScript : MonoBehaviour {
 	
 	void ShowQuestion ()
 	{
-		currentQuestion = Xkcd.formatTextToBoxSize (questionList [currentQIndex], questionText, 4.7f);
+		currentQuestion = GState.formatTextToBoxSize (questionList [currentQIndex], questionText, 4.7f);
 		currentAnswer = answerList [currentQIndex];
-		currentSolution = Xkcd.formatTextToBoxSize (solutionList [currentQIndex], solutionText, 4.7f);
+		currentSolution = GState.formatTextToBoxSize (solutionList [currentQIndex], solutionText, 4.7f);
 		
-		Xkcd.currentAnswer = currentAnswer;
+		GState.currentAnswer = currentAnswer;
 		
 		Debug.Log("--> " + currentAnswer);
 		
@@ -364,8 +364,8 @@ public class A6_SurvivalScript : MonoBehaviour {
 		
 		int chapterNum = currentQIndex/4;
 		
-		string slideFileName = "slides/" + GRead.bookCode[Xkcd.chapterNum - 1] + "." + (chapterNum+1).ToString() + "." + (currentSeed+1).ToString();
-		string audioFileName = "learnSnds/" + GRead.bookCode[Xkcd.chapterNum - 1] + "." + (chapterNum+1).ToString() + "." + (currentSeed+1).ToString();
+		string slideFileName = "slides/" + GRead.bookCode[GState.chapterNum - 1] + "." + (chapterNum+1).ToString() + "." + (currentSeed+1).ToString();
+		string audioFileName = "learnSnds/" + GRead.bookCode[GState.chapterNum - 1] + "." + (chapterNum+1).ToString() + "." + (currentSeed+1).ToString();
 		
 		slideSprite = Resources.Load(slideFileName, typeof(Sprite)) as Sprite;
 		slideAudio = Resources.Load(audioFileName, typeof(AudioClip)) as AudioClip;
@@ -376,28 +376,28 @@ public class A6_SurvivalScript : MonoBehaviour {
 
 	void ResetVars ()
 	{		
-		Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.TOUCHABLE;
-		Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE; 
+		GState.tfTouchState = GState.eTouchTrueFalse.TOUCHABLE;
+		GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE; 
 		if (GAME_MODE == "Survival")
-			Xkcd.timeState = Xkcd.eTimer.RESETTIME;
+			GState.timeState = GState.eTimer.RESETTIME;
 
-		Xkcd.resetLevelState = true;
+		GState.resetLevelState = true;
 		
 		trueButton.resetToOrange ();
 		falseButton.resetToOrange ();
 
-		Xkcd.scoreMultiplier = 1;
-		Xkcd.isPowerupClickable = true;
+		GState.scoreMultiplier = 1;
+		GState.isPowerupClickable = true;
 
 	}
 
 	void openGameWonPopup ()
 	{
 		answerQuestionTime.SetActive (false);
-		Xkcd.timeState = Xkcd.eTimer.FREEZETIME;
-		Xkcd.LevelState = Xkcd.eLevelState.WINSCREEN;
+		GState.timeState = GState.eTimer.FREEZETIME;
+		GState.LevelState = GState.eLevelState.WINSCREEN;
 		winScoreText.text = scoreText.text;
-		winAccuracyText.text = Xkcd.fourInARow + " / " + questionList.Count;
+		winAccuracyText.text = GState.fourInARow + " / " + questionList.Count;
 
 		confettiEmitter.createConfetti ();
 		bulletGuy.gameObject.SetActive (false);
@@ -419,10 +419,10 @@ public class A6_SurvivalScript : MonoBehaviour {
 	{
 		yield return new WaitForSeconds (time);
 		
-		scoreText.text = Xkcd.levelScore.ToString();
+		scoreText.text = GState.levelScore.ToString();
 			
-		if (Xkcd.fourInARow == questionList.Count && GAME_MODE == "Survival") {
-			scoreText.text = (Xkcd.heartsLeftScore + Xkcd.levelScore).ToString();
+		if (GState.fourInARow == questionList.Count && GAME_MODE == "Survival") {
+			scoreText.text = (GState.heartsLeftScore + GState.levelScore).ToString();
 			Debug.Log ("New score shows: " + scoreText.text);
 		}
 		winScoreText.text = scoreText.text;
@@ -437,7 +437,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 	
 	public void openQuitPopup ()
 	{
-		Xkcd.LevelState = Xkcd.eLevelState.PAUSESCREEN;
+		GState.LevelState = GState.eLevelState.PAUSESCREEN;
 		quitPopup.SetActive (true);
 		quitPopup.transform.localScale = new Vector3 (0, 0, 1);
 		
@@ -447,7 +447,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 	
 	public void closeQuitPopup ()
 	{
-		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
+		GState.LevelState = GState.eLevelState.GAMESCREEN;
 		iTween.ScaleTo(quitPopup.gameObject, iTween.Hash ("scale", new Vector3 (0, 0, 1), 
 		                                                  "time", 0.4f, "easeType", iTween.EaseType.easeOutBounce, 
 		                                                  "oncomplete", "quitPopupClosed", "oncompletetarget", gameObject));
@@ -460,7 +460,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 	
 	public void quitPressed ()
 	{
-		Xkcd.JumpState = Xkcd.eJumpToState.QUITGAME;
+		GState.JumpState = GState.eJumpToState.QUITGAME;
 		loadTheMenuLevel();
 	}
 	
@@ -501,7 +501,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 		learnNote.SetActive (true);
 
 		GetComponent<AudioSource > ().Stop ();
-		if (Xkcd.slideSound)
+		if (GState.slideSound)
 			GetComponent<AudioSource > ().PlayOneShot (slideAudio);
 	}
 
@@ -519,9 +519,9 @@ public class A6_SurvivalScript : MonoBehaviour {
 
 	public void lostReplayPressed ()
 	{
-		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
+		GState.LevelState = GState.eLevelState.GAMESCREEN;
 		
-		if (Xkcd.gameSound) 
+		if (GState.gameSound) 
 			GetComponent<AudioSource>().PlayOneShot (gameLostSnd, 1);
 		
 		answerQuestionTime.SetActive (false);
@@ -529,7 +529,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 		gameLostPopup.transform.localScale = new Vector3 (0, 0, 1);
 		
 		
-		Xkcd.timeState = Xkcd.eTimer.FREEZETIME;
+		GState.timeState = GState.eTimer.FREEZETIME;
 		
 		iTween.MoveTo(solutionBox.gameObject, iTween.Hash("position", new Vector3(solutionBox.transform.position.x, 8, 0.01f), 
 		                                                  "time", 0.5f, "easeType", iTween.EaseType.easeInSine));
@@ -539,7 +539,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 		iTween.ScaleTo(gameLostPopup.gameObject, iTween.Hash("scale", new Vector3(0.6f, 0.6f, 1), 
 		                                                     "time", 0.4f, "easeType", iTween.EaseType.easeOutBounce));
 		
-		Xkcd.JumpState = Xkcd.eJumpToState.LOSTGAME;
+		GState.JumpState = GState.eJumpToState.LOSTGAME;
 	}
 
 	public void gameOverNotesPressed (int num)
@@ -553,7 +553,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 		learnNote.SetActive (true);
 		
 		GetComponent<AudioSource>().Stop ();
-		if (Xkcd.slideSound)
+		if (GState.slideSound)
 			GetComponent<AudioSource > ().PlayOneShot (slideAudio);
 		
 		
@@ -564,11 +564,11 @@ public class A6_SurvivalScript : MonoBehaviour {
 	{
 		GetComponent<AudioSource > ().Stop ();
 		if (camState == eCamState.FOCUS_QUESTION){
-			if (Xkcd.slideSound)
+			if (GState.slideSound)
 				GetComponent<AudioSource > ().PlayOneShot (slideAudio);
 		}
 		else if(camState == eCamState.FOCUS_PERFORMANCE){
-			if (Xkcd.slideSound)
+			if (GState.slideSound)
 				GetComponent<AudioSource > ().PlayOneShot (slideAudio);
 		}				
 	}
@@ -592,7 +592,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 	{
 		iTween.MoveTo(hintBox.gameObject, iTween.Hash("position", new Vector3(solutionBox.transform.position.x, 8, 0.01f), 
 		                                                  "time", 0.5f, "easeType", iTween.EaseType.easeInSine));
-		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
+		GState.LevelState = GState.eLevelState.GAMESCREEN;
 
 	}
 	
@@ -600,7 +600,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 	{
 		iTween.MoveTo(solutionBox.gameObject, iTween.Hash("position", new Vector3(solutionBox.transform.position.x, 8, 0.01f), 
 		                                                  "time", 0.5f, "easeType", iTween.EaseType.easeInSine));
-		Xkcd.qBoxState = Xkcd.eQuestionBoxState.CHANGE;
+		GState.qBoxState = GState.eQuestionBoxState.CHANGE;
 		ResetVars();
 		NextQuestion ();
 	}

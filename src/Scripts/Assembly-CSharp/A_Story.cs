@@ -15,14 +15,14 @@ public class A_Story : MonoBehaviour {
 	
 	void Start()
 	{
-		Xkcd.sendAnalytic("SceneNavigation","SceneName","s2_5_story");
-		gameNameText.text = Xkcd.formatTextToBoxSize(GRead.gameName[Xkcd.chapterNum - 1], gameNameText, 4.3f);
+		GState.sendAnalytic("SceneNavigation","SceneName","s2_5_story");
+		gameNameText.text = GState.formatTextToBoxSize(GRead.gameName[GState.chapterNum - 1], gameNameText, 4.3f);
 		gameNameText.text += "...\nBegins now!";
 
 		backBtn.SetActive(false);
 
-		storyLength = imageCount[Xkcd.getGameLevel(Xkcd.chapterNum) - 1];
-		chapterNum = Xkcd.getGameLevel(Xkcd.chapterNum);
+		storyLength = imageCount[GState.getGameLevel(GState.chapterNum) - 1];
+		chapterNum = GState.getGameLevel(GState.chapterNum);
 
 		i=0;
 		while(i < storyLength)
@@ -35,7 +35,7 @@ public class A_Story : MonoBehaviour {
 		}
 		i = -1;
 
-		PlayerPrefs.SetInt("showStory"+Xkcd.chapterNum,1);
+		PlayerPrefs.SetInt("showStory"+GState.chapterNum,1);
 		PlayerPrefs.Save();
 	}
 	

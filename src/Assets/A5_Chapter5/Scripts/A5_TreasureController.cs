@@ -96,7 +96,7 @@ public class A5_TreasureController : MonoBehaviour
 	{
         treasureAttemptID = string.Empty;
 
-        Xkcd.sendAnalytic("SceneNavigation", "SceneName", "s5_TreasureScene");
+        GState.sendAnalytic("SceneNavigation", "SceneName", "s5_TreasureScene");
 
 		i = 0;
 		col = 0;
@@ -106,10 +106,10 @@ public class A5_TreasureController : MonoBehaviour
 		correctAns = 0;
         wrongAnswers = 0;
 
-		Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-		Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.TOUCHABLE;
-		Xkcd.LevelState = Xkcd.eLevelState.HINTSCREEN;
-		Xkcd.levelQuestionData = new List<QuestionData>();
+		GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+		GState.tfTouchState = GState.eTouchTrueFalse.TOUCHABLE;
+		GState.LevelState = GState.eLevelState.HINTSCREEN;
+		GState.levelQuestionData = new List<QuestionData>();
 
 		generateQuestionList();
 		getNextQuestion();
@@ -147,9 +147,9 @@ public class A5_TreasureController : MonoBehaviour
 	{
 		checkIfAnsweredRight ();
 		
-		if(Xkcd.timeState==Xkcd.eTimer.TIMEUP && Xkcd.tfTouchState==Xkcd.eTouchTrueFalse.TOUCHABLE)
+		if(GState.timeState==GState.eTimer.TIMEUP && GState.tfTouchState==GState.eTouchTrueFalse.TOUCHABLE)
 		{
-			Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.NOTTOUCHABLE;
+			GState.tfTouchState = GState.eTouchTrueFalse.NOTTOUCHABLE;
 			col += 1;
 			timeOver();
 		}
@@ -157,16 +157,16 @@ public class A5_TreasureController : MonoBehaviour
 
 	void checkIfAnsweredRight()
 	{
-		if(Xkcd.answeredCorrectOrWrong==Xkcd.eCorrectWrong.CORRECT)
+		if(GState.answeredCorrectOrWrong==GState.eCorrectWrong.CORRECT)
 		{
-			Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
+			GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
 			col += 1;
 			answeredRight();
 		}
 		
-		if(Xkcd.answeredCorrectOrWrong==Xkcd.eCorrectWrong.WRONG)
+		if(GState.answeredCorrectOrWrong==GState.eCorrectWrong.WRONG)
 		{
-			Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
+			GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
 			col += 1;
 			answeredWrong();
 		}
@@ -174,7 +174,7 @@ public class A5_TreasureController : MonoBehaviour
 
 	void answeredRight()
 	{
-		if(Xkcd.gameSound)
+		if(GState.gameSound)
 		{GetComponent<AudioSource>().PlayOneShot(qRightSound);}
 
 		scoreCoins = coinListUpdate[correctAns];
@@ -182,8 +182,8 @@ public class A5_TreasureController : MonoBehaviour
 		bGotRight[col-1] = true;
 
 		correctAns += 1;
-		revS[col-1] += Xkcd.tfTouchState==Xkcd.eTouchTrueFalse.TRUE? "True":"False";
-		myAnswers[col-1] = Xkcd.tfTouchState==Xkcd.eTouchTrueFalse.TRUE? "True":"False";
+		revS[col-1] += GState.tfTouchState==GState.eTouchTrueFalse.TRUE? "True":"False";
+		myAnswers[col-1] = GState.tfTouchState==GState.eTouchTrueFalse.TRUE? "True":"False";
 
         if(correctAns<10)
 		{
@@ -207,25 +207,25 @@ public class A5_TreasureController : MonoBehaviour
 
         string questionID = questionIDs[col - 1];
         int result = 1;
-        int time = 20 - Xkcd.timeLeft;
+        int time = 20 - GState.timeLeft;
 
         QuestionData thisQuestionData = new QuestionData(); 
         thisQuestionData.questionID = questionID;
         thisQuestionData.result = result;
         thisQuestionData.time = time;
-        Xkcd.levelQuestionData.Add(thisQuestionData);
+        GState.levelQuestionData.Add(thisQuestionData);
 
         SendAttemptQuestion(questionID, result, time);
     }
 
 	void answeredWrong()
 	{
-		revS[col-1] += Xkcd.tfTouchState==Xkcd.eTouchTrueFalse.TRUE? "True":"False";
-		myAnswers[col-1] = Xkcd.tfTouchState==Xkcd.eTouchTrueFalse.TRUE? "True":"False";
+		revS[col-1] += GState.tfTouchState==GState.eTouchTrueFalse.TRUE? "True":"False";
+		myAnswers[col-1] = GState.tfTouchState==GState.eTouchTrueFalse.TRUE? "True":"False";
 
 		bGotRight[col-1] = false;
 
-		if(Xkcd.gameSound)
+		if(GState.gameSound)
 		{GetComponent<AudioSource>().PlayOneShot(qWrongSound);}
 
 		if(col==10)
@@ -241,13 +241,13 @@ public class A5_TreasureController : MonoBehaviour
 
         string questionID = questionIDs[col - 1];
         int result = -1;
-        int time = 20 - Xkcd.timeLeft;
+        int time = 20 - GState.timeLeft;
 
         QuestionData thisQuestionData = new QuestionData(); 
         thisQuestionData.questionID = questionID;
         thisQuestionData.result = result;
         thisQuestionData.time = time;
-        Xkcd.levelQuestionData.Add(thisQuestionData);
+        GState.levelQuestionData.Add(thisQuestionData);
 
         wrongAnswers++;
 
@@ -266,7 +266,7 @@ public class A5_TreasureController : MonoBehaviour
 
 		bGotRight[col-1] = false;
 		
-		if(Xkcd.gameSound)
+		if(GState.gameSound)
 		{GetComponent<AudioSource>().PlayOneShot(qWrongSound);}
 
 		if(col==10)
@@ -283,13 +283,13 @@ public class A5_TreasureController : MonoBehaviour
         string questionID = questionIDs[col - 1];
 
         int result = 0;
-        int time = 20 - Xkcd.timeLeft;
+        int time = 20 - GState.timeLeft;
 
         QuestionData thisQuestionData = new QuestionData();
         thisQuestionData.questionID = questionID;
         thisQuestionData.result = result;
         thisQuestionData.time = time;
-        Xkcd.levelQuestionData.Add(thisQuestionData);
+        GState.levelQuestionData.Add(thisQuestionData);
 
         SendAttemptQuestion(questionID, result, time);
     }
@@ -298,15 +298,15 @@ public class A5_TreasureController : MonoBehaviour
 	{
 		yield return new WaitForSeconds(time);
 		getNextQuestion();
-		Xkcd.timeState = Xkcd.eTimer.RESETTIME;
-		Xkcd.qBoxState = Xkcd.eQuestionBoxState.CHANGE;
-		Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.TOUCHABLE;
+		GState.timeState = GState.eTimer.RESETTIME;
+		GState.qBoxState = GState.eQuestionBoxState.CHANGE;
+		GState.tfTouchState = GState.eTouchTrueFalse.TOUCHABLE;
 	}
 
 	IEnumerator gameOver(float time)
 	{
 		yield return new WaitForSeconds(time);
-		Xkcd.signInToGooglePlayLeaderboard(GRead.knowledgeLeaderBoard[Xkcd.chapterNum-1]);
+		GState.signInToGooglePlayLeaderboard(GRead.knowledgeLeaderBoard[GState.chapterNum-1]);
 
 		winScreenUpdate();
 		rankRupeeText.text = scoreTextMesh.text;
@@ -329,7 +329,7 @@ public class A5_TreasureController : MonoBehaviour
 		}
         for(i=0;i<10;i++)
 		{
-			PlayerPrefs.SetString("Review"+Xkcd.chapterNum+i, revS[i]);
+			PlayerPrefs.SetString("Review"+GState.chapterNum+i, revS[i]);
 		}
 		PlayerPrefs.Save();
 	}
@@ -360,24 +360,24 @@ public class A5_TreasureController : MonoBehaviour
 
 	void getNextQuestion()
 	{
-		questionTextMesh.text = Xkcd.formatTextToBoxSize(questions[col], questionTextMesh, 4);
-		Xkcd.currentAnswer = answers[col];
-        Debug.Log("--> " + Xkcd.currentAnswer);
+		questionTextMesh.text = GState.formatTextToBoxSize(questions[col], questionTextMesh, 4);
+		GState.currentAnswer = answers[col];
+        Debug.Log("--> " + GState.currentAnswer);
 	}
 
 	public void playButtonPressed()
 	{
-		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
+		GState.LevelState = GState.eLevelState.GAMESCREEN;
 		Camera.main.transform.position = new Vector3(0, 0, -10);
-		Xkcd.timeState = Xkcd.eTimer.STARTTIME;
+		GState.timeState = GState.eTimer.STARTTIME;
 		scrollScore.SetActive(true);
 		questionScreen.SetActive(true);
-        PlayerPrefs.SetInt("bTreasurePlayed" + Xkcd.chapterNum.ToString(), 2);
+        PlayerPrefs.SetInt("bTreasurePlayed" + GState.chapterNum.ToString(), 2);
 		Debug.Log("Treasure questions: ");
 		for(i=0;i<10;i++)
 		{
 			revS[i] = questions[i]+"@"+answers[i]+"@"+solutions[i]+"@";
-			PlayerPrefs.SetString("Review"+Xkcd.chapterNum+i, revS[i]);
+			PlayerPrefs.SetString("Review"+GState.chapterNum+i, revS[i]);
 		}
 		PlayerPrefs.Save();
 
@@ -470,8 +470,8 @@ public class A5_TreasureController : MonoBehaviour
 				{
 					GSave.globalRank = singleRow.globalRank;
 					GSave.classRank = singleRow.classRank;
-					PlayerPrefs.SetInt ("globalRank" + Xkcd.chapterNum, GSave.globalRank);
-					PlayerPrefs.SetInt ("classRank" + Xkcd.chapterNum, GSave.classRank);
+					PlayerPrefs.SetInt ("globalRank" + GState.chapterNum, GSave.globalRank);
+					PlayerPrefs.SetInt ("classRank" + GState.chapterNum, GSave.classRank);
 					PlayerPrefs.Save ();
 
 					globalRankText.text = (string)jsonData ["data"] [i] ["myglobalrank"];
@@ -514,8 +514,8 @@ public class A5_TreasureController : MonoBehaviour
 		WWWForm mailForm = new WWWForm();
 		mailForm.AddField("action", "ScoreMail");
 		mailForm.AddField("email_id", GSave.pEmail);
-		mailForm.AddField("chapter", GRead.gameName[Xkcd.chapterNum-1]);
-		int timeInSeconds = (int)Xkcd.ttlTimeInApp[Xkcd.chapterNum - 1];
+		mailForm.AddField("chapter", GRead.gameName[GState.chapterNum-1]);
+		int timeInSeconds = (int)GState.ttlTimeInApp[GState.chapterNum - 1];
 		
 		string hour = string.Format("{0:00}", (timeInSeconds / 3600) % 60); 
 		string minute = string.Format("{0:00}", (timeInSeconds  % 3600) / 60); 
@@ -523,7 +523,7 @@ public class A5_TreasureController : MonoBehaviour
 		mailForm.AddField("time", timeTaken);
 		mailForm.AddField("type", "scholar");
 
-		int totalLevelsInChapter = GRead.totalNumberOfLevels[Xkcd.chapterNum-1];
+		int totalLevelsInChapter = GRead.totalNumberOfLevels[GState.chapterNum-1];
 		int totalLevelCoins = 0;
 
 		for(i=0;i<totalLevelsInChapter;i++)
@@ -593,10 +593,10 @@ public class A5_TreasureController : MonoBehaviour
 	{
 
 		int _scoreCoins = int.Parse(scoreTextMesh.text);
-		Social.ReportScore(_scoreCoins, GRead.knowledgeLeaderBoard[Xkcd.chapterNum-1], (bool success) => {
+		Social.ReportScore(_scoreCoins, GRead.knowledgeLeaderBoard[GState.chapterNum-1], (bool success) => {
 		});
 
-		int totalLevelsInChapter = GRead.totalNumberOfLevels[Xkcd.chapterNum-1];
+		int totalLevelsInChapter = GRead.totalNumberOfLevels[GState.chapterNum-1];
 		int totalLevelCoins = 0;
 
 		for(i=0;i<totalLevelsInChapter;i++)
@@ -612,11 +612,11 @@ public class A5_TreasureController : MonoBehaviour
         rupeeText.text = scoreTextMesh.text;
         coinText.text = fCoins.ToString();
 
-		Xkcd.totalCoins = fCoins;
+		GState.totalCoins = fCoins;
 		GSave.scholarship = fScholarship;
 
-		PlayerPrefs.SetInt("treasureCoins"+Xkcd.chapterNum, Xkcd.totalCoins);
-		PlayerPrefs.SetInt("treasureScholarship"+Xkcd.chapterNum, fScholarship);
+		PlayerPrefs.SetInt("treasureCoins"+GState.chapterNum, GState.totalCoins);
+		PlayerPrefs.SetInt("treasureScholarship"+GState.chapterNum, fScholarship);
 		PlayerPrefs.Save();
 
 		iTween.ValueTo(coinText.gameObject, iTween.Hash("from", totalLevelCoins, "to", fCoins, "onupdate", "tweenCoins", "onupdatetarget", gameObject));
@@ -650,7 +650,7 @@ public class A5_TreasureController : MonoBehaviour
 			winScreen.SetActive(true);
 		}
 		
-		PlayerPrefs.SetInt("bSeasonComplete"+Xkcd.chapterNum.ToString(), 1);
+		PlayerPrefs.SetInt("bSeasonComplete"+GState.chapterNum.ToString(), 1);
 		PlayerPrefs.Save();
 
         SendFinishAttempt();
@@ -730,8 +730,8 @@ public class A5_TreasureController : MonoBehaviour
 	void revScreenUpdate()
 	{
 		qNumText.text = currentRevNum.ToString();
-		questionText.text = Xkcd.formatTextToBoxSize(questions[currentRevNum-1], questionText, 4);
-		solutionText.text = Xkcd.formatTextToBoxSize(solutions[currentRevNum-1], solutionText, 4);
+		questionText.text = GState.formatTextToBoxSize(questions[currentRevNum-1], questionText, 4);
+		solutionText.text = GState.formatTextToBoxSize(solutions[currentRevNum-1], solutionText, 4);
 		correctAnsText.text = answers[currentRevNum-1]=="T"? "True":"False";
 		yourAnsText.text = myAnswers[currentRevNum-1];
 
@@ -756,7 +756,7 @@ public class A5_TreasureController : MonoBehaviour
 			WWWForm rankForm = new WWWForm();
 			rankForm.AddField("action", "Top10Coins");
 			rankForm.AddField("email_id", GSave.pEmail);
-			rankForm.AddField("chaptercode", GRead.chapterCode[Xkcd.chapterNum-1]);		
+			rankForm.AddField("chaptercode", GRead.chapterCode[GState.chapterNum-1]);		
 			WWW rankRequest = new WWW(rankURL, rankForm);
 			StartCoroutine(GotoRankScreen(rankRequest));
 		}
@@ -777,7 +777,7 @@ public class A5_TreasureController : MonoBehaviour
 
 	public void leaderboard()
 	{
-		Xkcd.signInToGooglePlayLeaderboard(GRead.knowledgeLeaderBoard[Xkcd.chapterNum-1]);
+		GState.signInToGooglePlayLeaderboard(GRead.knowledgeLeaderBoard[GState.chapterNum-1]);
 	}
 
 	public void gPlusButtonPressed()
@@ -801,7 +801,7 @@ public class A5_TreasureController : MonoBehaviour
         form.AddField("game", GRead.regGame);
         form.AddField("action", "attempt_treasure_level");
         form.AddField("userID", GooglePlayGames.PlayGamesPlatform.Instance.GetUserId());
-        form.AddField("chapterID", GRead.chapterCode[Xkcd.chapterNum - 1]);
+        form.AddField("chapterID", GRead.chapterCode[GState.chapterNum - 1]);
 
         WWW request = new WWW(GRead.regURL, form);
         StartCoroutine(WaitForRequest2(request, tag));
@@ -876,9 +876,9 @@ public class A5_TreasureController : MonoBehaviour
 
         TreasureAttemptData snapshotData = new TreasureAttemptData();
         snapshotData.knowledgeCurrency = fScholarship;
-        snapshotData.chapterID = GRead.chapterCode[Xkcd.chapterNum - 1];
+        snapshotData.chapterID = GRead.chapterCode[GState.chapterNum - 1];
         snapshotData.timeStamp = System.DateTime.Now.ToString();
-        snapshotData.questions = Xkcd.levelQuestionData;
+        snapshotData.questions = GState.levelQuestionData;
 
         string snapshotDataJson = JsonMapper.ToJson(snapshotData);
 

@@ -12,8 +12,8 @@ public class B_AnimalJumpScript : MonoBehaviour {
 	{
 		toggle = false;
 		t = 0f;
-		int namenum = Xkcd.levelNum /2 + 1 ;
-		if ( GRead.animalStartIndex [Xkcd.chapterNum - 1]== 1)//land pic
+		int namenum = GState.levelNum /2 + 1 ;
+		if ( GRead.animalStartIndex [GState.chapterNum - 1]== 1)//land pic
 		{
 			this.GetComponent<SpriteRenderer> ().sprite = jumpSprites [namenum - 1];
 		} else

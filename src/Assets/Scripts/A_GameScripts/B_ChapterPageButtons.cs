@@ -30,7 +30,7 @@ public class B_ChapterPageButtons : MonoBehaviour, ITouchable3D
 	//touches
 	public void OnTouchBegan()
 	{
-		if (Xkcd.gameSound)
+		if (GState.gameSound)
 		{
 			this.GetComponent<AudioSource>().PlayOneShot(buttonPressedSnd, 1f);
 		}
@@ -66,30 +66,30 @@ public class B_ChapterPageButtons : MonoBehaviour, ITouchable3D
 	{
 		if(buttonName == "button Leaderbaord")
 		{
-			Xkcd.sendAnalytic("Buttons","A22_ChapterSelectScript","Leaderbaord");
+			GState.sendAnalytic("Buttons","A22_ChapterSelectScript","Leaderbaord");
 			chapterSelectScript.LeaderboardPopUpButtonClicked();
 		}
 
 		if(buttonName == "button learning")
 		{
-			Xkcd.sendAnalytic("Buttons","A22_ChapterSelectScript","learningLeaderbaord");
+			GState.sendAnalytic("Buttons","A22_ChapterSelectScript","learningLeaderbaord");
 			chapterSelectScript.LearningCurrencyButtonClicked();
 		}
 		if(buttonName == "button knowledge")
 		{
-			Xkcd.sendAnalytic("Buttons","A22_ChapterSelectScript","knowledgeLeaderbaord");
+			GState.sendAnalytic("Buttons","A22_ChapterSelectScript","knowledgeLeaderbaord");
 			chapterSelectScript.KnowledgeCurrencyButtonClicked();
 		}
 
 		if(buttonName == "button share")
 		{
-			Xkcd.sendAnalytic("Buttons","A22_ChapterSelectScript","share");
+			GState.sendAnalytic("Buttons","A22_ChapterSelectScript","share");
 			chapterSelectScript.ShareButtonClicked();
 		}
 
 		if(buttonName == "button logout")
 		{
-			Xkcd.sendAnalytic("Buttons","A22_ChapterSelectScript","logout");
+			GState.sendAnalytic("Buttons","A22_ChapterSelectScript","logout");
 			chapterSelectScript.SignOutClicked();
 		}
 	}

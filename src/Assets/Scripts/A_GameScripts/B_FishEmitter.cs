@@ -13,24 +13,24 @@ public class B_FishEmitter : MonoBehaviour
 	void Start () 
 	{
 		fishies = new List<GameObject>();
-		int namenum = Xkcd.levelNum / 2;
-		if(GRead.animalStartIndex [Xkcd.chapterNum - 1 ] == 0 )
+		int namenum = GState.levelNum / 2;
+		if(GRead.animalStartIndex [GState.chapterNum - 1 ] == 0 )
 		{
 			for(i=0; i<10 ; i++)
 			{
-				GameObject temp = GameObject.Instantiate(levelFish[Xkcd.levelNum-1]);
+				GameObject temp = GameObject.Instantiate(levelFish[GState.levelNum-1]);
 				temp.SetActive(false);
 				fishies.Add(temp);
 				temp.transform.parent = this.gameObject.transform;
 			}
 			spawnRate = 1f;
 		}
-		else if(Xkcd.levelNum % 2 == 0)
+		else if(GState.levelNum % 2 == 0)
 		{
 			for(i=0; i<10 ; i++)
 			{
 				GameObject temp;
-				if (GRead.animalStartIndex [Xkcd.chapterNum - 1] == 1) {//Land pic
+				if (GRead.animalStartIndex [GState.chapterNum - 1] == 1) {//Land pic
 					temp = GameObject.Instantiate (levelFish [16 + namenum - 1]);
 					
 				} else {
@@ -42,7 +42,7 @@ public class B_FishEmitter : MonoBehaviour
 			}
 			spawnRate = 0.7f;
 		}
-		else if(Xkcd.levelNum % 2 == 1)
+		else if(GState.levelNum % 2 == 1)
 		{
 			for(i=0; i<20 ; i++)
 			{

@@ -81,7 +81,7 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		Xkcd.bTimeTrackingEnabled = false;
+		GState.bTimeTrackingEnabled = false;
 
         userID = PlayGamesPlatform.Instance.GetUserId();
 		bSignedIn = false;
@@ -92,7 +92,7 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 			PlayerPrefs.SetInt ("Notification", 0);
 		}
 
-		Xkcd.sendAnalytic("SceneNavigation", "SceneName","s2_1_Chapters");
+		GState.sendAnalytic("SceneNavigation", "SceneName","s2_1_Chapters");
 
 		SetAllCurrencies();
 
@@ -113,7 +113,7 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 		}
 
 		//scale down the first chapter if the player is not on the first chapter!
-		if(Xkcd.sliderNum != 0)
+		if(GState.sliderNum != 0)
 		{
 			ScaleDownFirstChapter();
 		}
@@ -161,8 +161,8 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 			else
 			{
 				chapterNames[i].text = GRead.gameName[i];
-				uiIconSprites[i].sprite2D = uiSprites[Xkcd.getGameLevel(i + 1) - 1];
-				uiSeasonNames[i].text = Xkcd.seasonNameWithNewLine(i + 1, true);
+				uiIconSprites[i].sprite2D = uiSprites[GState.getGameLevel(i + 1) - 1];
+				uiSeasonNames[i].text = GState.seasonNameWithNewLine(i + 1, true);
 			}
 		}
 	}
@@ -210,9 +210,9 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(time);
 
-		Xkcd.sliderNum = Xkcd.chapterNum - 1;
-		childCenter.CenterOn(toPos[Xkcd.sliderNum]);
-		chapterBoxes[Xkcd.sliderNum].transform.localScale = new Vector3(1, 1, 1);
+		GState.sliderNum = GState.chapterNum - 1;
+		childCenter.CenterOn(toPos[GState.sliderNum]);
+		chapterBoxes[GState.sliderNum].transform.localScale = new Vector3(1, 1, 1);
 
 		displayTotalCurrency = (GSave.getUsedLCForSwords() + GSave.getPromoLC());
 		learningCurrencyText.text = displayTotalCurrency.ToString();
@@ -225,7 +225,7 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 		
 		//Rescale the first chapter again if the sliderNum is NOT 0 because it would have reset itself.
 		yield return new WaitForSeconds(time);
-		if(Xkcd.sliderNum != 0)
+		if(GState.sliderNum != 0)
 		{
 			chapterBoxes[0].transform.localScale = new Vector3(0.7f, 0.7f, 1);
 		}
@@ -251,35 +251,35 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 	}
 	
 	void ScaleToSelected(GameObject go) {
-		if(chapterBoxes[Xkcd.sliderNum] == go)
+		if(chapterBoxes[GState.sliderNum] == go)
 		{
 			return;
 		}
 
 
 		//The box might still be animating it's scale. We need to stop that animation and cancel it so that the scale is reset properly.
-		iTween.Stop(chapterBoxes[Xkcd.sliderNum]);
+		iTween.Stop(chapterBoxes[GState.sliderNum]);
 
-		Debug.Log ("ScaleToSelected: Stopped Scaling ChapterBox " + Xkcd.sliderNum);
+		Debug.Log ("ScaleToSelected: Stopped Scaling ChapterBox " + GState.sliderNum);
 
-		chapterBoxes[Xkcd.sliderNum].transform.localScale = new Vector3(0.7f, 0.7f, 1);
+		chapterBoxes[GState.sliderNum].transform.localScale = new Vector3(0.7f, 0.7f, 1);
 
-		Debug.Log ("ScaleToSelected: Scaled Down ChapterBox " + Xkcd.sliderNum);
+		Debug.Log ("ScaleToSelected: Scaled Down ChapterBox " + GState.sliderNum);
 
-		Xkcd.sliderNum = chapterBoxes.IndexOf(go);
+		GState.sliderNum = chapterBoxes.IndexOf(go);
 
-		Debug.Log ("ScaleToSelected: Updated sliderNum to " + Xkcd.sliderNum);
+		Debug.Log ("ScaleToSelected: Updated sliderNum to " + GState.sliderNum);
 
-		iTween.ScaleTo(chapterBoxes[Xkcd.sliderNum], new Vector3(1, 1, 1), 0.5f);
+		iTween.ScaleTo(chapterBoxes[GState.sliderNum], new Vector3(1, 1, 1), 0.5f);
 		
-		Debug.Log ("ScaleToSelected: Scaled Up ChapterBox " + Xkcd.sliderNum);
-		Debug.Log ("ScaleToSelected: After Scaling: " + Xkcd.sliderNum);
+		Debug.Log ("ScaleToSelected: Scaled Up ChapterBox " + GState.sliderNum);
+		Debug.Log ("ScaleToSelected: After Scaling: " + GState.sliderNum);
 	}
 		
 	public void ChapterClicked()
 	{
-		Xkcd.sendAnalytic("Buttons", "s2_1_Chapters", GRead.chapterCode[Xkcd.sliderNum]);
-		Xkcd.chapterNum = (Xkcd.sliderNum + 1);
+		GState.sendAnalytic("Buttons", "s2_1_Chapters", GRead.chapterCode[GState.sliderNum]);
+		GState.chapterNum = (GState.sliderNum + 1);
 
 		GetQuestionBank();
 
@@ -287,7 +287,7 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 		GSave.loadGlobalData();
 		GSave.loadPowerupValues();
 
-		for (int i = 1; i <= GRead.totalNumberOfLevels[Xkcd.chapterNum - 1]; i++)
+		for (int i = 1; i <= GRead.totalNumberOfLevels[GState.chapterNum - 1]; i++)
 		{
 			GSave.loadSkillData(i);
 		}
@@ -302,13 +302,13 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 
 	void LoadChapter () {
 
-		Xkcd.JumpState = Xkcd.eJumpToState.MENUSTARTED;
+		GState.JumpState = GState.eJumpToState.MENUSTARTED;
 
 		selectors.SetActive(false);
 
 		L_LoadingScreen.resetAndLoad();
 
-		int showStory = PlayerPrefs.GetInt("showStory" + Xkcd.chapterNum);
+		int showStory = PlayerPrefs.GetInt("showStory" + GState.chapterNum);
 		if(showStory == 0)
 		{
 			Application.LoadLevel("s2_5_story"); //story scene
@@ -321,7 +321,7 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 
 	void GetQuestionBank()
 	{
-		switch(Xkcd.chapterNum)
+		switch(GState.chapterNum)
 		{
 			case 1:
 			{
@@ -445,7 +445,7 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 	{
 		string str = "Join your friend " + GSave.pName + " in Knowledge Kombat quest. Download now - https://play.google.com/store/apps/details?id=" + GRead.bundleId;
 
-		Xkcd.sendAnalytic("Buttons", "s2_1_Chapters", "Share");
+		GState.sendAnalytic("Buttons", "s2_1_Chapters", "Share");
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		jo.Call("shareText", new object[3] { GRead.shareSubject, str, GRead.shareTitle});
@@ -667,7 +667,7 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 		{
 			Dictionary<string,object> timeData = new Dictionary<string, object>();
 			timeData.Add ("chapterID", GRead.chapterCode[i]);
-			timeData.Add ("time", Xkcd.ttlTimeInApp[i].ToString());
+			timeData.Add ("time", GState.ttlTimeInApp[i].ToString());
 			timeDataList.Add(timeData);
 		}
 

@@ -11,18 +11,18 @@ public class B_TimerScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		stop = false;
-		Xkcd.add5ToTimer = false;
-		Xkcd.timeState = Xkcd.eTimer.FREEZETIME;
+		GState.add5ToTimer = false;
+		GState.timeState = GState.eTimer.FREEZETIME;
 		gameObject.GetComponent<TextMesh>().text = "00";
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		if(timer > 0 && Xkcd.tfTouchState == Xkcd.eTouchTrueFalse.IDLE && Xkcd.timeState == Xkcd.eTimer.STARTTIME){
+		if(timer > 0 && GState.tfTouchState == GState.eTouchTrueFalse.IDLE && GState.timeState == GState.eTimer.STARTTIME){
 			timer -= Time.deltaTime;
 			j = (int)timer;
 			if(j != i){
-				if(Xkcd.gameSound){
+				if(GState.gameSound){
 					GetComponent<AudioSource>().PlayOneShot(sndTick, 0.5f);
 				}
 			}
@@ -31,11 +31,11 @@ public class B_TimerScript : MonoBehaviour {
 		if((int)timer <= 0 && !stop){
 			timer = 0;
 			stop = true;
-			Xkcd.timeState = Xkcd.eTimer.TIMEUP;
+			GState.timeState = GState.eTimer.TIMEUP;
 		}
 		
 		i = (int)timer;
-		Xkcd.timeLeft = i;
+		GState.timeLeft = i;
 
 		if(i < 10 && i > 0){
 			gameObject.GetComponent<TextMesh>().text = "0" + i;
@@ -47,12 +47,12 @@ public class B_TimerScript : MonoBehaviour {
 			gameObject.GetComponent<TextMesh>().text = "00";
 		}
 
-		if(Xkcd.add5ToTimer){
+		if(GState.add5ToTimer){
 			timer += 5;
-			Xkcd.add5ToTimer = false;
+			GState.add5ToTimer = false;
 		}
 
-		if(Xkcd.timeState == Xkcd.eTimer.RESETTIME){
+		if(GState.timeState == GState.eTimer.RESETTIME){
 			resetObjs ();
 		}
 	}
@@ -60,7 +60,7 @@ public class B_TimerScript : MonoBehaviour {
 	void resetObjs(){
 		timer = 20.9f;
 		stop = false;
-		Xkcd.add5ToTimer = false;
-		Xkcd.timeState = Xkcd.eTimer.STARTTIME;
+		GState.add5ToTimer = false;
+		GState.timeState = GState.eTimer.STARTTIME;
 	}
 }

@@ -15,13 +15,13 @@ public class B_TreaureButtons : MonoBehaviour, ITouchable3D {
 	}
 
 	void Update(){
-		if(Input.GetKeyDown(KeyCode.Escape) && buttonName == "back" && Xkcd.LevelState == Xkcd.eLevelState.HINTSCREEN){
+		if(Input.GetKeyDown(KeyCode.Escape) && buttonName == "back" && GState.LevelState == GState.eLevelState.HINTSCREEN){
 			buttonActivated ();
 		}
 	}
 
 	public void OnTouchBegan(){
-		if(Xkcd.gameSound){
+		if(GState.gameSound){
 			GetComponent<AudioSource>().PlayOneShot(buttonPressedSnd, 1.0f);
 		}
 		transform.localScale = shrunk;
@@ -47,7 +47,7 @@ public class B_TreaureButtons : MonoBehaviour, ITouchable3D {
 
 	void buttonActivated(){
 		if(buttonName == "playButton"){
-			Xkcd.sendAnalytic("Buttons", "s5_TreasureScene", "Play");
+			GState.sendAnalytic("Buttons", "s5_TreasureScene", "Play");
 			treasureController.playButtonPressed();
 		}
 
@@ -56,15 +56,15 @@ public class B_TreaureButtons : MonoBehaviour, ITouchable3D {
 		}
 
 		if(buttonName == "back"){
-			Xkcd.sendAnalytic("Buttons", "s5_TreasureScene", "Back");
+			GState.sendAnalytic("Buttons", "s5_TreasureScene", "Back");
 			treasureController.backButtonPressed();
 		}
 		if(buttonName == "next"){
-			Xkcd.sendAnalytic("Buttons", "s5_TreasureScene", "Next");
+			GState.sendAnalytic("Buttons", "s5_TreasureScene", "Next");
 			treasureController.nextButtonPressed();
 		}
 		if(buttonName == "review"){
-			Xkcd.sendAnalytic("Buttons", "s5_TreasureScene", "Review");
+			GState.sendAnalytic("Buttons", "s5_TreasureScene", "Review");
 			treasureController.reviewButtonPressed();
 		}
 
@@ -78,15 +78,15 @@ public class B_TreaureButtons : MonoBehaviour, ITouchable3D {
 			treasureController.reviewBackButtonPressed();
 		}
 		if(buttonName == "leaderboard"){
-			Xkcd.sendAnalytic("Buttons", "s5_TreasureScene", "Leaderboard");
+			GState.sendAnalytic("Buttons", "s5_TreasureScene", "Leaderboard");
 			treasureController.leaderboard();
 		}
 		if(buttonName == "gPlusButton"){
-			Xkcd.sendAnalytic("Buttons", "s5_TreasureScene", "gPlusButton");
+			GState.sendAnalytic("Buttons", "s5_TreasureScene", "gPlusButton");
 			treasureController.gPlusButtonPressed();
 		}
 		if(buttonName == "closeBrainiacPopup"){
-			Xkcd.sendAnalytic("Buttons", "s5_TreasureScene", "closeBrainiacPopup");
+			GState.sendAnalytic("Buttons", "s5_TreasureScene", "closeBrainiacPopup");
 			treasureController.brainiacPopupCrossPressed();
 		}
 	}

@@ -19,7 +19,7 @@ public class B_TrueFalseTouched : MonoBehaviour, ITouchable3D {
 	}
 
 	void Update(){
-		if(Xkcd.resetLevelState == true){
+		if(GState.resetLevelState == true){
 			resetToOrange ();
 		}
 	}
@@ -30,7 +30,7 @@ public class B_TrueFalseTouched : MonoBehaviour, ITouchable3D {
 	public void OnTouchEnded(){
 		transform.localScale = scaleIdle;
 		
-		if(Xkcd.LevelState == Xkcd.eLevelState.GAMESCREEN){
+		if(GState.LevelState == GState.eLevelState.GAMESCREEN){
 			checkAnswer ();
 		}
 	}
@@ -50,30 +50,30 @@ public class B_TrueFalseTouched : MonoBehaviour, ITouchable3D {
 	public void OnTouchStayedAnywhere(){}
 
 	void checkAnswer(){
-		if(Xkcd.tfTouchState == Xkcd.eTouchTrueFalse.IDLE){
+		if(GState.tfTouchState == GState.eTouchTrueFalse.IDLE){
 			if(touch == "T"){
-				Xkcd.sendAnalytic("Buttons", Application.loadedLevelName.ToString(), "True");
-				Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.TRUE;
+				GState.sendAnalytic("Buttons", Application.loadedLevelName.ToString(), "True");
+				GState.tfTouchState = GState.eTouchTrueFalse.TRUE;
 				
-				if(Xkcd.currentAnswer == "T" && touch == "T"){
-					Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.CORRECT;
+				if(GState.currentAnswer == "T" && touch == "T"){
+					GState.answeredCorrectOrWrong = GState.eCorrectWrong.CORRECT;
 					gameObject.GetComponent<SpriteRenderer>().sprite = greenSprite;
 				}
-				else if(Xkcd.currentAnswer == "F" && touch == "T"){
-					Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.WRONG;
+				else if(GState.currentAnswer == "F" && touch == "T"){
+					GState.answeredCorrectOrWrong = GState.eCorrectWrong.WRONG;
 					gameObject.GetComponent<SpriteRenderer>().sprite = redSprite;
 				}
 			}
 			else if(touch == "F"){
-				Xkcd.sendAnalytic("Buttons", Application.loadedLevelName.ToString(), "False");
-				Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.FALSE;
+				GState.sendAnalytic("Buttons", Application.loadedLevelName.ToString(), "False");
+				GState.tfTouchState = GState.eTouchTrueFalse.FALSE;
 				
-				if(Xkcd.currentAnswer == "F" && touch == "F"){
-					Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.CORRECT;
+				if(GState.currentAnswer == "F" && touch == "F"){
+					GState.answeredCorrectOrWrong = GState.eCorrectWrong.CORRECT;
 					gameObject.GetComponent<SpriteRenderer>().sprite = greenSprite;
 				}
-				else if(Xkcd.currentAnswer == "T" && touch == "F"){
-					Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.WRONG;
+				else if(GState.currentAnswer == "T" && touch == "F"){
+					GState.answeredCorrectOrWrong = GState.eCorrectWrong.WRONG;
 					gameObject.GetComponent<SpriteRenderer>().sprite = redSprite;
 				}
 			}

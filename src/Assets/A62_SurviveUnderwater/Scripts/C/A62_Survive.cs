@@ -55,34 +55,34 @@ public class A62_Survive : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		GAME_MODE = Xkcd.practiceLevelType;
+		GAME_MODE = GState.practiceLevelType;
 		currentQIndex = 0;
 
 		//general setup
-		Xkcd.levelNum = 1;
-		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
-		Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-		Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.TOUCHABLE;
-		Xkcd.mistakes = 0;
-		Xkcd.heartsLeft = 3;
-		Xkcd.heartsLeftScore = 0;
-		Xkcd.levelScore = 0;
-		Xkcd.levelTotalScore = 0;
-		Xkcd.levelTPQ = 0;
-		Xkcd.levelHighScore = PlayerPrefs.GetInt ("levelHighscore" + Xkcd.levelNum);
-		Xkcd.currentQuestionNum = 1;
-		Xkcd.scoreMultiplier = 1;
+		GState.levelNum = 1;
+		GState.LevelState = GState.eLevelState.GAMESCREEN;
+		GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+		GState.tfTouchState = GState.eTouchTrueFalse.TOUCHABLE;
+		GState.mistakes = 0;
+		GState.heartsLeft = 3;
+		GState.heartsLeftScore = 0;
+		GState.levelScore = 0;
+		GState.levelTotalScore = 0;
+		GState.levelTPQ = 0;
+		GState.levelHighScore = PlayerPrefs.GetInt ("levelHighscore" + GState.levelNum);
+		GState.currentQuestionNum = 1;
+		GState.scoreMultiplier = 1;
 
 		//generate questions
 		GenerateQuestions ();
 		//show question
 		ShowQuestion ();
 		//reset timer
-		Xkcd.timeState = Xkcd.eTimer.STARTTIME;
-		Xkcd.resetLevelState = false;
-		Xkcd.questionCount = 0;
-		Xkcd.fourInARow = 0;
-		Xkcd.isPowerupClickable = true;
+		GState.timeState = GState.eTimer.STARTTIME;
+		GState.resetLevelState = false;
+		GState.questionCount = 0;
+		GState.fourInARow = 0;
+		GState.isPowerupClickable = true;
 		////////////////
 		tpqSpeed = 0;
 		tpqAttempt = 0;
@@ -104,22 +104,22 @@ public class A62_Survive : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if (Xkcd.resetLevelState == true) {
-			Xkcd.resetLevelState = false;
+		if (GState.resetLevelState == true) {
+			GState.resetLevelState = false;
 		}
 
-		if (Xkcd.isReplayPressed == true && Xkcd.LevelState != Xkcd.eLevelState.LOSTSCREEN) {
-			Xkcd.isReplayPressed = false;
+		if (GState.isReplayPressed == true && GState.LevelState != GState.eLevelState.LOSTSCREEN) {
+			GState.isReplayPressed = false;
 			resetButtonPressed ();
 		}
 
-		if (Xkcd.timeState == Xkcd.eTimer.TIMEUP) {
-			if (Xkcd.tfTouchState == Xkcd.eTouchTrueFalse.TOUCHABLE) {
-				Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.NOTTOUCHABLE;
+		if (GState.timeState == GState.eTimer.TIMEUP) {
+			if (GState.tfTouchState == GState.eTouchTrueFalse.TOUCHABLE) {
+				GState.tfTouchState = GState.eTouchTrueFalse.NOTTOUCHABLE;
 				if (GAME_MODE == "Survival") {
 					answeredWrong ();
 				} else {
-					if (Xkcd.gameSound == true) {
+					if (GState.gameSound == true) {
 						GetComponent<AudioSource> ().PlayOneShot (gameWonSnd, 1.0f);
 					}
 					openGameWonPopup ();
@@ -148,7 +148,7 @@ public class A62_Survive : MonoBehaviour
 		answerList = new List<string> ();
 		solutionList = new List<string> ();
 		qIndexList = new List<int> ();
-		int totalLevels = (GAME_MODE == "Survival") ? GRead.totalNumberOfLevels [Xkcd.chapterNum - 1] : GRead.totalNumberOfLevels [Xkcd.chapterNum - 1];
+		int totalLevels = (GAME_MODE == "Survival") ? GRead.totalNumberOfLevels [GState.chapterNum - 1] : GRead.totalNumberOfLevels [GState.chapterNum - 1];
 		int numberOfQuestions = totalLevels * 4;
 		int numberOfOptions = numberOfQuestions * 4;
 		
@@ -171,14 +171,14 @@ public class A62_Survive : MonoBehaviour
 
 	void CheckAnswer ()
 	{
-		if (Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.CORRECT) {
-			Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-			Xkcd.questionCount++;
+		if (GState.answeredCorrectOrWrong == GState.eCorrectWrong.CORRECT) {
+			GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+			GState.questionCount++;
 			answeredRight ();
 		}
-		if (Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.WRONG) {
-			Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-			Xkcd.questionCount++;
+		if (GState.answeredCorrectOrWrong == GState.eCorrectWrong.WRONG) {
+			GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+			GState.questionCount++;
 			answeredWrong ();
 		}
 
@@ -202,22 +202,22 @@ public class A62_Survive : MonoBehaviour
 
 	void answeredRight ()
 	{
-		if (Xkcd.gameSound == true) {
+		if (GState.gameSound == true) {
 			GetComponent<AudioSource> ().PlayOneShot (correctAnswerSnd, 1.0f);
 		}
 
 		answerList [currentQIndex] = "V";
-		Xkcd.fourInARow++;
+		GState.fourInARow++;
 
 		int scoreChange;
-		scoreChange = Mathf.RoundToInt (Xkcd.timeLeft * 0.5f) * Xkcd.scoreMultiplier + 10;
-		Xkcd.levelScore = Xkcd.levelScore + scoreChange;
+		scoreChange = Mathf.RoundToInt (GState.timeLeft * 0.5f) * GState.scoreMultiplier + 10;
+		GState.levelScore = GState.levelScore + scoreChange;
 
 		tpqAttempt++;
-		tpqSpeed += (20 - Xkcd.timeLeft);
+		tpqSpeed += (20 - GState.timeLeft);
 		SpawnCoins ();
 
-		Xkcd.openScorePopups = true;
+		GState.openScorePopups = true;
 
 		StartCoroutine (waitForAWhileNUpdateScore (2.2f));
 		PlayJumpAnim ();
@@ -243,15 +243,15 @@ public class A62_Survive : MonoBehaviour
 		scubaGuy.FinishedGoingDown ();
 		bubbleEmitter.SetActive (true);
 		currentQIndex++;
-		Xkcd.levelNum = currentQIndex + 1;
+		GState.levelNum = currentQIndex + 1;
 
 		if (currentQIndex == questionList.Count) {
 			openGameWonPopup ();
-			if (Xkcd.gameSound == true) {
+			if (GState.gameSound == true) {
 				GetComponent<AudioSource> ().PlayOneShot (gameWonSnd, 1.0f);
 			}
 		} else {
-			Xkcd.qBoxState = Xkcd.eQuestionBoxState.CHANGE;
+			GState.qBoxState = GState.eQuestionBoxState.CHANGE;
 			ShowQuestion ();
 			ResetVars ();
 		}
@@ -287,21 +287,21 @@ public class A62_Survive : MonoBehaviour
 
 	void answeredWrong ()
 	{
-		if (Xkcd.gameSound == true) {
+		if (GState.gameSound == true) {
 			GetComponent<AudioSource> ().PlayOneShot (wrongAnswerSnd, 1.0f);
 		}
 		tpqAttempt++;
-		tpqSpeed += (20 - Xkcd.timeLeft);
-		if (Xkcd.mistakes < 3 || GAME_MODE == "Time") {
+		tpqSpeed += (20 - GState.timeLeft);
+		if (GState.mistakes < 3 || GAME_MODE == "Time") {
 			answerList [currentQIndex] = "X";
 			Handheld.Vibrate ();
 			StartCoroutine (waitAfterWrongAnswer (2.0f));
 			sharkGuy.PlayAnim ();
 			bulletGuy.FireBullet ();
 		}
-		if (Xkcd.mistakes == 2 && GAME_MODE == "Survival") {
-			Xkcd.LevelState = Xkcd.eLevelState.LOSTSCREEN;
-			Xkcd.timeState = Xkcd.eTimer.FREEZETIME;
+		if (GState.mistakes == 2 && GAME_MODE == "Survival") {
+			GState.LevelState = GState.eLevelState.LOSTSCREEN;
+			GState.timeState = GState.eTimer.FREEZETIME;
 			Debug.Log ("game over you lost");
 		}
 	}
@@ -309,24 +309,24 @@ public class A62_Survive : MonoBehaviour
 	IEnumerator waitAfterWrongAnswer (float time)
 	{
 		yield return new WaitForSeconds (time);
-		Xkcd.heartsLeft--;
-		Xkcd.mistakes = 3 - Xkcd.heartsLeft;
+		GState.heartsLeft--;
+		GState.mistakes = 3 - GState.heartsLeft;
 		iTween.MoveTo (solutionBox.gameObject, iTween.Hash ("position", new Vector3 (solutionBox.transform.position.x, 0, 0.01f), "time", 0.5f, "easeType", iTween.EaseType.easeOutExpo));
 		
 	}
 
 	void ShowQuestion ()
 	{
-		currentQuestion = Xkcd.formatTextToBoxSize (questionList [currentQIndex], questionText, 4.7f);
+		currentQuestion = GState.formatTextToBoxSize (questionList [currentQIndex], questionText, 4.7f);
 		currentAnswer = answerList [currentQIndex];
-		currentSolution = Xkcd.formatTextToBoxSize (solutionList [currentQIndex], solutionText, 4.7f);
-		Xkcd.currentAnswer = currentAnswer;
+		currentSolution = GState.formatTextToBoxSize (solutionList [currentQIndex], solutionText, 4.7f);
+		GState.currentAnswer = currentAnswer;
 		UnityEngine.Debug.Log ("--> " + currentAnswer);
 		questionText.text = currentQuestion;
 		solutionText.text = currentSolution;
 		int cIndex = currentQIndex / 4;
-		string slideFilename = "slides/" + GRead.bookCode[Xkcd.chapterNum - 1] + "." + (cIndex + 1) + "." + (currentSeed + 1);
-		string slideSnd = "learnSnds/" + GRead.bookCode[Xkcd.chapterNum - 1] + "." + (cIndex + 1) + "." + (currentSeed + 1);
+		string slideFilename = "slides/" + GRead.bookCode[GState.chapterNum - 1] + "." + (cIndex + 1) + "." + (currentSeed + 1);
+		string slideSnd = "learnSnds/" + GRead.bookCode[GState.chapterNum - 1] + "." + (cIndex + 1) + "." + (currentSeed + 1);
 		slideSprite = Resources.Load<Sprite> (slideFilename);
 		slideAudio = Resources.Load<AudioClip> (slideSnd);
 		Debug.Log ("Loaded Slide: " + slideFilename);
@@ -338,17 +338,17 @@ public class A62_Survive : MonoBehaviour
 
 	void ResetVars ()
 	{
-		Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.TOUCHABLE;
-		Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
+		GState.tfTouchState = GState.eTouchTrueFalse.TOUCHABLE;
+		GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
 
 		if (GAME_MODE == "Survival") {
-			Xkcd.timeState = Xkcd.eTimer.RESETTIME;
+			GState.timeState = GState.eTimer.RESETTIME;
 		}
-		Xkcd.resetLevelState = true;
+		GState.resetLevelState = true;
 		trueButton.resetToOrange ();
 		falseButton.resetToOrange ();
-		Xkcd.scoreMultiplier = 1;
-		Xkcd.isPowerupClickable = true;
+		GState.scoreMultiplier = 1;
+		GState.isPowerupClickable = true;
 
 	}
 
@@ -356,10 +356,10 @@ public class A62_Survive : MonoBehaviour
 	{
 		answerQuestionTime.SetActive (false);
 
-		Xkcd.timeState = Xkcd.eTimer.FREEZETIME;
-		Xkcd.LevelState = Xkcd.eLevelState.WINSCREEN;
+		GState.timeState = GState.eTimer.FREEZETIME;
+		GState.LevelState = GState.eLevelState.WINSCREEN;
 		winScoreText.text = scoreText.text;
-		winAccuracyText.text = Xkcd.fourInARow + " / " + questionList.Count;
+		winAccuracyText.text = GState.fourInARow + " / " + questionList.Count;
 		confettiEmitter.createConfetti ();
 		bulletGuy.gameObject.SetActive (false);
 		bubbleEmitter.gameObject.SetActive (false);
@@ -376,10 +376,10 @@ public class A62_Survive : MonoBehaviour
 	IEnumerator waitForAWhileNUpdateScore (float time)
 	{
 		yield return new WaitForSeconds (time);
-		scoreText.text = Xkcd.levelScore.ToString ();
+		scoreText.text = GState.levelScore.ToString ();
 
-		if (Xkcd.fourInARow == questionList.Count && GAME_MODE == "Survival") {
-			scoreText.text = (Xkcd.heartsLeftScore + Xkcd.levelScore).ToString ();
+		if (GState.fourInARow == questionList.Count && GAME_MODE == "Survival") {
+			scoreText.text = (GState.heartsLeftScore + GState.levelScore).ToString ();
 			Debug.Log ("New score shows: " + scoreText.text);
 		}
 		winScoreText.text = scoreText.text;
@@ -387,7 +387,7 @@ public class A62_Survive : MonoBehaviour
 
 	public void openQuitPopup ()
 	{
-		Xkcd.LevelState = Xkcd.eLevelState.PAUSESCREEN;
+		GState.LevelState = GState.eLevelState.PAUSESCREEN;
 		quitPopup.SetActive (true);
 		quitPopup.transform.localScale = new Vector3 (0.0f, 0.0f, 1.0f);
 		iTween.ScaleTo (quitPopup, iTween.Hash ("scale", new Vector3 (0.6f, 0.6f, 1.0f), "time", 0.4f, "easeType", iTween.EaseType.easeOutBounce));
@@ -395,7 +395,7 @@ public class A62_Survive : MonoBehaviour
 
 	public void closeQuitPopup ()
 	{
-		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
+		GState.LevelState = GState.eLevelState.GAMESCREEN;
 		iTween.ScaleTo (quitPopup.gameObject, iTween.Hash ("scale", new Vector3 (0.0f, 0.0f, 1.0f), "time", 0.4f, "easeType", iTween.EaseType.easeOutBounce, "oncomplete", "quitPopupClosed", "oncompletetarget", this.gameObject));
 	}
 
@@ -406,13 +406,13 @@ public class A62_Survive : MonoBehaviour
 	//ANY POPUP EVENTS HERE~~!
 	public void quitPressed ()
 	{
-		Xkcd.JumpState = Xkcd.eJumpToState.QUITGAME;
+		GState.JumpState = GState.eJumpToState.QUITGAME;
 		loadTheMenuLevel ();
 	}
 
 	public void continuePressed ()
 	{
-		Xkcd.JumpState = Xkcd.eJumpToState.WONGAME;
+		GState.JumpState = GState.eJumpToState.WONGAME;
 		loadTheMenuLevel ();
 	}
 
@@ -434,20 +434,20 @@ public class A62_Survive : MonoBehaviour
 	}
 
 	public void lostReplayPressed(){
-		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
-		if (Xkcd.gameSound == true) {
+		GState.LevelState = GState.eLevelState.GAMESCREEN;
+		if (GState.gameSound == true) {
 			GetComponent<AudioSource> ().PlayOneShot (gameLostSnd, 1.0f);
 		}
 		answerQuestionTime.SetActive (false);
 		gameLostPopup.SetActive (true);
 		gameLostPopup.transform.localScale = new Vector3 (0.0f, 0.0f, 1.0f);
-		Xkcd.timeState = Xkcd.eTimer.FREEZETIME;
+		GState.timeState = GState.eTimer.FREEZETIME;
 		iTween.MoveTo (solutionBox.gameObject, iTween.Hash ("position", new Vector3 (solutionBox.transform.position.x, 8f, 0.01f), "time", 0.5f, "easeType", iTween.EaseType.easeInSine));
 
 		player.gameObject.SetActive (false);
 		shark.gameObject.SetActive (false);
 		iTween.ScaleTo (gameLostPopup.gameObject, iTween.Hash ("scale", new Vector3 (0.6f, 0.6f, 1.0f), "time", 0.4f, "easeType", iTween.EaseType.easeOutBounce));
-		Xkcd.JumpState = Xkcd.eJumpToState.LOSTGAME;
+		GState.JumpState = GState.eJumpToState.LOSTGAME;
 	}
 
 	void loadTheMenuLevel ()
@@ -463,7 +463,7 @@ public class A62_Survive : MonoBehaviour
 		answerQuestionTime.SetActive (false);
 		learnNote.SetActive (true);
 		GetComponent<AudioSource> ().Stop ();
-		if (Xkcd.slideSound == true) {
+		if (GState.slideSound == true) {
 			GetComponent<AudioSource> ().PlayOneShot (slideAudio);
 		}
 	}
@@ -477,7 +477,7 @@ public class A62_Survive : MonoBehaviour
 		answerQuestionTime.SetActive (false);
 		learnNote.SetActive (true);
 		GetComponent<AudioSource> ().Stop ();
-		if (Xkcd.slideSound == true) {
+		if (GState.slideSound == true) {
 			GetComponent<AudioSource> ().PlayOneShot (slideAudio);
 		}
 
@@ -490,11 +490,11 @@ public class A62_Survive : MonoBehaviour
 		
 		GetComponent<AudioSource> ().Stop ();
 		if (camState == eCamState.FOCUS_QUESTION) {
-			if (Xkcd.slideSound == true) {
+			if (GState.slideSound == true) {
 				GetComponent<AudioSource> ().PlayOneShot (slideAudio);
 			}
 		} else if (camState == eCamState.FOCUS_PERFORMANCE) {
-			if (Xkcd.slideSound == true) {
+			if (GState.slideSound == true) {
 				GetComponent<AudioSource> ().PlayOneShot (slideAudio);
 			}
 		}
@@ -520,12 +520,12 @@ public class A62_Survive : MonoBehaviour
 
 	public void hintOkPressed(){
 		iTween.MoveTo (hintBox.gameObject, iTween.Hash ("position", new Vector3 (solutionBox.transform.position.x, 8f, 0.01f), "time", 0.5f, "easeType", iTween.EaseType.easeInSine));
-		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
+		GState.LevelState = GState.eLevelState.GAMESCREEN;
 	}
 
 	void resetButtonPressed(){
 		iTween.MoveTo (solutionBox.gameObject, iTween.Hash ("position", new Vector3 (solutionBox.transform.position.x, 8f, 0.01f), "time", 0.5f, "easeType", iTween.EaseType.easeInSine));
-		Xkcd.qBoxState = Xkcd.eQuestionBoxState.CHANGE;
+		GState.qBoxState = GState.eQuestionBoxState.CHANGE;
 		NextQuestion ();
 		ResetVars ();
 	}

@@ -10,34 +10,34 @@ public class G_AppTimeCount : MonoBehaviour
 	void Start ()
 	{
 		cTime = new float[GRead.numberOfChapters];
-		Xkcd.ttlTimeInApp = new float[GRead.numberOfChapters];
-		Xkcd.ttlStringTimeInApp = new string[GRead.numberOfChapters];
+		GState.ttlTimeInApp = new float[GRead.numberOfChapters];
+		GState.ttlStringTimeInApp = new string[GRead.numberOfChapters];
 
-		Xkcd.happyTime = new int[GRead.numberOfChapters];
+		GState.happyTime = new int[GRead.numberOfChapters];
 
 		DontDestroyOnLoad (gameObject);
 
 		for (i = 0; i < GRead.numberOfChapters; i++)
 		{
-			Xkcd.ttlTimeInApp [i] = PlayerPrefs.GetFloat ("TotalTime" + (i + 1).ToString ());
+			GState.ttlTimeInApp [i] = PlayerPrefs.GetFloat ("TotalTime" + (i + 1).ToString ());
 			cTime [i] = 0f;
 
-			Debug.Log("-- START Xkcd.ttlTimeInApp["+i+"] = " + Xkcd.ttlTimeInApp[i]);
+			Debug.Log("-- START GState.ttlTimeInApp["+i+"] = " + GState.ttlTimeInApp[i]);
 		}
 	}
 
 	//Called Once per Frame 
 	void Update ()
 	{
-		if (Xkcd.bTimeTrackingEnabled == true)
+		if (GState.bTimeTrackingEnabled == true)
 		{
-			cTime [(Xkcd.chapterNum - 1)] += Time.deltaTime;
+			cTime [(GState.chapterNum - 1)] += Time.deltaTime;
 
-			n = (int)(Xkcd.ttlTimeInApp [(Xkcd.chapterNum - 1)] + cTime [(Xkcd.chapterNum - 1)]);
+			n = (int)(GState.ttlTimeInApp [(GState.chapterNum - 1)] + cTime [(GState.chapterNum - 1)]);
 			s = string.Format ("{0:00}:{1:00}:{2:00}", n / 3600, (n / 60) % 60, n % 60);
-			Xkcd.ttlStringTimeInApp [(Xkcd.chapterNum - 1)] = s;
+			GState.ttlStringTimeInApp [(GState.chapterNum - 1)] = s;
 
-			Xkcd.happyTime [(Xkcd.chapterNum - 1)] = n;
+			GState.happyTime [(GState.chapterNum - 1)] = n;
 		}
 	}
 
@@ -48,11 +48,11 @@ public class G_AppTimeCount : MonoBehaviour
 		{
 			for (i = 0; i < GRead.numberOfChapters; i++)
 			{
-				Xkcd.ttlTimeInApp [i] += cTime [i];
+				GState.ttlTimeInApp [i] += cTime [i];
 
-				PlayerPrefs.SetFloat ("TotalTime" + (i + 1).ToString (), Xkcd.ttlTimeInApp [i]);
+				PlayerPrefs.SetFloat ("TotalTime" + (i + 1).ToString (), GState.ttlTimeInApp [i]);
 
-				Debug.Log("-- PAUSE Xkcd.ttlTimeInApp["+i+"] = " + Xkcd.ttlTimeInApp[i]);
+				Debug.Log("-- PAUSE GState.ttlTimeInApp["+i+"] = " + GState.ttlTimeInApp[i]);
 
 				cTime [i] = 0f;
 			}
@@ -66,11 +66,11 @@ public class G_AppTimeCount : MonoBehaviour
 	{
 		for (i = 0; i < GRead.numberOfChapters; i++)
 		{
-			Xkcd.ttlTimeInApp [i] += cTime [i];
+			GState.ttlTimeInApp [i] += cTime [i];
 
-			PlayerPrefs.SetFloat ("TotalTime" + (i + 1).ToString (), Xkcd.ttlTimeInApp [i]);
+			PlayerPrefs.SetFloat ("TotalTime" + (i + 1).ToString (), GState.ttlTimeInApp [i]);
 
-			Debug.Log("-- QUIT Xkcd.ttlTimeInApp["+i+"] = " + Xkcd.ttlTimeInApp[i]);
+			Debug.Log("-- QUIT GState.ttlTimeInApp["+i+"] = " + GState.ttlTimeInApp[i]);
 
 			cTime [i] = 0f;
 		}

@@ -150,13 +150,13 @@ public class A3_MenuController : MonoBehaviour {
 
 	//---------------- STARTUP FUNCTIONS ------------
 	void Start () {
-		Xkcd.bTimeTrackingEnabled = true;
-		Xkcd.sendAnalytic ("SceneNavigation", "SceneName", "s3_MenuScene");
-		Xkcd.LevelState = Xkcd.eLevelState.MENUSCREEN;
+		GState.bTimeTrackingEnabled = true;
+		GState.sendAnalytic ("SceneNavigation", "SceneName", "s3_MenuScene");
+		GState.LevelState = GState.eLevelState.MENUSCREEN;
 		
 		// If we were playing it, turn it off
-		Xkcd.isPlayTreasure = false;
-		bg.GetComponent<SpriteRenderer>().sprite = bgs[Xkcd.getGameInt(Xkcd.getGameLevel(Xkcd.chapterNum))];
+		GState.isPlayTreasure = false;
+		bg.GetComponent<SpriteRenderer>().sprite = bgs[GState.getGameInt(GState.getGameLevel(GState.chapterNum))];
 		localState = eLocalState.MENU;
 		
 		// Rating stuff
@@ -164,17 +164,17 @@ public class A3_MenuController : MonoBehaviour {
 		GSave.saveRating();
 
 		// ----------- GAME NAME AND SEASON NAME ---------------
-		if (Xkcd.isTheTitleTooLong(GRead.gameName[Xkcd.chapterNum - 1], gameName)) {
-			gameName.text = Xkcd.formatTextToBoxSize(GRead.gameName[Xkcd.chapterNum - 1], gameName, 3.5f);
+		if (GState.isTheTitleTooLong(GRead.gameName[GState.chapterNum - 1], gameName)) {
+			gameName.text = GState.formatTextToBoxSize(GRead.gameName[GState.chapterNum - 1], gameName, 3.5f);
 			gameName.fontSize = 24;
 			gameName.transform.localPosition = new Vector3(-0.41f, 2.29f, -0.1f);
 		}
 		else {
-			gameName.text = GRead.gameName[Xkcd.chapterNum - 1];
+			gameName.text = GRead.gameName[GState.chapterNum - 1];
 		}
-		seasonName.text = Xkcd.seasonNameWithNewLine(Xkcd.chapterNum, false);
+		seasonName.text = GState.seasonNameWithNewLine(GState.chapterNum, false);
 		isIconMoving = false;
-		Xkcd.slideNum = 0;
+		GState.slideNum = 0;
 
 		// --------------- INITIAL SETUP ----------------
 		initIslands();
@@ -199,8 +199,8 @@ public class A3_MenuController : MonoBehaviour {
 		// ----------------- ACHIEVEMENT STUFF ------------------
 
 		GSave.loadChaptersPlayed();
-		if (!GSave.chaptersPlayed.Contains (Xkcd.chapterNum)) {
-			GSave.chaptersPlayed.Add(Xkcd.chapterNum); // ..so we can save it
+		if (!GSave.chaptersPlayed.Contains (GState.chapterNum)) {
+			GSave.chaptersPlayed.Add(GState.chapterNum); // ..so we can save it
 
 			if(GSave.chaptersPlayed.Count == 3) {
 				AchievementsManager.UnlockAchievement("ACHIEVEMENT_ID_THREE_CHAPTERS");
@@ -232,7 +232,7 @@ public class A3_MenuController : MonoBehaviour {
 		}
 		
 		// pedagogy
-		int totalNumLevels = GRead.totalNumberOfLevels [Xkcd.chapterNum - 1];
+		int totalNumLevels = GRead.totalNumberOfLevels [GState.chapterNum - 1];
 		int myChapterScore = 0;
 		for (i = 0; i < totalNumLevels; i++) {
 			myChapterScore = myChapterScore + GSave.levelTotalScore[i];		
@@ -241,7 +241,7 @@ public class A3_MenuController : MonoBehaviour {
 		int levelScore = 100;
 		int thresh = (int)(totalNumLevels * levelScore * 0.9f);
 		
-		if(myChapterScore >= thresh && Xkcd.chapterNum == 1) {
+		if(myChapterScore >= thresh && GState.chapterNum == 1) {
 			AchievementsManager.UnlockAchievement("ACHIEVEMENT_ID_FIRST_CHAPTER_90");
 		}
 		
@@ -252,10 +252,10 @@ public class A3_MenuController : MonoBehaviour {
 
 		// SHARK ACH
 		// Num Seasons completed
-		int bSeasonComp = PlayerPrefs.GetInt ("bSeasonComplete" + Xkcd.chapterNum);
+		int bSeasonComp = PlayerPrefs.GetInt ("bSeasonComplete" + GState.chapterNum);
 		GSave.loadSeasonsCompleted ();
-		if (bSeasonComp == 1 && !GSave.seasonsCompleted.Contains (Xkcd.chapterNum)) {
-			GSave.seasonsCompleted.Add (Xkcd.chapterNum);
+		if (bSeasonComp == 1 && !GSave.seasonsCompleted.Contains (GState.chapterNum)) {
+			GSave.seasonsCompleted.Add (GState.chapterNum);
 
 			if(GSave.seasonsCompleted.Count >= 5) {
 				AchievementsManager.UnlockAchievement("ACHIEVEMENT_ID_FIVE_SEASONS");
@@ -272,9 +272,9 @@ public class A3_MenuController : MonoBehaviour {
 	
 	void initIslands() {
 		for (i = 0; i < 17; i ++) {
-			if(i < GRead.totalNumberOfLevels[ Xkcd.chapterNum - 1]){
-				levelNameTexts[i].text = Xkcd.formatTextToBoxSize(GRead.levelNames[Xkcd.chapterNum - 1,i], levelNameTexts[i], 2);
-				int iSkillState = PlayerPrefs.GetInt ("skillState" + Xkcd.chapterNum + (i + 1).ToString ());
+			if(i < GRead.totalNumberOfLevels[ GState.chapterNum - 1]){
+				levelNameTexts[i].text = GState.formatTextToBoxSize(GRead.levelNames[GState.chapterNum - 1,i], levelNameTexts[i], 2);
+				int iSkillState = PlayerPrefs.GetInt ("skillState" + GState.chapterNum + (i + 1).ToString ());
 				//#0 = no worries; #1 = unlocked-n-notes; #2 = cleared-notes; #3 = Won-Game
 				if(iSkillState == 0) {
 					// nothing to set here, states above for reference
@@ -292,26 +292,26 @@ public class A3_MenuController : MonoBehaviour {
 					levelNameTexts[i].color = new Color(0.12f, 0.28f, 0.07f, 1);
 
 					heartHolders[i].SetActive(true);
-					int iScore = PlayerPrefs.GetInt ("levelTotalScore" + Xkcd.chapterNum + (i + 1).ToString ());
+					int iScore = PlayerPrefs.GetInt ("levelTotalScore" + GState.chapterNum + (i + 1).ToString ());
 					coinsTexts[i].text = iScore.ToString() + "%";
 					flags[i].SetActive(true);
 					hearts1[i].SetActive(true);
 					hearts2[i].SetActive(true);
 					hearts3[i].SetActive(true);
 
-					if(PlayerPrefs.GetInt( "levelHearts" + Xkcd.chapterNum + (i + 1).ToString ())> 0) {
+					if(PlayerPrefs.GetInt( "levelHearts" + GState.chapterNum + (i + 1).ToString ())> 0) {
 						hearts1[i].GetComponent<SpriteRenderer>().sprite = redHeartImg;
 					}
 
-					if(PlayerPrefs.GetInt( "levelHearts" + Xkcd.chapterNum + (i + 1).ToString ())> 1) {
+					if(PlayerPrefs.GetInt( "levelHearts" + GState.chapterNum + (i + 1).ToString ())> 1) {
 						hearts2[i].GetComponent<SpriteRenderer>().sprite = redHeartImg;
 					}
 
-					if(PlayerPrefs.GetInt( "levelHearts" + Xkcd.chapterNum + (i + 1).ToString ())> 2) {
+					if(PlayerPrefs.GetInt( "levelHearts" + GState.chapterNum + (i + 1).ToString ())> 2) {
 						hearts3[i].GetComponent<SpriteRenderer>().sprite = redHeartImg;
 					}
 
-					currentIslandNum = PlayerPrefs.GetInt("currentIslandNum" + Xkcd.chapterNum);
+					currentIslandNum = PlayerPrefs.GetInt("currentIslandNum" + GState.chapterNum);
 				}
 				else if(iSkillState == 3) {
 					islands[i].GetComponent<SpriteRenderer>().sprite = islandUnlockedSprites[i];
@@ -320,14 +320,14 @@ public class A3_MenuController : MonoBehaviour {
 					levelNameTexts[i].color = new Color(0.12f, 0.28f, 0.07f, 1);
 
 					heartHolders[i].SetActive(true);
-					int iScore = PlayerPrefs.GetInt ("levelTotalScore" + Xkcd.chapterNum + (i + 1).ToString ());
+					int iScore = PlayerPrefs.GetInt ("levelTotalScore" + GState.chapterNum + (i + 1).ToString ());
 					coinsTexts[i].text = iScore.ToString() + "%";
 					flags[i].SetActive(false);
 					hearts1[i].SetActive(true);
 					hearts2[i].SetActive(true);
 					hearts3[i].SetActive(true);
 
-					currentIslandNum = PlayerPrefs.GetInt("currentIslandNum" + Xkcd.chapterNum);
+					currentIslandNum = PlayerPrefs.GetInt("currentIslandNum" + GState.chapterNum);
 				}
 			}
 			else
@@ -335,14 +335,14 @@ public class A3_MenuController : MonoBehaviour {
 				islands[i].SetActive(false);
 			}
 		}
-		for(i=0;i<GRead.totalNumberOfLevels[Xkcd.chapterNum -1];i++) {
+		for(i=0;i<GRead.totalNumberOfLevels[GState.chapterNum -1];i++) {
 			if(GSave.skillState[i] == 0) {
 				break;
 			}
 		}
 
 		i++;
-		currentIslandNum = Xkcd.currentIslandNum = i;
+		currentIslandNum = GState.currentIslandNum = i;
 
 		// --- marker start ---
 		if(currentIslandNum == 1) {
@@ -361,7 +361,7 @@ public class A3_MenuController : MonoBehaviour {
 				playerMarker.transform.position = targetPath[0];
 			}
 		}
-		if((currentIslandNum > 1 && currentIslandNum <= GRead.totalNumberOfLevels[Xkcd.chapterNum -1]) || currentIslandNum == GRead.totalNumberOfLevels[Xkcd.chapterNum -1] + 1) {
+		if((currentIslandNum > 1 && currentIslandNum <= GRead.totalNumberOfLevels[GState.chapterNum -1]) || currentIslandNum == GRead.totalNumberOfLevels[GState.chapterNum -1] + 1) {
 			j = GSave.skillState[currentIslandNum - 2];
 			if(j == 2) {
 				Vector3[] targetPath = iTweenPath.GetPath("path" + (currentIslandNum));
@@ -379,14 +379,14 @@ public class A3_MenuController : MonoBehaviour {
 			}
 		}
 
-		if(PlayerPrefs.GetInt("skillState"+ Xkcd.chapterNum + GRead.totalNumberOfLevels[Xkcd.chapterNum -1]) == 2 && PlayerPrefs.GetInt("bTreasurePlayed" +Xkcd.chapterNum) == 0) {
-			PlayerPrefs.SetInt("bTreasurePlayed" + Xkcd.chapterNum, 1);
+		if(PlayerPrefs.GetInt("skillState"+ GState.chapterNum + GRead.totalNumberOfLevels[GState.chapterNum -1]) == 2 && PlayerPrefs.GetInt("bTreasurePlayed" +GState.chapterNum) == 0) {
+			PlayerPrefs.SetInt("bTreasurePlayed" + GState.chapterNum, 1);
 			PlayerPrefs.Save();
 
 			Vector3[] targetPath = iTweenPath.GetPath("path" + currentIslandNum);
 			playerMarker.transform.position = targetPath[0];
 		}
-		else if(PlayerPrefs.GetInt("bTreasurePlayed" + Xkcd.chapterNum) == 1) {
+		else if(PlayerPrefs.GetInt("bTreasurePlayed" + GState.chapterNum) == 1) {
 			Vector3[] targetPath = iTweenPath.GetPath("path" + currentIslandNum);
 			playerMarker.transform.position = targetPath[targetPath.Length - 1];
 
@@ -403,7 +403,7 @@ public class A3_MenuController : MonoBehaviour {
 			waves.transform.localPosition = new Vector3(0, -1.14f, 2.37f);
 
 		}
-		else if(PlayerPrefs.GetInt("bTreasurePlayed" + Xkcd.chapterNum) == 2) {
+		else if(PlayerPrefs.GetInt("bTreasurePlayed" + GState.chapterNum) == 2) {
 			Vector3[] targetPath = iTweenPath.GetPath("path" + currentIslandNum);
 			playerMarker.transform.position = targetPath[targetPath.Length - 1];
 			
@@ -417,12 +417,12 @@ public class A3_MenuController : MonoBehaviour {
 			treasureFlag.SetActive(true);
 		}
 		
-		treasureIcon.transform.position = islands[GRead.totalNumberOfLevels[Xkcd.chapterNum - 1]].transform.position;
+		treasureIcon.transform.position = islands[GRead.totalNumberOfLevels[GState.chapterNum - 1]].transform.position;
 		// --- marker end ---
 	}
 	
 	void jumpToIslands() {
-		if(Xkcd.JumpState == Xkcd.eJumpToState.NONE) {
+		if(GState.JumpState == GState.eJumpToState.NONE) {
 			// ---- RATE US ----
 			int iRateNum = GSave.loadRating ();
 			if (iRateNum >= 0) {
@@ -432,10 +432,10 @@ public class A3_MenuController : MonoBehaviour {
 				}
 			}
 		}
-		else if(Xkcd.JumpState == Xkcd.eJumpToState.WONGAME || Xkcd.JumpState == Xkcd.eJumpToState.QUITGAME) {
+		else if(GState.JumpState == GState.eJumpToState.WONGAME || GState.JumpState == GState.eJumpToState.QUITGAME) {
 			playButtonPressed ();
 		}
-		else if(Xkcd.JumpState == Xkcd.eJumpToState.LOSTGAME) {
+		else if(GState.JumpState == GState.eJumpToState.LOSTGAME) {
 			playButtonPressed();
 			notesButtonPressed ();
 		}
@@ -467,9 +467,9 @@ public class A3_MenuController : MonoBehaviour {
 	}
 
 	void cameraPanning () {
-		if (localState == eLocalState.ISLANDS && Xkcd.LevelState != Xkcd.eLevelState.REVIEWSCREEN) {
+		if (localState == eLocalState.ISLANDS && GState.LevelState != GState.eLevelState.REVIEWSCREEN) {
 			if(Camera.main.transform.position.y < playerMarker.transform.position.y && isIconMoving) {
-				Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Mathf.Clamp(playerMarker.transform.position.y, -1.3f, islands[GRead.totalNumberOfLevels[Xkcd.chapterNum - 1]-1].transform.position.y), Camera.main.transform.position.z);
+				Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Mathf.Clamp(playerMarker.transform.position.y, -1.3f, islands[GRead.totalNumberOfLevels[GState.chapterNum - 1]-1].transform.position.y), Camera.main.transform.position.z);
 			}
 			if (Input.touches.Length > 0) {
 				if(Input.touches.Length ==1) {
@@ -492,7 +492,7 @@ public class A3_MenuController : MonoBehaviour {
 				}
 			}			
 			
-			Vector3 newPos = new Vector3(Camera.main.transform.position.x, Mathf.Clamp(-yVal + Camera.main.transform.position.y, -1.3f, islands[GRead.totalNumberOfLevels[Xkcd.chapterNum - 1]-1].transform.position.y), -10);
+			Vector3 newPos = new Vector3(Camera.main.transform.position.x, Mathf.Clamp(-yVal + Camera.main.transform.position.y, -1.3f, islands[GRead.totalNumberOfLevels[GState.chapterNum - 1]-1].transform.position.y), -10);
 			Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, newPos, 20 * Time.deltaTime);
 			if(timer > 0 && timer != 99) {
 				timer -= Time.deltaTime;
@@ -501,7 +501,7 @@ public class A3_MenuController : MonoBehaviour {
 				yVal -= yVal *0.1f;
 			}
 		}
-		else if (localState == eLocalState.MENU && Xkcd.LevelState != Xkcd.eLevelState.PRACTICESCREEN) {
+		else if (localState == eLocalState.MENU && GState.LevelState != GState.eLevelState.PRACTICESCREEN) {
 			Camera.main.transform.position = new Vector3(0, 0, -10);
 		}
 	}
@@ -533,10 +533,10 @@ public class A3_MenuController : MonoBehaviour {
 	
 	void islandShrunk() {
 		if(currentIslandNum <= 1) {
-			PlayerPrefs.SetInt("skillState"+ Xkcd.chapterNum + "1", 1);
+			PlayerPrefs.SetInt("skillState"+ GState.chapterNum + "1", 1);
 		}
 		else if(currentIslandNum > 1){
-			PlayerPrefs.SetInt("skillState" + Xkcd.chapterNum + (currentIslandNum).ToString (), 1);
+			PlayerPrefs.SetInt("skillState" + GState.chapterNum + (currentIslandNum).ToString (), 1);
 		}
 
 		GSave.skillState[currentIslandNum - 1] = 1;
@@ -562,7 +562,7 @@ public class A3_MenuController : MonoBehaviour {
 	void treasurePathTweenCompleted() {
 		isIconMoving = false;
 		iTween.ScaleTo(treasureIcon.gameObject, iTween.Hash("scale", new Vector3(0, 0, 1), "time", 0.4f, "easeType", iTween.EaseType.easeOutBounce, "oncomplete", "treasureIslandShrunk", "oncompletetarget", this.gameObject));
-		PlayerPrefs.SetInt("stopTreasureIcon" + Xkcd.chapterNum, 1);
+		PlayerPrefs.SetInt("stopTreasureIcon" + GState.chapterNum, 1);
 		PlayerPrefs.Save ();
 	}
 	
@@ -607,12 +607,12 @@ public class A3_MenuController : MonoBehaviour {
 	}
 
 	public void lockedIslandPressed(int skillNum, Vector2 btn) {
-		if (localState != eLocalState.POPUPOPENED && Xkcd.LevelState != Xkcd.eLevelState.REVIEWSCREEN) {
+		if (localState != eLocalState.POPUPOPENED && GState.LevelState != GState.eLevelState.REVIEWSCREEN) {
 			popupClosed ();
 			
-			Xkcd.levelNum = skillNum;
+			GState.levelNum = skillNum;
 			localState = eLocalState.POPUPOPENED;
-			popupSkillTitleText.text = GRead.levelNames[Xkcd.chapterNum - 1, skillNum - 1];
+			popupSkillTitleText.text = GRead.levelNames[GState.chapterNum - 1, skillNum - 1];
 
 			popupIslandPointer.transform.localPosition = new Vector3(Mathf.Clamp(btn.x - 10, -1.74f, 1.74f),-1.8f,1);
 			popup.SetActive (true);
@@ -623,27 +623,27 @@ public class A3_MenuController : MonoBehaviour {
 			//#0 = no worries; #1 = unlocked-n-notes; #2 = cleared-notes; #3 = Won-Game
 			if(GSave.skillState[skillNum - 1] == 0) {
 				
-				var uglyHtmlString = GRead.levelDescription[(GRead.animalStartIndex[Xkcd.chapterNum - 1] * 16) + Xkcd.levelNum - 1];
-				popupContentText.text = Xkcd.formatTextToBoxSize(uglyHtmlString, dummyContentText, 4.4f);
-				var uglyHtmlString1 = GRead.levelMission[(GRead.animalStartIndex[Xkcd.chapterNum - 1] * 16) + Xkcd.levelNum - 1];
-				popupContentMissionText.text = Xkcd.formatTextToBoxSize(uglyHtmlString1, dummyContentText, 4.4f);
+				var uglyHtmlString = GRead.levelDescription[(GRead.animalStartIndex[GState.chapterNum - 1] * 16) + GState.levelNum - 1];
+				popupContentText.text = GState.formatTextToBoxSize(uglyHtmlString, dummyContentText, 4.4f);
+				var uglyHtmlString1 = GRead.levelMission[(GRead.animalStartIndex[GState.chapterNum - 1] * 16) + GState.levelNum - 1];
+				popupContentMissionText.text = GState.formatTextToBoxSize(uglyHtmlString1, dummyContentText, 4.4f);
 				popupPlayButton.SetActive(false);
 				popupMissionImage.SetActive(true);
 				popupFishImage.SetActive(true);
-				popupFishImage.GetComponent<SpriteRenderer>().sprite = popupFishSprites[(GRead.animalStartIndex[Xkcd.chapterNum - 1] * 16) + skillNum - 1];
+				popupFishImage.GetComponent<SpriteRenderer>().sprite = popupFishSprites[(GRead.animalStartIndex[GState.chapterNum - 1] * 16) + skillNum - 1];
 				popupNotesButton.transform.localPosition = new Vector3(0, popupNotesButton.transform.localPosition.y, popupNotesButton.transform.localPosition.z);
 				
 			}
 			else if(GSave.skillState[skillNum - 1] == 1) {
 				
-				var uglyHtmlString = GRead.levelDescription[(GRead.animalStartIndex[Xkcd.chapterNum - 1] * 16) + Xkcd.levelNum - 1];
-				popupContentText.text = Xkcd.formatTextToBoxSize(uglyHtmlString, dummyContentText, 4.4f);
-				var uglyHtmlString1 = GRead.levelMission[(GRead.animalStartIndex[Xkcd.chapterNum - 1] * 16) + Xkcd.levelNum - 1];
-				popupContentMissionText.text = Xkcd.formatTextToBoxSize(uglyHtmlString1, dummyContentText, 4.4f);
+				var uglyHtmlString = GRead.levelDescription[(GRead.animalStartIndex[GState.chapterNum - 1] * 16) + GState.levelNum - 1];
+				popupContentText.text = GState.formatTextToBoxSize(uglyHtmlString, dummyContentText, 4.4f);
+				var uglyHtmlString1 = GRead.levelMission[(GRead.animalStartIndex[GState.chapterNum - 1] * 16) + GState.levelNum - 1];
+				popupContentMissionText.text = GState.formatTextToBoxSize(uglyHtmlString1, dummyContentText, 4.4f);
 				popupPlayButton.SetActive(true);
 				popupMissionImage.SetActive(true);
 				popupFishImage.SetActive(true);
-				popupFishImage.GetComponent<SpriteRenderer>().sprite = popupFishSprites[(GRead.animalStartIndex[Xkcd.chapterNum - 1] * 16) + skillNum - 1];
+				popupFishImage.GetComponent<SpriteRenderer>().sprite = popupFishSprites[(GRead.animalStartIndex[GState.chapterNum - 1] * 16) + skillNum - 1];
 				popupNotesButton.transform.localPosition = new Vector3(-1, popupNotesButton.transform.localPosition.y, popupNotesButton.transform.localPosition.z);
 			}
 			else if(GSave.skillState[skillNum - 1] >= 2) {
@@ -691,7 +691,7 @@ public class A3_MenuController : MonoBehaviour {
 
 	
 	public void treasureLabelPressed(Vector2 btn) {
-		if (localState != eLocalState.POPUPOPENED && Xkcd.LevelState != Xkcd.eLevelState.REVIEWSCREEN) {
+		if (localState != eLocalState.POPUPOPENED && GState.LevelState != GState.eLevelState.REVIEWSCREEN) {
 			popupClosed ();
 			
 			localState = eLocalState.POPUPOPENED;
@@ -704,23 +704,23 @@ public class A3_MenuController : MonoBehaviour {
 			iTween.MoveTo(Camera.main.gameObject, iTween.Hash("position", new Vector3(Camera.main.gameObject.transform.position.x, btn.y + 3.8f, -10), "time", 0.4f, "easeType", iTween.EaseType.easeOutSine));
 			iTween.ScaleTo(popup.gameObject, iTween.Hash("scale", new Vector3(1, 1, 1), "time", 0.4f, "easeType", iTween.EaseType.easeOutBounce));
 			
-			if(PlayerPrefs.GetInt( "bTreasurePlayed" +Xkcd.chapterNum) == 0) {
+			if(PlayerPrefs.GetInt( "bTreasurePlayed" +GState.chapterNum) == 0) {
 				
 				var uglyHtmlString = GRead.treasureDescriptionLocked;
-				popupContentText.text = Xkcd.formatTextToBoxSize(uglyHtmlString, dummyContentText, 4.4f);
+				popupContentText.text = GState.formatTextToBoxSize(uglyHtmlString, dummyContentText, 4.4f);
 				var uglyHtmlString1 = GRead.treasureMissionLocked;
-				popupContentMissionText.text = Xkcd.formatTextToBoxSize(uglyHtmlString1, dummyContentText, 4.4f);
+				popupContentMissionText.text = GState.formatTextToBoxSize(uglyHtmlString1, dummyContentText, 4.4f);
 				popupPlayButton.SetActive(false);
 				popupMissionImage.SetActive(true);
 				popupFishImage.SetActive(false);
 				popupReviewButton.SetActive(false);
 			}
-			else if(PlayerPrefs.GetInt ("bTreasurePlayed" + Xkcd.chapterNum) == 1) {
+			else if(PlayerPrefs.GetInt ("bTreasurePlayed" + GState.chapterNum) == 1) {
 				Debug.Log ("-- CHECKING CLEAR POPUP");
 
 				bool bAllClear = true;
 				int cleared = 0;
-				for(int i=0; i<GRead.totalNumberOfLevels[Xkcd.chapterNum - 1]; i++) {
+				for(int i=0; i<GRead.totalNumberOfLevels[GState.chapterNum - 1]; i++) {
 					for(int j=0; j<4; j++) {
 						int noteVal = GSave.notes[i,j];
 						if(noteVal > 0) {
@@ -740,7 +740,7 @@ public class A3_MenuController : MonoBehaviour {
 				}
 				else {
 					popup.SetActive(false);
-					Xkcd.isPlayTreasure = false;
+					GState.isPlayTreasure = false;
 					TreasureRevision tr = treasureRevisionPopup.GetComponent<TreasureRevision>();
 
 					if(cleared != tr.conceptsCleared) {
@@ -750,7 +750,7 @@ public class A3_MenuController : MonoBehaviour {
 					treasureRevisionPopup.SetActive(true);
 				}
 			}
-			else if(PlayerPrefs.GetInt ("bTreasurePlayed" + Xkcd.chapterNum) == 2) {
+			else if(PlayerPrefs.GetInt ("bTreasurePlayed" + GState.chapterNum) == 2) {
 				popupPlayButton.SetActive(false);
 				popupNotesButton.SetActive(false);
 				popupFishImage.SetActive(false);
@@ -758,8 +758,8 @@ public class A3_MenuController : MonoBehaviour {
 				popupContentText.text = string.Empty;
 				popupContentMissionText.text = string.Empty;
 				popupTreasurePlayed.SetActive(true);
-				popupCoinsEarned.text = PlayerPrefs.GetInt("treasureCoins" + Xkcd.chapterNum).ToString();
-				popupScholarship.text = PlayerPrefs.GetInt("treasureScholarship" + Xkcd.chapterNum).ToString();
+				popupCoinsEarned.text = PlayerPrefs.GetInt("treasureCoins" + GState.chapterNum).ToString();
+				popupScholarship.text = PlayerPrefs.GetInt("treasureScholarship" + GState.chapterNum).ToString();
 				popupReviewButton.SetActive(true);
 				popupReviewButton.transform.localPosition = new Vector3(0, popupReviewButton.transform.localPosition.y, popupReviewButton.transform.localPosition.z);
 			}
@@ -768,14 +768,14 @@ public class A3_MenuController : MonoBehaviour {
 
 	public void playSurvivalMode() {
 		Debug.Log("survival mode");
-		Xkcd.practiceLevelType="Survival";
+		GState.practiceLevelType="Survival";
 		L_LoadingScreen.resetAndLoad();
 		Application.LoadLevel("s6_Survive");
 	}
 
 	public void playTimeAttack() {
 		Debug.Log ("Time mode");
-		Xkcd.practiceLevelType="Time";
+		GState.practiceLevelType="Time";
 		L_LoadingScreen.resetAndLoad();
 		Application.LoadLevel("s6_Survive");
 	}
@@ -785,7 +785,7 @@ public class A3_MenuController : MonoBehaviour {
 	}
 	
 	public void popupClosed() {
-		Xkcd.isPlayTreasure = false;
+		GState.isPlayTreasure = false;
 		popup.SetActive(false);
 		popupPlayButton.transform.localPosition = new Vector3(0.95f, popupPlayButton.transform.localPosition.y, popupPlayButton.transform.localPosition.z);
 		popupPlayButton.SetActive(false);
@@ -811,7 +811,7 @@ public class A3_MenuController : MonoBehaviour {
 
 	public void reviewButtonPressed() {
 		print ("++ Review button pressed");
-		Xkcd.LevelState = Xkcd.eLevelState.REVIEWSCREEN;
+		GState.LevelState = GState.eLevelState.REVIEWSCREEN;
 		closeLockedPopup ();
 		reviewScreen.SetActive (true);
 
@@ -820,7 +820,7 @@ public class A3_MenuController : MonoBehaviour {
 	}
 
 	public void playGameButtonPressed () {
-		if (Xkcd.isPlayTreasure)
+		if (GState.isPlayTreasure)
 			playTreasureButtonPressed ();
 		else
 			StartCoroutine (GotoGameScreen ());
@@ -837,7 +837,7 @@ public class A3_MenuController : MonoBehaviour {
 		localState = eLocalState.ISLANDS;
 		Camera.main.transform.position = new Vector3 (10, Mathf.Clamp(playerMarker.transform.position.y, -1.3f, 65), -10);
 		
-		if(PlayerPrefs.GetInt("skillState"+ Xkcd.chapterNum + GRead.totalNumberOfLevels[Xkcd.chapterNum -1]) != 2) {
+		if(PlayerPrefs.GetInt("skillState"+ GState.chapterNum + GRead.totalNumberOfLevels[GState.chapterNum -1]) != 2) {
 			Debug.Log("1 is happening");
 			if(currentIslandNum == 1) {
 				if(j == 2 || currentIslandNum == 1) {
@@ -858,10 +858,10 @@ public class A3_MenuController : MonoBehaviour {
 				}
 			}
 		}
-		else if(PlayerPrefs.GetInt("bTreasurePlayed" + Xkcd.chapterNum) == 1 && PlayerPrefs.GetInt("stopTreasureIcon" + Xkcd.chapterNum) == 0) {
+		else if(PlayerPrefs.GetInt("bTreasurePlayed" + GState.chapterNum) == 1 && PlayerPrefs.GetInt("stopTreasureIcon" + GState.chapterNum) == 0) {
 			Debug.Log("4 is happening");
 			isIconMoving = true;
-			iTween.MoveTo(playerMarker.gameObject, iTween.Hash("path", iTweenPath.GetPath("path" + (GRead.totalNumberOfLevels[Xkcd.chapterNum - 1] + 1).ToString()), "time", 2, "easetype", iTween.EaseType.easeInOutSine, "oncomplete", "treasurePathTweenCompleted", "oncompletetarget", this.gameObject));
+			iTween.MoveTo(playerMarker.gameObject, iTween.Hash("path", iTweenPath.GetPath("path" + (GRead.totalNumberOfLevels[GState.chapterNum - 1] + 1).ToString()), "time", 2, "easetype", iTween.EaseType.easeInOutSine, "oncomplete", "treasurePathTweenCompleted", "oncompletetarget", this.gameObject));
 		}
 		
 		backButton.SetActive (true);
@@ -887,9 +887,9 @@ public class A3_MenuController : MonoBehaviour {
 		Debug.Log ("-- Loading from concept bundle");
 
 		for (int i = 1; i < 5; i++) {
-			string lowerName = (GRead.chapterCode[Xkcd.chapterNum - 1] + ".C." + GRead.bookCode[Xkcd.chapterNum - 1] + "." + Xkcd.levelNum + "." + i.ToString());
+			string lowerName = (GRead.chapterCode[GState.chapterNum - 1] + ".C." + GRead.bookCode[GState.chapterNum - 1] + "." + GState.levelNum + "." + i.ToString());
 			Debug.Log ("-- Loading: " + lowerName);
-			Sprite s = Xkcd.slideSprites.ContainsKey (lowerName) ? Xkcd.slideSprites[lowerName] : null;
+			Sprite s = GState.slideSprites.ContainsKey (lowerName) ? GState.slideSprites[lowerName] : null;
 			if(s != null)
 				slideImgs[i - 1] = s;
 			else {
@@ -899,9 +899,9 @@ public class A3_MenuController : MonoBehaviour {
 		
 		Debug.Log ("-- Loading from AUDIO bundle");
 		for (int i = 1; i < 5; i ++) {
-			string lowerName = (GRead.chapterCode[Xkcd.chapterNum - 1] + ".A." + GRead.bookCode[Xkcd.chapterNum - 1] + "." + Xkcd.levelNum + "." + i.ToString()); // breatheout.A.NG.2.1
+			string lowerName = (GRead.chapterCode[GState.chapterNum - 1] + ".A." + GRead.bookCode[GState.chapterNum - 1] + "." + GState.levelNum + "." + i.ToString()); // breatheout.A.NG.2.1
 			Debug.Log ("-- Loading: " + lowerName);
-			AudioClip s = Xkcd.slideAudios.ContainsKey (lowerName) ? Xkcd.slideAudios[lowerName] : null;
+			AudioClip s = GState.slideAudios.ContainsKey (lowerName) ? GState.slideAudios[lowerName] : null;
 			if(s != null)
 				learnAudio[i - 1] = s;
 			else {
@@ -928,36 +928,36 @@ public class A3_MenuController : MonoBehaviour {
 	void playLearnAudio(int slideNum)
 	{	
 		Debug.Log ("___________________");
-		Debug.Log (">> " +Xkcd.slideSound + ", >> " + slideNum);
+		Debug.Log (">> " +GState.slideSound + ", >> " + slideNum);
 		GetComponent<AudioSource>().Stop();
-		if (Xkcd.slideSound)
+		if (GState.slideSound)
 		{						
 			GetComponent<AudioSource>().PlayOneShot(learnAudio[slideNum]);			
 		}
 	}
 
 	public void onNotes(int levelNum) {
-		Debug.Log("-- onNotes -- XXXXXXX - Xkcd.noteValue = " + Xkcd.noteValue + ", tNum = " + levelNum);
+		Debug.Log("-- onNotes -- XXXXXXX - GState.noteValue = " + GState.noteValue + ", tNum = " + levelNum);
 		localState = eLocalState.ERRORNOTES;
 		Camera.main.transform.position = new Vector3(0, -16, -10);
 		audioButtons.SetActive(true);
 		backButton.SetActive(true);
-		string audioFilename = GRead.chapterCode [Xkcd.chapterNum - 1] + ".A." + GRead.bookCode [Xkcd.chapterNum - 1] + "." + Xkcd.noteValue; // breatheout.A.NG.2.1
-		string spriteFilename = GRead.chapterCode [Xkcd.chapterNum - 1] + ".C." + GRead.bookCode [Xkcd.chapterNum - 1] + "." + Xkcd.noteValue;				
+		string audioFilename = GRead.chapterCode [GState.chapterNum - 1] + ".A." + GRead.bookCode [GState.chapterNum - 1] + "." + GState.noteValue; // breatheout.A.NG.2.1
+		string spriteFilename = GRead.chapterCode [GState.chapterNum - 1] + ".C." + GRead.bookCode [GState.chapterNum - 1] + "." + GState.noteValue;				
 
 		Debug.Log ("-- Loading: audioAsset " + audioFilename);
 		Debug.Log ("-- Loading: spriteAsset " + spriteFilename);
 		// SLide images be loaded every time if not loaded yet
-		if (!bWaitingForNotes && (Xkcd.slideSprites == null || !Xkcd.slideSprites.ContainsKey (spriteFilename))) {
+		if (!bWaitingForNotes && (GState.slideSprites == null || !GState.slideSprites.ContainsKey (spriteFilename))) {
 			bWaitingForNotes = true;
 			AndroidNativeUtility.ShowPreloader ("Loading", "Loading Notes...");
-			Xkcd.islandToLoad = levelNum;
+			GState.islandToLoad = levelNum;
 			StartCoroutine(LoadIslandAssets(levelNum));
 		}
 		else {
 			bWaitingForNotes = false;
-			Sprite s = Xkcd.slideSprites.ContainsKey (spriteFilename) ? Xkcd.slideSprites[spriteFilename] : null;
-			AudioClip a = Xkcd.slideAudios.ContainsKey (audioFilename) ? Xkcd.slideAudios[audioFilename] : null;
+			Sprite s = GState.slideSprites.ContainsKey (spriteFilename) ? GState.slideSprites[spriteFilename] : null;
+			AudioClip a = GState.slideAudios.ContainsKey (audioFilename) ? GState.slideAudios[audioFilename] : null;
 			noteImg.GetComponent<SpriteRenderer>().sprite = s;
 			learnAudio[0] =  a;
 			
@@ -969,9 +969,9 @@ public class A3_MenuController : MonoBehaviour {
 	public void questionButtonPressed() {
 		GetComponent<AudioSource>().Stop();
 
-		Xkcd.revisePressed = true;
+		GState.revisePressed = true;
 		localState = eLocalState.TESTQUESTION;
-		Xkcd.LevelState = Xkcd.eLevelState.GAMESCREEN;
+		GState.LevelState = GState.eLevelState.GAMESCREEN;
 		Camera.main.transform.position = new Vector3(0, 0, -10);
 		firstPageMenu.SetActive(false);
 		performanceScreen.SetActive(false);
@@ -982,7 +982,7 @@ public class A3_MenuController : MonoBehaviour {
 		testQnA.transform.localScale = new Vector3(1, 1, 1);
 		iTween.ScaleFrom(testQnA.gameObject, iTween.Hash("scale", new Vector3(0, 0, 1), "time", 0.5f, "delay", 0.2f, "easetype", iTween.EaseType.easeOutBounce, "oncomplete", "openNotesQuestionBox", "oncompletetarget", this.gameObject));
 		
-		Xkcd.questionCount = 0;
+		GState.questionCount = 0;
 	}
 	
 	void openNotesQuestionBox() {
@@ -994,57 +994,57 @@ public class A3_MenuController : MonoBehaviour {
 	public void getNoteQuestion() {
 		
 		// [qNum]
-		float noteFloat = float.Parse(Xkcd.noteValue, System.Globalization.CultureInfo.InvariantCulture)*10%10;
+		float noteFloat = float.Parse(GState.noteValue, System.Globalization.CultureInfo.InvariantCulture)*10%10;
 		qNum = Convert.ToInt32(Math.Round(noteFloat));
 		
-		int noteInt = Convert.ToInt32(Math.Round(float.Parse(Xkcd.noteValue, System.Globalization.CultureInfo.InvariantCulture)));
-		G_QuestionBank.questions = G_QuestionBank.getQuestionBank(Xkcd.chapterNum);
+		int noteInt = Convert.ToInt32(Math.Round(float.Parse(GState.noteValue, System.Globalization.CultureInfo.InvariantCulture)));
+		G_QuestionBank.questions = G_QuestionBank.getQuestionBank(GState.chapterNum);
 		qVal = ( (noteInt - 1) * 16) + (4 * (qNum - 1));
 		
-		if(Xkcd.questionCount > 3) {
-			Xkcd.questionCount = 0;
+		if(GState.questionCount > 3) {
+			GState.questionCount = 0;
 		}
 		
-		Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.TOUCHABLE;
-		Xkcd.levelNum = noteInt;
-		Xkcd.rowNum = Xkcd.questionCount + 1;
+		GState.tfTouchState = GState.eTouchTrueFalse.TOUCHABLE;
+		GState.levelNum = noteInt;
+		GState.rowNum = GState.questionCount + 1;
 		
-		string[] words = G_QuestionBank.questions[qVal + Xkcd.questionCount].Split('@');
+		string[] words = G_QuestionBank.questions[qVal + GState.questionCount].Split('@');
 		
-		testQuestion.text = Xkcd.formatTextToBoxSize(words[0],testQuestion,4.7f);
-		Xkcd.currentAnswer = testAnswer = words[1];
-		testSolution.text = Xkcd.formatTextToBoxSize(words[2],testSolution,4.7f);
+		testQuestion.text = GState.formatTextToBoxSize(words[0],testQuestion,4.7f);
+		GState.currentAnswer = testAnswer = words[1];
+		testSolution.text = GState.formatTextToBoxSize(words[2],testSolution,4.7f);
 		Debug.Log ("\n-->" + words [1]);
 		testQuestion.text = testQuestion.text == "Diagram " ? string.Empty : testQuestion.text;
 		testSolution.text = testSolution.text == "Diagram " ? string.Empty : testSolution.text;
 
-		Xkcd.currentQuestionNum = testQuestion.text == string.Empty ? (qVal + 1) : qNum;
+		GState.currentQuestionNum = testQuestion.text == string.Empty ? (qVal + 1) : qNum;
 	}
 
 	private void checkIfAnsweredRight() {
-		if(Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.CORRECT) {
-			Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-			Xkcd.questionCount += 1;
+		if(GState.answeredCorrectOrWrong == GState.eCorrectWrong.CORRECT) {
+			GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+			GState.questionCount += 1;
 			
 			answeredRight();
-			Xkcd.resetLevelState = false;
+			GState.resetLevelState = false;
 		}
-		if(Xkcd.answeredCorrectOrWrong == Xkcd.eCorrectWrong.WRONG) {
-			Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
-			Xkcd.questionCount += 1;
+		if(GState.answeredCorrectOrWrong == GState.eCorrectWrong.WRONG) {
+			GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
+			GState.questionCount += 1;
 			
 			answeredWrong();
-			Xkcd.resetLevelState = false;
+			GState.resetLevelState = false;
 		}
 		
 	}
 
 	void answeredRight() {
-		GSave.notes [Xkcd.levelNum-1, qNum-1] = 2;
-		GSave.saveNoteData (Xkcd.levelNum, qNum - 1, 2);
+		GSave.notes [GState.levelNum-1, qNum-1] = 2;
+		GSave.saveNoteData (GState.levelNum, qNum - 1, 2);
 		iTween.ScaleTo(testQnA.gameObject, iTween.Hash("scale", new Vector3(0, 0, 1), "time", 0.5f, "delay", 0.2f, "easetype", iTween.EaseType.easeOutBounce, "oncomplete", "waitForSomeTimeAndCloseQuestion", "oncompletetarget", this.gameObject));
 	
-		if(!Xkcd.bTreasureRevision){
+		if(!GState.bTreasureRevision){
 			int revisedNotesCorrectly = PlayerPrefs.GetInt ("revisedNotesCorrectly", 0);
 			revisedNotesCorrectly++;
 			
@@ -1064,16 +1064,16 @@ public class A3_MenuController : MonoBehaviour {
 	
 	void answeredWrong() {
 		iTween.MoveTo(solutionBox.gameObject, iTween.Hash("position", new Vector3(solutionBox.transform.position.x, -1.22f, 0.01f), "time", 0.5f, "delay", 0.5f, "easeType", iTween.EaseType.easeOutExpo));
-		GSave.notes [Xkcd.levelNum-1, qNum-1] = 3;
-		GSave.saveNoteData(Xkcd.levelNum, qNum - 1, 3);
+		GSave.notes [GState.levelNum-1, qNum-1] = 3;
+		GSave.saveNoteData(GState.levelNum, qNum - 1, 3);
 	}
 	
 	public void reloadButtonPressed() {
 		iTween.MoveTo(solutionBox.gameObject, iTween.Hash("position", new Vector3(solutionBox.transform.position.x, 8, 0.01f), "time", 0.5f, "easeType", iTween.EaseType.easeInSine));
 		
-		Xkcd.resetLevelState = true;
-		Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.TOUCHABLE;
-		Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
+		GState.resetLevelState = true;
+		GState.tfTouchState = GState.eTouchTrueFalse.TOUCHABLE;
+		GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
 		
 		getNoteQuestion();
 	}
@@ -1081,10 +1081,10 @@ public class A3_MenuController : MonoBehaviour {
 	public void backButtonPressed() {
 		
 		Debug.Log ("localState = " + localState);
-		Debug.Log ("LevelState = " + Xkcd.LevelState);
+		Debug.Log ("LevelState = " + GState.LevelState);
 
 		if (localState == eLocalState.NOTES) {
-			Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + localState.ToString ());
+			GState.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + localState.ToString ());
 			
 			localState = eLocalState.ISLANDS;
 			allIslands.SetActive(true);
@@ -1093,21 +1093,21 @@ public class A3_MenuController : MonoBehaviour {
 			audioButtons.SetActive(false);
 			GSave.getGameAudioMusic();
 			GetComponent<AudioSource>().Stop();
-			Xkcd.LevelState = Xkcd.eLevelState.MENUSCREEN;
+			GState.LevelState = GState.eLevelState.MENUSCREEN;
 		}
-		else if (localState == eLocalState.ISLANDS && Xkcd.LevelState != Xkcd.eLevelState.REVIEWSCREEN) {
-			Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + localState.ToString ());
+		else if (localState == eLocalState.ISLANDS && GState.LevelState != GState.eLevelState.REVIEWSCREEN) {
+			GState.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + localState.ToString ());
 			
 			localState = eLocalState.MENU;
 			buttonBack.SetActive(false);
 		}
 		else if (localState == eLocalState.ERRORNOTES) {
-			Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + localState.ToString ());
+			GState.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + localState.ToString ());
 
 			audioButtons.SetActive(false);
 			GetComponent<AudioSource> ().Stop ();
 
-			if (Xkcd.bTreasureRevision) {
+			if (GState.bTreasureRevision) {
 				Debug.Log ("- TREAURE REVISION BRO");
 				localState = eLocalState.POPUPOPENED;
 				Camera.main.transform.position = new Vector3 (10, 19.58f, -10);
@@ -1122,54 +1122,54 @@ public class A3_MenuController : MonoBehaviour {
 				enableHeader();
 			}
 		}
-		else if (Xkcd.LevelState == Xkcd.eLevelState.PERFORMANCESCREEN) {
-			Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + Xkcd.LevelState.ToString ());
+		else if (GState.LevelState == GState.eLevelState.PERFORMANCESCREEN) {
+			GState.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + GState.LevelState.ToString ());
 			
-			Xkcd.LevelState = Xkcd.eLevelState.MENUSCREEN;
+			GState.LevelState = GState.eLevelState.MENUSCREEN;
 			firstPageMenu.SetActive(true);
 			perfController.reset();
 			performanceScreen.SetActive(false);
 			buttonBack.SetActive(false);
 			backButton.SetActive(false);
 		}
-		else if (Xkcd.LevelState == Xkcd.eLevelState.RANKSCREEN) {
-			Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + Xkcd.LevelState.ToString ());
+		else if (GState.LevelState == GState.eLevelState.RANKSCREEN) {
+			GState.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + GState.LevelState.ToString ());
 			
-			Xkcd.LevelState = Xkcd.eLevelState.MENUSCREEN;
+			GState.LevelState = GState.eLevelState.MENUSCREEN;
 			localState = eLocalState.MENU;
 			Camera.main.transform.position = new Vector3(0, 0, -10);
 			backButton.SetActive(false);
 		}
-		else if (Xkcd.LevelState == Xkcd.eLevelState.PRACTICESCREEN) {
-			Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + Xkcd.LevelState.ToString ());
+		else if (GState.LevelState == GState.eLevelState.PRACTICESCREEN) {
+			GState.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + GState.LevelState.ToString ());
 			
-			Xkcd.LevelState = Xkcd.eLevelState.MENUSCREEN;
+			GState.LevelState = GState.eLevelState.MENUSCREEN;
 			localState = eLocalState.MENU;
 			Camera.main.transform.position = new Vector3(0, 0, -10);
 			backButton.SetActive(false);
 		}
-		else if (Xkcd.LevelState == Xkcd.eLevelState.REVIEWSCREEN) {
-			Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + Xkcd.LevelState.ToString ());
+		else if (GState.LevelState == GState.eLevelState.REVIEWSCREEN) {
+			GState.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + GState.LevelState.ToString ());
 			
 			iTween.ScaleTo(reviewScreen.gameObject, iTween.Hash("scale", new Vector3(0, 0, 1), "time", 0.4f, "easeType", iTween.EaseType.easeOutBounce, "oncomplete", "disableReviewScreen", "oncompletetarget", this.gameObject));
-			Xkcd.LevelState = Xkcd.eLevelState.MENUSCREEN;
+			GState.LevelState = GState.eLevelState.MENUSCREEN;
 		}
-		else if(Xkcd.LevelState == Xkcd.eLevelState.MENUSCREEN &&  localState == eLocalState.MENU) {
+		else if(GState.LevelState == GState.eLevelState.MENUSCREEN &&  localState == eLocalState.MENU) {
 			buttonBack.SetActive(false);
-			Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + Xkcd.LevelState.ToString ());
+			GState.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + GState.LevelState.ToString ());
 
 			goBackToChapterSelection();
 		}
-		else if (Xkcd.LevelState == Xkcd.eLevelState.GAMESCREEN) {
-			Xkcd.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + Xkcd.LevelState.ToString ());
+		else if (GState.LevelState == GState.eLevelState.GAMESCREEN) {
+			GState.sendAnalytic ("Buttons", "s3_MenuScene", "Back-" + GState.LevelState.ToString ());
 			
-			Xkcd.resetLevelState = true;
-			Xkcd.tfTouchState = Xkcd.eTouchTrueFalse.TOUCHABLE;
-			Xkcd.answeredCorrectOrWrong = Xkcd.eCorrectWrong.IDLE;
+			GState.resetLevelState = true;
+			GState.tfTouchState = GState.eTouchTrueFalse.TOUCHABLE;
+			GState.answeredCorrectOrWrong = GState.eCorrectWrong.IDLE;
 			solutionBox.gameObject.transform.position = new Vector3(solutionBox.transform.position.x, 8, 0.01f);
 			localState = eLocalState.MENU;
 			
-			if (Xkcd.bTreasureRevision) {
+			if (GState.bTreasureRevision) {
 				Debug.Log ("-- Came back from NOTEREVISE tf");
 				localState = eLocalState.POPUPOPENED;
 				
@@ -1180,7 +1180,7 @@ public class A3_MenuController : MonoBehaviour {
 				GSave.getGameAudioMusic();
 				GetComponent<AudioSource>().Stop();
 				
-				Xkcd.LevelState = Xkcd.eLevelState.MENUSCREEN;
+				GState.LevelState = GState.eLevelState.MENUSCREEN;
 				Camera.main.transform.position = new Vector3 (10, 19.58f, -10);
 				backButton.SetActive (true);
 				buttonBack.SetActive (true);
@@ -1192,10 +1192,10 @@ public class A3_MenuController : MonoBehaviour {
 				treasureRevisionPopup.SetActive (true);
 			} else {
 				Debug.Log ("-- Came back from GAME tf");
-				Xkcd.LevelState = Xkcd.eLevelState.PERFORMANCESCREEN;
+				GState.LevelState = GState.eLevelState.PERFORMANCESCREEN;
 				Camera.main.transform.position = new Vector3(0, 0, -10);
 				performanceScreen.SetActive(true);
-				Xkcd.notesStatusCircle = crossNote;
+				GState.notesStatusCircle = crossNote;
 				perfController.enablePerfScreen(PerformanceController.lastObject);
 				audioButtons.SetActive(false);
 				testQnA.SetActive(false);
@@ -1203,7 +1203,7 @@ public class A3_MenuController : MonoBehaviour {
 			}
 		}
 		Debug.Log ("NEW localState = " + localState);
-		Debug.Log ("NEW LevelState = " + Xkcd.LevelState);
+		Debug.Log ("NEW LevelState = " + GState.LevelState);
 	}
 
 	public void enableHeader() {
@@ -1215,7 +1215,7 @@ public class A3_MenuController : MonoBehaviour {
 			GetComponent<AudioSource>().Stop();
 		}
 		else {
-			playLearnAudio (Xkcd.slideNum);
+			playLearnAudio (GState.slideNum);
 		}
 	}
 	
@@ -1223,23 +1223,23 @@ public class A3_MenuController : MonoBehaviour {
 	public void performanceButtonPressed() {
 		buttonBack.SetActive(true);
 		firstPageMenu.SetActive(false);
-		Xkcd.perfNoteNumPressed = 0;
-		Xkcd.revisePressed = false;
-		Xkcd.notesStatusCircle = null;
+		GState.perfNoteNumPressed = 0;
+		GState.revisePressed = false;
+		GState.notesStatusCircle = null;
 		performanceScreen.SetActive(true);
 		backButton.SetActive(true);
 		
-		Xkcd.LevelState = Xkcd.eLevelState.PERFORMANCESCREEN;
+		GState.LevelState = GState.eLevelState.PERFORMANCESCREEN;
 	}
 
 	public void practiceButtonPressed() {
 		Camera.main.transform.position = new Vector3(20, 0, -10);
 		backButton.SetActive (true);
-		Xkcd.LevelState = Xkcd.eLevelState.PRACTICESCREEN;
+		GState.LevelState = GState.eLevelState.PRACTICESCREEN;
 	}
 	
 	public void goBackToChapterSelection() {
-		Xkcd.bTimeTrackingEnabled = false;
+		GState.bTimeTrackingEnabled = false;
 		L_LoadingScreen.resetAndLoad();
 		Application.LoadLevel("s2_1_Chapters");
 	}
@@ -1253,12 +1253,12 @@ public class A3_MenuController : MonoBehaviour {
 	private void unloadResources() {
 		for (i = 0; i < 4; i++) {
 			if(slideImgs[i] != null) {
-				Xkcd.slideSprites.Remove(slideImgs[i].name);
+				GState.slideSprites.Remove(slideImgs[i].name);
 				Resources.UnloadAsset(slideImgs[i]);
 				slideImgs[i] = null;
 			}
 			if(learnAudio[i] != null) {
-				Xkcd.slideAudios.Remove(learnAudio[i].name);
+				GState.slideAudios.Remove(learnAudio[i].name);
 				Resources.UnloadAsset(learnAudio[i]);
 				learnAudio[i] = null;
 			}
@@ -1267,15 +1267,15 @@ public class A3_MenuController : MonoBehaviour {
 	}
 
 	private void unloadAllResources() {
-		foreach (string key in Xkcd.slideSprites.Keys) {
-			Resources.UnloadAsset(Xkcd.slideSprites[key]);
+		foreach (string key in GState.slideSprites.Keys) {
+			Resources.UnloadAsset(GState.slideSprites[key]);
 		}
-		Xkcd.slideSprites.Clear ();
+		GState.slideSprites.Clear ();
 
-		foreach (string key in Xkcd.slideAudios.Keys) {
-			Resources.UnloadAsset(Xkcd.slideAudios[key]);
+		foreach (string key in GState.slideAudios.Keys) {
+			Resources.UnloadAsset(GState.slideAudios[key]);
 		}
-		Xkcd.slideAudios.Clear ();
+		GState.slideAudios.Clear ();
 	}
 	
 	public void leaderboardActivated() {
@@ -1296,7 +1296,7 @@ public class A3_MenuController : MonoBehaviour {
 		
 		for(i = 0; i < 10; i++) {
 			var array = new string[0];
-			var originalString = PlayerPrefs.GetString("Review" + Xkcd.chapterNum + i);
+			var originalString = PlayerPrefs.GetString("Review" + GState.chapterNum + i);
 			
 			array = originalString.Split ('@');
 			
@@ -1338,8 +1338,8 @@ public class A3_MenuController : MonoBehaviour {
 	
 	void revScreenUpdate() {
 		qNumText.text = currentRevNum.ToString();
-		questionText.text = Xkcd.formatTextToBoxSize(questions[currentRevNum - 1], questionText, 4f);
-		solutionText.text = Xkcd.formatTextToBoxSize(solutions[currentRevNum - 1], solutionText, 4f);
+		questionText.text = GState.formatTextToBoxSize(questions[currentRevNum - 1], questionText, 4f);
+		solutionText.text = GState.formatTextToBoxSize(solutions[currentRevNum - 1], solutionText, 4f);
 		correctAnsText.text = (answers[currentRevNum - 1] == "T" || answers[currentRevNum - 1] == "F") ? (answers[currentRevNum - 1] == "T" ? "True" : "False" ) : "-";
 		yourAnsText.text = myAnswers[currentRevNum - 1];
 		activeDot.transform.localPosition = new Vector3( (currentRevNum - 1) * 0.3f, 0, -0.1f);
@@ -1347,16 +1347,16 @@ public class A3_MenuController : MonoBehaviour {
 
 	private void UpdateServer() {
 		string URL =  GRead.regURL;
-		int totalNumLevels = GRead.totalNumberOfLevels [Xkcd.chapterNum - 1];
+		int totalNumLevels = GRead.totalNumberOfLevels [GState.chapterNum - 1];
 
 		for(int i = 0; i < totalNumLevels; i++) {
 			WWWForm form = new WWWForm();
 			form.AddField ("action", "ScoreUpdate");
 			form.AddField("email_id",GSave.pEmail);
-			form.AddField("chaptercode",GRead.chapterCode[Xkcd.chapterNum - 1]);
+			form.AddField("chaptercode",GRead.chapterCode[GState.chapterNum - 1]);
 			int skillNo = i;
 			int k = i;
-			skillNo = skillNo + GRead.chapterSkillStartValue[Xkcd.chapterNum -1];
+			skillNo = skillNo + GRead.chapterSkillStartValue[GState.chapterNum -1];
 			form.AddField("skillcode", ("SK"+skillNo)); 
 			
 			form.AddField("currentscore", GSave.levelTotalScore[k].ToString());
@@ -1422,7 +1422,7 @@ public class A3_MenuController : MonoBehaviour {
 		WWWForm form2 = new WWWForm();
 		form2.AddField ("action", "UpdateCoinsEarned");
 		form2.AddField("email_id",GSave.pEmail);
-		form2.AddField("chaptercode",GRead.chapterCode[Xkcd.chapterNum - 1]);
+		form2.AddField("chaptercode",GRead.chapterCode[GState.chapterNum - 1]);
 
 		int totalCoins = 0;
 		int finalNumberCoins = 0;
@@ -1434,7 +1434,7 @@ public class A3_MenuController : MonoBehaviour {
 		
 		form2.AddField ("coins", finalNumberCoins);
 		form2.AddField ("scholar",GSave.scholarship);
-		form2.AddField ("timespent", Xkcd.happyTime[Xkcd.chapterNum - 1].ToString());
+		form2.AddField ("timespent", GState.happyTime[GState.chapterNum - 1].ToString());
 
 		WWW update2 = new WWW(URL2, form2);
 		StartCoroutine(WaitForUpdate(update2));
@@ -1452,7 +1452,7 @@ public class A3_MenuController : MonoBehaviour {
 
 	private void UpdateSequentially() {
 		string URL =  GRead.regURL;
-		int totalNumLevels = GRead.totalNumberOfLevels [Xkcd.chapterNum - 1];
+		int totalNumLevels = GRead.totalNumberOfLevels [GState.chapterNum - 1];
 
 		List<WWW> requestList = new List<WWW> ();
 	}
@@ -1482,29 +1482,29 @@ public class A3_MenuController : MonoBehaviour {
 	}
 
 	private IEnumerator LoadIslandAssets(int islandNum) {
-		if (Xkcd.slideSprites == null) {
-			Xkcd.slideSprites = new Dictionary<string, Sprite> ();
+		if (GState.slideSprites == null) {
+			GState.slideSprites = new Dictionary<string, Sprite> ();
 		}
-		if (Xkcd.slideAudios == null) {
-			Xkcd.slideAudios = new Dictionary<string, AudioClip> ();
+		if (GState.slideAudios == null) {
+			GState.slideAudios = new Dictionary<string, AudioClip> ();
 		}
 
 		bool bHasAlready = true;
-		string firstSprite = GRead.chapterCode [Xkcd.chapterNum - 1] + ".C." + GRead.bookCode [Xkcd.chapterNum - 1] + "." + islandNum.ToString () + ".1";
+		string firstSprite = GRead.chapterCode [GState.chapterNum - 1] + ".C." + GRead.bookCode [GState.chapterNum - 1] + "." + islandNum.ToString () + ".1";
 		string lowerfirstSprite = firstSprite.ToLower ();
-		if (!Xkcd.slideSprites.ContainsKey (firstSprite)) {
+		if (!GState.slideSprites.ContainsKey (firstSprite)) {
 			bHasAlready = false;
 		}
-		string firstAudio = GRead.chapterCode [Xkcd.chapterNum - 1] + ".A." + GRead.bookCode [Xkcd.chapterNum - 1] + "." + islandNum.ToString () + ".1"; // breatheout.A.NG.2.1
+		string firstAudio = GRead.chapterCode [GState.chapterNum - 1] + ".A." + GRead.bookCode [GState.chapterNum - 1] + "." + islandNum.ToString () + ".1"; // breatheout.A.NG.2.1
 		string lowerfirstAudio = firstAudio.ToLower ();
-		if (!Xkcd.slideAudios.ContainsKey (firstAudio)) {
+		if (!GState.slideAudios.ContainsKey (firstAudio)) {
 			bHasAlready = false;
 		}
 		if (bHasAlready) {
 			Debug.Log ("-- Already Had Assets Ready so not opening bundles again");
 			if (bWaitingForNotes) {
 				AndroidNativeUtility.HidePreloader();
-				onNotes (Xkcd.islandToLoad);
+				onNotes (GState.islandToLoad);
 			}
 			yield break;
 		}
@@ -1513,7 +1513,7 @@ public class A3_MenuController : MonoBehaviour {
 		unloadResources ();
 
 		// Load sprites
-		string conceptBundleName = GRead.bundlePrefix + "c" + GRead.bookCode[Xkcd.chapterNum -1];
+		string conceptBundleName = GRead.bundlePrefix + "c" + GRead.bookCode[GState.chapterNum -1];
 		string remoteSpriteBundleUrl = GRead.bundleUrl + conceptBundleName;
 		string localSpriteBundleUrl = "file://" + GRead.CacheDirectory + "/" + conceptBundleName + ".assetBundle";
 				
@@ -1527,18 +1527,18 @@ public class A3_MenuController : MonoBehaviour {
 			Debug.Log ("-- Error Loading Bundle: " + spriteRequest.error);
 		} else {
 			AssetBundle spriteBundle = spriteRequest.assetBundle;
-			Xkcd.spritesInBundle = new List<string>(spriteBundle.GetAllAssetNames());
+			GState.spritesInBundle = new List<string>(spriteBundle.GetAllAssetNames());
 
 			for (int slideNum = 1; slideNum < 5; slideNum++) {
-				string spriteName = GRead.chapterCode [Xkcd.chapterNum - 1] + ".C." + GRead.bookCode [Xkcd.chapterNum - 1] + "." + islandNum + "." + slideNum; // breatheout.C.NG.2.1
+				string spriteName = GRead.chapterCode [GState.chapterNum - 1] + ".C." + GRead.bookCode [GState.chapterNum - 1] + "." + islandNum + "." + slideNum; // breatheout.C.NG.2.1
 
 				string lowerSpriteName = spriteName.ToLower ();
-				if (!Xkcd.slideSprites.ContainsKey (spriteName)) {
+				if (!GState.slideSprites.ContainsKey (spriteName)) {
 
 					// Search for the sprite that contains this name in the bundle
 					string assetName = string.Empty;
-					for (int asd = 0; asd < Xkcd.spritesInBundle.Count; asd++) {
-						string bundledName = Xkcd.spritesInBundle[asd];
+					for (int asd = 0; asd < GState.spritesInBundle.Count; asd++) {
+						string bundledName = GState.spritesInBundle[asd];
 						
 						if (bundledName.Contains (lowerSpriteName)) {
 							assetName = bundledName;
@@ -1551,7 +1551,7 @@ public class A3_MenuController : MonoBehaviour {
 					if (!string.IsNullOrEmpty (assetName)) {
 						Sprite s = spriteBundle.LoadAsset (assetName, typeof(Sprite)) as Sprite; 
 						if (s != null) {
-							Xkcd.slideSprites.Add(spriteName, s);
+							GState.slideSprites.Add(spriteName, s);
 							Debug.Log("Added sprite: " + spriteName);
 						} else {
 							Debug.Log ("-- Couldnt load sprite from bundle: " + assetName);
@@ -1566,7 +1566,7 @@ public class A3_MenuController : MonoBehaviour {
 		spriteRequest.Dispose ();
 		
 		// Load audios
-		string audioBundleName = GRead.bundlePrefix + "a" + GRead.bookCode[Xkcd.chapterNum -1];
+		string audioBundleName = GRead.bundlePrefix + "a" + GRead.bookCode[GState.chapterNum -1];
 		string remoteAudioBundleUrl = GRead.bundleUrl + audioBundleName;
 		string localAudioBundleUrl = "file://" + GRead.CacheDirectory + "/" + audioBundleName + ".assetBundle";
 				
@@ -1579,17 +1579,17 @@ public class A3_MenuController : MonoBehaviour {
 			Debug.Log ("-- Error Loading AUDIO Bundle: " + audioRequest.error);
 		} else {
 			AssetBundle audioBundle = audioRequest.assetBundle;
-			Xkcd.audiosInBundle = new List<string>(audioBundle.GetAllAssetNames());
+			GState.audiosInBundle = new List<string>(audioBundle.GetAllAssetNames());
 
 			for (int slideNum = 1; slideNum < 5; slideNum++) {
-				string audioName = GRead.chapterCode [Xkcd.chapterNum - 1] + ".A." + GRead.bookCode [Xkcd.chapterNum - 1] + "." + islandNum + "." + slideNum; // breatheout.A.NG.2.1
+				string audioName = GRead.chapterCode [GState.chapterNum - 1] + ".A." + GRead.bookCode [GState.chapterNum - 1] + "." + islandNum + "." + slideNum; // breatheout.A.NG.2.1
 				
 				string lowerAudioName = audioName.ToLower ();
-				if (!Xkcd.slideAudios.ContainsKey (audioName)) {
+				if (!GState.slideAudios.ContainsKey (audioName)) {
 					// Search for the audio clip that contains this name in the bundle
 					string assetName = string.Empty;
-					for (int asd = 0; asd < Xkcd.audiosInBundle.Count; asd++) {
-						string bundledName = Xkcd.audiosInBundle[asd];
+					for (int asd = 0; asd < GState.audiosInBundle.Count; asd++) {
+						string bundledName = GState.audiosInBundle[asd];
 						
 						if (bundledName.Contains (lowerAudioName)) {
 							assetName = bundledName;
@@ -1601,7 +1601,7 @@ public class A3_MenuController : MonoBehaviour {
 					if (!string.IsNullOrEmpty (assetName)) {
 						AudioClip s = audioBundle.LoadAsset (assetName, typeof(AudioClip)) as AudioClip;
 						if (s != null) {
-							Xkcd.slideAudios.Add(audioName, s);
+							GState.slideAudios.Add(audioName, s);
 							Debug.Log ("-- added audio " + audioName); // ex: waterinhand.a.ccd.2.
 						} else {
 							Debug.Log ("-- Couldnt load audio from bundle: "+ assetName);
@@ -1617,14 +1617,14 @@ public class A3_MenuController : MonoBehaviour {
 		
 		if (bWaitingForNotes) {
 			AndroidNativeUtility.HidePreloader();
-			onNotes (Xkcd.islandToLoad);
+			onNotes (GState.islandToLoad);
 		}
 	}
 	
 	private IEnumerator GotoNotesScreen() {
-		yield return StartCoroutine (LoadIslandAssets (Xkcd.levelNum));
+		yield return StartCoroutine (LoadIslandAssets (GState.levelNum));
 		buttonBack.SetActive (true);
-		Xkcd.LevelState = Xkcd.eLevelState.NOTESSCREEN;
+		GState.LevelState = GState.eLevelState.NOTESSCREEN;
 		LoadSlidesWithAudio ();
 		balls[0].GetComponent<UI2DSprite>().sprite2D = ballHighlightedSprite;
 		notesLoading = false;
@@ -1632,7 +1632,7 @@ public class A3_MenuController : MonoBehaviour {
 	}
 
 	private IEnumerator GotoGameScreen() {
-		yield return StartCoroutine (LoadIslandAssets (Xkcd.levelNum)); 
+		yield return StartCoroutine (LoadIslandAssets (GState.levelNum)); 
 		
 		L_LoadingScreen.resetAndLoad(); Application.LoadLevel("s4_Game");
 	}
@@ -1641,12 +1641,12 @@ public class A3_MenuController : MonoBehaviour {
 		localState = eLocalState.POPUPOPENED;
 		popup.SetActive (true);
 
-		Xkcd.isPlayTreasure = true;
+		GState.isPlayTreasure = true;
 
 		var uglyHtmlString = GRead.treasureDescriptionUnlocked;
-		popupContentText.text = Xkcd.formatTextToBoxSize(uglyHtmlString, dummyContentText, 4.4f);
+		popupContentText.text = GState.formatTextToBoxSize(uglyHtmlString, dummyContentText, 4.4f);
 		var uglyHtmlString1 = GRead.treasureMissionUnlocked;
-		popupContentMissionText.text = Xkcd.formatTextToBoxSize(uglyHtmlString1, dummyContentText, 4.4f);
+		popupContentMissionText.text = GState.formatTextToBoxSize(uglyHtmlString1, dummyContentText, 4.4f);
 		popupPlayButton.SetActive(true);
 		popupPlayButton.transform.localPosition = new Vector3(0, popupPlayButton.transform.localPosition.y, popupPlayButton.transform.localPosition.z);
 		popupMissionImage.SetActive(true);

@@ -18,9 +18,9 @@ public class TreasureRevision : MonoBehaviour
 		if(bDirty)
 			listNotes();
 
-		if(conceptsCleared == GRead.totalNumberOfLevels[Xkcd.chapterNum-1]*4)
+		if(conceptsCleared == GRead.totalNumberOfLevels[GState.chapterNum-1]*4)
 		{
-			Xkcd.bTreasureRevision = false;
+			GState.bTreasureRevision = false;
 			menuController.GotoTreasureScreen();
 		}
 	}
@@ -34,7 +34,7 @@ public class TreasureRevision : MonoBehaviour
 			Destroy(row);
 		rows.Clear();
 
-		for(int i=0; i<GRead.totalNumberOfLevels[Xkcd.chapterNum-1]; i++) {
+		for(int i=0; i<GRead.totalNumberOfLevels[GState.chapterNum-1]; i++) {
 			for(int j=0; j<4; j++) {
 				int noteVal = GSave.notes[i,j];
 				if(noteVal <= 0 || noteVal == 2)
@@ -63,9 +63,9 @@ public class TreasureRevision : MonoBehaviour
 	// a row's button: revise its note, A3 brings us back here
 	public void reviseButtonPressed(ReviseButton row)
 	{
-		Xkcd.bTreasureRevision = true;
-		Xkcd.noteValue = row.conceptNumber.text;
+		GState.bTreasureRevision = true;
+		GState.noteValue = row.conceptNumber.text;
 		gameObject.SetActive(false);
-		menuController.onNotes(int.Parse(Xkcd.noteValue.Split('.')[0]));
+		menuController.onNotes(int.Parse(GState.noteValue.Split('.')[0]));
 	}
 }

@@ -253,7 +253,7 @@ public class LoginScript : MonoBehaviour {
 			Debug.Log("Connect to the internet");
 			if(reqTAG == "login") {
 				doneButtonPressed = false;
-				Xkcd.chapterNum = 1;
+				GState.chapterNum = 1;
                 L_LoadingScreen.resetAndLoad();
                 Application.LoadLevel("s2_1_Chapters");
 			}
@@ -478,9 +478,9 @@ public class LoginScript : MonoBehaviour {
 						M_ButtonsMenuFooter.isEdit = false;
 						GSave.profileComplete = 1;
                         L_LoadingScreen.resetAndLoad();
-						Xkcd.gameMusic = true;
-		                Xkcd.gameSound = true;
-		                Xkcd.slideSound = true;
+						GState.gameMusic = true;
+		                GState.gameSound = true;
+		                GState.slideSound = true;
 		                GSave.setGameAudio(1);
 		                GSave.setGameMusic(1);
 		                GSave.setSlideAudio(1);

@@ -165,22 +165,22 @@ public class GSave : MonoBehaviour
 	 * Initialize the question images details, the arrays, and variables.
 	 */
 	public static void init(){
-		skillState = new int[GRead.totalNumberOfLevels[Xkcd.chapterNum-1]];
-		levelHearts = new int[GRead.totalNumberOfLevels[Xkcd.chapterNum-1]];
-		levelSkillScore = new int[GRead.totalNumberOfLevels[Xkcd.chapterNum-1]];
-		levelHeartScore = new int[GRead.totalNumberOfLevels[Xkcd.chapterNum-1]];
-		levelTPQ = new int[GRead.totalNumberOfLevels[Xkcd.chapterNum-1]];
-		levelTotalScore = new int[GRead.totalNumberOfLevels[Xkcd.chapterNum-1]];
-		levelHighscore = new int[GRead.totalNumberOfLevels[Xkcd.chapterNum-1]];
-		levelQAttempted= new int[GRead.totalNumberOfLevels[Xkcd.chapterNum-1]];
-		oldScores= new int[GRead.totalNumberOfLevels[Xkcd.chapterNum-1],5];
-		oldSpeeds = new int[GRead.totalNumberOfLevels[Xkcd.chapterNum-1],5];
+		skillState = new int[GRead.totalNumberOfLevels[GState.chapterNum-1]];
+		levelHearts = new int[GRead.totalNumberOfLevels[GState.chapterNum-1]];
+		levelSkillScore = new int[GRead.totalNumberOfLevels[GState.chapterNum-1]];
+		levelHeartScore = new int[GRead.totalNumberOfLevels[GState.chapterNum-1]];
+		levelTPQ = new int[GRead.totalNumberOfLevels[GState.chapterNum-1]];
+		levelTotalScore = new int[GRead.totalNumberOfLevels[GState.chapterNum-1]];
+		levelHighscore = new int[GRead.totalNumberOfLevels[GState.chapterNum-1]];
+		levelQAttempted= new int[GRead.totalNumberOfLevels[GState.chapterNum-1]];
+		oldScores= new int[GRead.totalNumberOfLevels[GState.chapterNum-1],5];
+		oldSpeeds = new int[GRead.totalNumberOfLevels[GState.chapterNum-1],5];
 		powerupsActive = new int[8];
-		notes = new int[GRead.totalNumberOfLevels[Xkcd.chapterNum-1],4];
+		notes = new int[GRead.totalNumberOfLevels[GState.chapterNum-1],4];
 
 		qImageSpriteList = null;
 		qImageDict = new Dictionary< QImageTuple, int>();
-		qImageSpriteList = Resources.LoadAll<Sprite>("Question images/"+Xkcd.chapterNum+"/");
+		qImageSpriteList = Resources.LoadAll<Sprite>("Question images/"+GState.chapterNum+"/");
 		for(int i = 0, sz = qImageSpriteList.Length; i < sz; i++){ 
 			string spriteName = qImageSpriteList[i].name;
 			string[] parts = spriteName.Split(new [] { '.' });
@@ -191,7 +191,7 @@ public class GSave : MonoBehaviour
 		
 		qImageOnlySpriteList = null;
 		qImageOnlyDict = new Dictionary< QImageTriple, int>();
-		qImageOnlySpriteList = Resources.LoadAll<Sprite>("Question only images/"+Xkcd.chapterNum+"/"); 
+		qImageOnlySpriteList = Resources.LoadAll<Sprite>("Question only images/"+GState.chapterNum+"/"); 
 		for(int i = 0, sz = qImageOnlySpriteList.Length; i < sz; i++){ 
 			string spriteName = qImageOnlySpriteList[i].name;
 			string[] parts = spriteName.Split(new [] { '.' });
@@ -203,7 +203,7 @@ public class GSave : MonoBehaviour
 		
 		solutionSpriteList = null;
 		solutionDict = new Dictionary< QImageTriple, int>();
-		solutionSpriteList = Resources.LoadAll<Sprite>("Solution images/"+Xkcd.chapterNum+"/"); 
+		solutionSpriteList = Resources.LoadAll<Sprite>("Solution images/"+GState.chapterNum+"/"); 
 		Debug.Log("Gsave -- SolutionImages Loaded = "+solutionSpriteList.Length);
 		for(int i = 0, sz = solutionSpriteList.Length; i < sz; i++){ 
 			string spriteName = solutionSpriteList[i].name;
@@ -388,20 +388,20 @@ public class GSave : MonoBehaviour
 	 * It takes input of the skill value that has to be saved, and whether the current island also needs to be saved.
 	 */
 	public static void saveSkillData(int skillValue, bool save){
-		PlayerPrefs.SetInt("skillState"+Xkcd.chapterNum+skillValue, skillState[skillValue-1]);
-		PlayerPrefs.SetInt("levelHearts"+Xkcd.chapterNum+skillValue, levelHearts[skillValue-1]);
-		PlayerPrefs.SetInt("levelSkillScore"+Xkcd.chapterNum+skillValue, levelSkillScore[skillValue-1]);
-		PlayerPrefs.SetInt("levelHeartScore"+Xkcd.chapterNum+skillValue, levelHeartScore[skillValue-1]);
-		PlayerPrefs.SetInt("levelTPQ"+Xkcd.chapterNum+skillValue, levelTPQ[skillValue-1]);
-		PlayerPrefs.SetInt("levelTotalScore"+Xkcd.chapterNum+skillValue, levelTotalScore[skillValue-1]);
-		PlayerPrefs.SetInt("levelHighscore"+Xkcd.chapterNum+skillValue, levelHighscore[skillValue-1]);
+		PlayerPrefs.SetInt("skillState"+GState.chapterNum+skillValue, skillState[skillValue-1]);
+		PlayerPrefs.SetInt("levelHearts"+GState.chapterNum+skillValue, levelHearts[skillValue-1]);
+		PlayerPrefs.SetInt("levelSkillScore"+GState.chapterNum+skillValue, levelSkillScore[skillValue-1]);
+		PlayerPrefs.SetInt("levelHeartScore"+GState.chapterNum+skillValue, levelHeartScore[skillValue-1]);
+		PlayerPrefs.SetInt("levelTPQ"+GState.chapterNum+skillValue, levelTPQ[skillValue-1]);
+		PlayerPrefs.SetInt("levelTotalScore"+GState.chapterNum+skillValue, levelTotalScore[skillValue-1]);
+		PlayerPrefs.SetInt("levelHighscore"+GState.chapterNum+skillValue, levelHighscore[skillValue-1]);
 		if(save){
-			PlayerPrefs.SetInt("currentIslandNum"+Xkcd.chapterNum, Xkcd.currentIslandNum);
+			PlayerPrefs.SetInt("currentIslandNum"+GState.chapterNum, GState.currentIslandNum);
 		}
 		for(int i=0 ; i < 4 ; i++){
-			PlayerPrefs.SetInt("notes"+Xkcd.chapterNum+skillValue+i, notes[skillValue-1, i]);
+			PlayerPrefs.SetInt("notes"+GState.chapterNum+skillValue+i, notes[skillValue-1, i]);
 		}
-		PlayerPrefs.SetInt("levelQAttempted"+Xkcd.chapterNum+skillValue, levelQAttempted[skillValue-1]);
+		PlayerPrefs.SetInt("levelQAttempted"+GState.chapterNum+skillValue, levelQAttempted[skillValue-1]);
 		PlayerPrefs.Save();
 	}//saveSkillData()
 	
@@ -410,7 +410,7 @@ public class GSave : MonoBehaviour
 	 */
 	public static void saveNoteData(int skillValue, int questionNum, int rightWrongOrIgnore){
 		//0 - right 1 - wrong -1 - ignore
-		PlayerPrefs.SetInt("notes"+Xkcd.chapterNum+skillValue+questionNum, rightWrongOrIgnore);
+		PlayerPrefs.SetInt("notes"+GState.chapterNum+skillValue+questionNum, rightWrongOrIgnore);
 		PlayerPrefs.Save();
 	}//saveNoteData()
 	
@@ -419,17 +419,17 @@ public class GSave : MonoBehaviour
 	 * It takes input of the skill value that has to be loaded.
 	 */
 	public static void loadSkillData(int skillValue){
-		skillState[skillValue-1] = PlayerPrefs.GetInt("skillState"+Xkcd.chapterNum+skillValue);
-		levelHearts[skillValue-1] = PlayerPrefs.GetInt("levelHearts"+Xkcd.chapterNum+skillValue);
-		levelSkillScore[skillValue-1] = PlayerPrefs.GetInt("levelSkillScore"+Xkcd.chapterNum+skillValue);
-		levelHeartScore[skillValue-1] = PlayerPrefs.GetInt("levelHeartScore"+Xkcd.chapterNum+skillValue);
-		levelTPQ[skillValue-1] = PlayerPrefs.GetInt("levelTPQ"+Xkcd.chapterNum+skillValue);
-		levelTotalScore[skillValue-1] = PlayerPrefs.GetInt("levelTotalScore"+Xkcd.chapterNum+skillValue);
-		levelHighscore[skillValue-1] = PlayerPrefs.GetInt("levelHighscore"+Xkcd.chapterNum+skillValue);
+		skillState[skillValue-1] = PlayerPrefs.GetInt("skillState"+GState.chapterNum+skillValue);
+		levelHearts[skillValue-1] = PlayerPrefs.GetInt("levelHearts"+GState.chapterNum+skillValue);
+		levelSkillScore[skillValue-1] = PlayerPrefs.GetInt("levelSkillScore"+GState.chapterNum+skillValue);
+		levelHeartScore[skillValue-1] = PlayerPrefs.GetInt("levelHeartScore"+GState.chapterNum+skillValue);
+		levelTPQ[skillValue-1] = PlayerPrefs.GetInt("levelTPQ"+GState.chapterNum+skillValue);
+		levelTotalScore[skillValue-1] = PlayerPrefs.GetInt("levelTotalScore"+GState.chapterNum+skillValue);
+		levelHighscore[skillValue-1] = PlayerPrefs.GetInt("levelHighscore"+GState.chapterNum+skillValue);
 		for(int i=0 ; i < 4 ; i++){
-			notes[skillValue-1, i] = PlayerPrefs.GetInt("notes"+Xkcd.chapterNum+skillValue+i);
+			notes[skillValue-1, i] = PlayerPrefs.GetInt("notes"+GState.chapterNum+skillValue+i);
 		}
-		levelQAttempted[skillValue-1] = PlayerPrefs.GetInt("levelQAttempted"+Xkcd.chapterNum+skillValue);
+		levelQAttempted[skillValue-1] = PlayerPrefs.GetInt("levelQAttempted"+GState.chapterNum+skillValue);
 	}//loadSkillData()
 	
 	/**
@@ -437,17 +437,17 @@ public class GSave : MonoBehaviour
 	 * It takes input of the skill value whose data has to be reset.
 	 */
 	public static void resetSkillData(int skillValue){
-		PlayerPrefs.SetInt("skillState"+Xkcd.chapterNum+skillValue, 0);
-		PlayerPrefs.SetInt("levelHearts"+Xkcd.chapterNum+skillValue, 0);
-		PlayerPrefs.SetInt("levelSkillScore"+Xkcd.chapterNum+skillValue, 0);
-		PlayerPrefs.SetInt("levelHeartScore"+Xkcd.chapterNum+skillValue, 0);
-		PlayerPrefs.SetInt("levelTPQ"+Xkcd.chapterNum+skillValue, 0);
-		PlayerPrefs.SetInt("levelTotalScore"+Xkcd.chapterNum+skillValue, 0);
-		PlayerPrefs.SetInt("levelHighscore"+Xkcd.chapterNum+skillValue, 0);
+		PlayerPrefs.SetInt("skillState"+GState.chapterNum+skillValue, 0);
+		PlayerPrefs.SetInt("levelHearts"+GState.chapterNum+skillValue, 0);
+		PlayerPrefs.SetInt("levelSkillScore"+GState.chapterNum+skillValue, 0);
+		PlayerPrefs.SetInt("levelHeartScore"+GState.chapterNum+skillValue, 0);
+		PlayerPrefs.SetInt("levelTPQ"+GState.chapterNum+skillValue, 0);
+		PlayerPrefs.SetInt("levelTotalScore"+GState.chapterNum+skillValue, 0);
+		PlayerPrefs.SetInt("levelHighscore"+GState.chapterNum+skillValue, 0);
 		for(int i=0 ; i < 4 ; i++){
-			PlayerPrefs.SetInt("notes"+Xkcd.chapterNum+skillValue+i, -1);
+			PlayerPrefs.SetInt("notes"+GState.chapterNum+skillValue+i, -1);
 		}
-		PlayerPrefs.SetInt("levelQAttempted"+Xkcd.chapterNum+skillValue, 0);
+		PlayerPrefs.SetInt("levelQAttempted"+GState.chapterNum+skillValue, 0);
 	}
 	
 	/**
@@ -459,15 +459,15 @@ public class GSave : MonoBehaviour
 	 * user. He will have luck marching on.
 	 */
 	public static void resetGlobalData(){
-		PlayerPrefs.SetInt("treasureCoins"+Xkcd.chapterNum, 0);
-		PlayerPrefs.SetInt("scholarship"+Xkcd.chapterNum, 0);
-		PlayerPrefs.SetInt("b50Sent"+Xkcd.chapterNum, 0);
-		PlayerPrefs.SetInt("b100Sent"+Xkcd.chapterNum, 0);
-		PlayerPrefs.SetInt("cached50Pending"+Xkcd.chapterNum, 0);
-		PlayerPrefs.SetInt("cached100Pending"+Xkcd.chapterNum, 0);
-		PlayerPrefs.SetString("smsText50"+Xkcd.chapterNum, string.Empty);
-		PlayerPrefs.SetString("smsText100"+Xkcd.chapterNum, string.Empty);
-		PlayerPrefs.SetInt("bTreasurePlayed"+Xkcd.chapterNum, 0);
+		PlayerPrefs.SetInt("treasureCoins"+GState.chapterNum, 0);
+		PlayerPrefs.SetInt("scholarship"+GState.chapterNum, 0);
+		PlayerPrefs.SetInt("b50Sent"+GState.chapterNum, 0);
+		PlayerPrefs.SetInt("b100Sent"+GState.chapterNum, 0);
+		PlayerPrefs.SetInt("cached50Pending"+GState.chapterNum, 0);
+		PlayerPrefs.SetInt("cached100Pending"+GState.chapterNum, 0);
+		PlayerPrefs.SetString("smsText50"+GState.chapterNum, string.Empty);
+		PlayerPrefs.SetString("smsText100"+GState.chapterNum, string.Empty);
+		PlayerPrefs.SetInt("bTreasurePlayed"+GState.chapterNum, 0);
 		PlayerPrefs.SetInt("rateTheApp", 0);
 		PlayerPrefs.SetInt("swords", 0);
 	}
@@ -476,14 +476,14 @@ public class GSave : MonoBehaviour
 	 * Load all of the user's powerups activation details.
 	 */
 	public static void loadGlobalData(){
-		treasureCoins = PlayerPrefs.GetInt("treasureCoins"+Xkcd.chapterNum);
-		scholarship = PlayerPrefs.GetInt("scholarship"+Xkcd.chapterNum);
-		b100Sent = PlayerPrefs.GetInt("b100Sent"+Xkcd.chapterNum);
-		b50Sent = PlayerPrefs.GetInt("b50Sent"+Xkcd.chapterNum);
-		cached50Pending = PlayerPrefs.GetInt("cached50Pending"+Xkcd.chapterNum);
-		cached100Pending = PlayerPrefs.GetInt("cached100Pending"+Xkcd.chapterNum);
-		smsText50 = PlayerPrefs.GetString("smsText50"+Xkcd.chapterNum);
-		smsText100 = PlayerPrefs.GetString("smsText100"+Xkcd.chapterNum);
+		treasureCoins = PlayerPrefs.GetInt("treasureCoins"+GState.chapterNum);
+		scholarship = PlayerPrefs.GetInt("scholarship"+GState.chapterNum);
+		b100Sent = PlayerPrefs.GetInt("b100Sent"+GState.chapterNum);
+		b50Sent = PlayerPrefs.GetInt("b50Sent"+GState.chapterNum);
+		cached50Pending = PlayerPrefs.GetInt("cached50Pending"+GState.chapterNum);
+		cached100Pending = PlayerPrefs.GetInt("cached100Pending"+GState.chapterNum);
+		smsText50 = PlayerPrefs.GetString("smsText50"+GState.chapterNum);
+		smsText100 = PlayerPrefs.GetString("smsText100"+GState.chapterNum);
 		
 		rateNum = PlayerPrefs.GetInt("rateTheApp");
 		
@@ -520,34 +520,34 @@ public class GSave : MonoBehaviour
 	 * Load game audio, music and slide sound.
 	 */
 	public static void getGameAudioMusic (){
-		Xkcd.gameMusic = PlayerPrefs.GetInt("gameMusic", 1) == 0 ? false : true;
-		Xkcd.gameSound = PlayerPrefs.GetInt("gameAudio", 1) == 0 ? false : true;
-		Xkcd.slideSound = PlayerPrefs.GetInt("slideAudio", 1) == 0 ? false : true;
+		GState.gameMusic = PlayerPrefs.GetInt("gameMusic", 1) == 0 ? false : true;
+		GState.gameSound = PlayerPrefs.GetInt("gameAudio", 1) == 0 ? false : true;
+		GState.slideSound = PlayerPrefs.GetInt("slideAudio", 1) == 0 ? false : true;
 	}
 	
 	public static void savePreviousScores(){Debug.Log("[save]PreviousScores");
-		for(int i=0; i < GRead.totalNumberOfLevels[Xkcd.chapterNum-1]; i++){
+		for(int i=0; i < GRead.totalNumberOfLevels[GState.chapterNum-1]; i++){
 			for(int j=0; j < 5; j++){
-				PlayerPrefs.SetInt("oldScores"+Xkcd.chapterNum.ToString()+i+j, oldScores[i,j]);
-				PlayerPrefs.SetInt("oldSpeeds"+Xkcd.chapterNum.ToString()+i+j, oldSpeeds[i,j]);
+				PlayerPrefs.SetInt("oldScores"+GState.chapterNum.ToString()+i+j, oldScores[i,j]);
+				PlayerPrefs.SetInt("oldSpeeds"+GState.chapterNum.ToString()+i+j, oldSpeeds[i,j]);
 			}
 		}
 		PlayerPrefs.Save();
 	}//savePreviousScores()
 
 	public static void loadPreviousScores(){Debug.Log("--[load]PreviousScores");
-		oldScores= new int[GRead.totalNumberOfLevels[Xkcd.chapterNum-1],5];
-		oldSpeeds = new int[GRead.totalNumberOfLevels[Xkcd.chapterNum-1],5];
-		for(int i=0; i < GRead.totalNumberOfLevels[Xkcd.chapterNum-1]; i++){
+		oldScores= new int[GRead.totalNumberOfLevels[GState.chapterNum-1],5];
+		oldSpeeds = new int[GRead.totalNumberOfLevels[GState.chapterNum-1],5];
+		for(int i=0; i < GRead.totalNumberOfLevels[GState.chapterNum-1]; i++){
 			for(int j=0; j < 5; j++){
-				oldScores[i,j] = PlayerPrefs.GetInt("oldScores"+Xkcd.chapterNum+i+j);
-				oldSpeeds[i,j] = PlayerPrefs.GetInt("oldSpeeds"+Xkcd.chapterNum+i+j);
+				oldScores[i,j] = PlayerPrefs.GetInt("oldScores"+GState.chapterNum+i+j);
+				oldSpeeds[i,j] = PlayerPrefs.GetInt("oldSpeeds"+GState.chapterNum+i+j);
 			}
 		}
 	}//loadPreviousScores()
 
 	public static void updatePreviousScores(){Debug.Log("--[update]PreviousScores");
-		int i= Xkcd.levelNum - 1;
+		int i= GState.levelNum - 1;
 		for(int j=0; j < 4; j++){
 			oldScores[i,j] = oldScores[i, j+1];
 			oldSpeeds[i,j] = oldSpeeds[i, j+1];
@@ -561,7 +561,7 @@ public class GSave : MonoBehaviour
 	 */
 	public static void loadPowerupValues(){
 		for(int i = 0; i < 8; i++){
-			powerupsActive[i] = PlayerPrefs.GetInt("powerup"+Xkcd.chapterNum+i);
+			powerupsActive[i] = PlayerPrefs.GetInt("powerup"+GState.chapterNum+i);
 		}
 	}
 	
@@ -570,7 +570,7 @@ public class GSave : MonoBehaviour
 	 */
 	public static void savePowerupValues(){
 		for(int i = 0; i < 8; i++){
-			PlayerPrefs.SetInt("powerup"+Xkcd.chapterNum+i, powerupsActive[i]);
+			PlayerPrefs.SetInt("powerup"+GState.chapterNum+i, powerupsActive[i]);
 		}
 		PlayerPrefs.Save();
 	}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using GooglePlayGames;
 
 // Global game state, shared by every scene
-public static class Xkcd {
+public static class GState {
 
 	//----------- STATES -----------
 	public enum eLevelState { MENUSCREEN, GAMESCREEN, HINTSCREEN, LOSTSCREEN, WINSCREEN, PAUSESCREEN, NOTESSCREEN, PERFORMANCESCREEN, PRACTICESCREEN, RANKSCREEN, REVIEWSCREEN };
