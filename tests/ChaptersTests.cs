@@ -21,7 +21,7 @@ public class ChaptersTests {
 		return Server.users["player-1"];
 	}
 
-	// Job 6: the chapter list shows the learning currency and the chapters with their seasons, schedules the
+	// The chapter list shows the learning currency and the chapters with their seasons, schedules the
 	// reminders, sends the saved snapshots (cleared once saved) and the time spent in each chapter.
 	[Fact]
 	public void ChapterListShowsCurrencyAndSendsSnapshotsAndTimes() {
@@ -54,7 +54,7 @@ public class ChaptersTests {
 		Assert.False(chapters.updatePopup.activeSelf);
 	}
 
-	// Job 6: with the server out of reach the snapshots stay saved for the next visit and nothing fails.
+	// With the server out of reach the snapshots stay saved for the next visit and nothing fails.
 	[Fact]
 	public void UnsentSnapshotsAreKept() {
 		PlayerPrefs.SetInt("numAttemptSnapshots", 1);
@@ -66,7 +66,7 @@ public class ChaptersTests {
 		Assert.DoesNotContain(Host.Log, line => line.StartsWith("Exception"));
 	}
 
-	// Job 6: a newer version on the server (compared part by part) opens the update popup, closable unless below the minimum.
+	// A newer version on the server (compared part by part) opens the update popup, closable unless below the minimum.
 	[Theory]
 	[InlineData("14.4", "14.0", false, false)]
 	[InlineData("15.0", "14.0", true, true)]
@@ -82,7 +82,7 @@ public class ChaptersTests {
 			Assert.Equal(closable, chapters.closePopupBtn.activeSelf);
 	}
 
-	// Job 6: the first two reminders turn into "come back" ones once every chapter's treasure is unlocked.
+	// The first two reminders turn into "come back" ones once every chapter's treasure is unlocked.
 	[Theory]
 	[InlineData(9, "You have almost reached the Top")]
 	[InlineData(10, "Hey, you haven't played in a while!")]
@@ -96,7 +96,7 @@ public class ChaptersTests {
 		Assert.Equal(172800, reminder.seconds);
 	}
 
-	// Jobs 6 and 9: centering chapter 4 selects it; choosing it loads its questions and plays its story the first
+	// Centering chapter 4 selects it; choosing it loads its questions and plays its story the first
 	// time only; the story is marked seen for chapter 4, not for chapter 5.
 	[Fact]
 	public void ChosenChapterLoadsItsQuestionsAndItsStoryOnce() {
@@ -124,7 +124,7 @@ public class ChaptersTests {
 		Assert.Equal("s2_5_story", Application.loadedLevelName);
 	}
 
-	// Job 7: the leaderboard popup toggles, the learning and knowledge boards show, share, logout; back has
+	// The leaderboard popup toggles, the learning and knowledge boards show, share, logout; back has
 	// no action of its own.
 	[Fact]
 	public void PageButtonsShowLeaderboardsShareAndLogOut() {
@@ -147,7 +147,7 @@ public class ChaptersTests {
 		Assert.Equal("s2_LoginScene", Application.loadedLevelName);
 	}
 
-	// Job 8: the notices show one after another, each marked watched, blocking the page buttons until the last
+	// The notices show one after another, each marked watched, blocking the page buttons until the last
 	// is closed; a notice opens its link.
 	[Fact]
 	public void NoticesShowOneAfterAnotherAndOpenTheirLinks() {
@@ -172,7 +172,7 @@ public class ChaptersTests {
 		Assert.Equal(0, PlayerPrefs.GetInt("Notification"));
 	}
 
-	// Job 8: with the server out of reach no notice shows and the buttons stay free.
+	// With the server out of reach no notice shows and the buttons stay free.
 	[Fact]
 	public void NoNoticeWhenTheServerIsOutOfReach() {
 		Server.notices.Add(new Notice { notificationID = 7, link = "https://example.org/a", image = "a.png" });
@@ -185,7 +185,7 @@ public class ChaptersTests {
 		Assert.DoesNotContain(Host.Log, line => line.StartsWith("Exception"));
 	}
 
-	// Jobs 7 and 8: Escape (back) asks to exit; YES quits, Cancel stays.
+	// Escape (back) asks to exit; YES quits, Cancel stays.
 	[Theory]
 	[InlineData(AndroidDialogResult.YES, true)]
 	[InlineData(AndroidDialogResult.NO, false)]
@@ -198,7 +198,7 @@ public class ChaptersTests {
 		Assert.Equal(quits, Host.quitCalled);
 	}
 
-	// Job 8: the LC popup hides the chapter scroll while open; the update popup's button opens the store page.
+	// The LC popup hides the chapter scroll while open; the update popup's button opens the store page.
 	[Fact]
 	public void LcAndUpdatePopupsOpenAndClose() {
 		A22_ChapterSelectScript chapters = Chapters();
@@ -218,7 +218,7 @@ public class ChaptersTests {
 		Assert.False(chapters.updatePopup.activeSelf);
 	}
 
-	// Job 9: the story shows the chapter's title and its season's comic pages; Next and Back move through them,
+	// The story shows the chapter's title and its season's comic pages; Next and Back move through them,
 	// Next on the last page goes on to the menu.
 	[Fact]
 	public void StoryPagesMoveWithNextAndBack() {
@@ -251,7 +251,7 @@ public class ChaptersTests {
 		Assert.Equal("s3_MenuScene", Application.loadedLevelName);
 	}
 
-	// Jobs 6 and 9 rest on GState: a season's creature, three seasons each of shark, croc and walrus, then the monster.
+	// GState: a season's creature, three seasons each of shark, croc and walrus, then the monster.
 	[Theory]
 	[InlineData(1, 0)]
 	[InlineData(3, 0)]
@@ -264,7 +264,7 @@ public class ChaptersTests {
 		Assert.Equal(creature, GState.getGameInt(season));
 	}
 
-	// Jobs 6 and 9 rest on GState: text breaks between words to fit the box; a word wider than the box keeps its line.
+	// GState: text breaks between words to fit the box; a word wider than the box keeps its line.
 	[Theory]
 	[InlineData("Real Numbers", 4.3f, "Real\nNumbers")]
 	[InlineData("Circles", 4.3f, "Circles")]

@@ -37,7 +37,7 @@ public class ChemistryTests {
 		}
 	}
 
-	// Job 28: four right answers (sets 1, 2, 3, then 4 worth 20) make 50 points; game over shows the path and the win; restart plays again.
+	// Four right answers (sets 1, 2, 3, then 4 worth 20) make 50 points; game over shows the path and the win; restart plays again.
 	[Fact]
 	public void FiftyPointsWinAndGameOverShowsThePath() {
 		Play("RRRR");
@@ -51,7 +51,7 @@ public class ChemistryTests {
 		Assert.Equal("DemoScene", Application.loadedLevelName);
 	}
 
-	// Job 28: the next set follows answerOptionPressed's rules; a wrong answer repeats the set, two sets
+	// The next set follows answerOptionPressed's rules; a wrong answer repeats the set, two sets
 	// with mistakes send set 3 on to set 5, a used-up set goes on with set 5, 50 points or more win,
 	// and the third mistake loses.
 	[Theory]
@@ -70,7 +70,7 @@ public class ChemistryTests {
 		Assert.Equal("Mistakes: " + mistakes + ", Correct in a row: " + inARow, quiz.correctWrongText.text);
 	}
 
-	// Job 28: a second press while the answer is shown counts nothing.
+	// A second press while the answer is shown counts nothing.
 	[Fact]
 	public void PressWhileTheAnswerIsShownIsIgnored() {
 		string[] q = Shown();

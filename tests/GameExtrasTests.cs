@@ -10,7 +10,7 @@ public class GameExtrasTests {
 		Scenes.Start();
 	}
 
-	// Job 18: +5 s adds five seconds; the power-up is used up and saved, and a second one waits for
+	// +5 s adds five seconds; the power-up is used up and saved, and a second one waits for
 	// the next question.
 	[Fact]
 	public void TimerPowerupAddsFiveSeconds() {
@@ -27,7 +27,7 @@ public class GameExtrasTests {
 		Assert.Equal(1, GState.scoreMultiplier);
 	}
 
-	// Job 18: the hint shows the question's hint until ok; answers wait meanwhile.
+	// The hint shows the question's hint until ok; answers wait meanwhile.
 	[Fact]
 	public void HintPowerupShowsTheHint() {
 		Level.Play(1, true);
@@ -42,7 +42,7 @@ public class GameExtrasTests {
 		Assert.Equal(GState.eLevelState.GAMESCREEN, GState.LevelState);
 	}
 
-	// Job 18: the bird flies to the right answer's button.
+	// The bird flies to the right answer's button.
 	[Fact]
 	public void BirdPowerupPointsAtTheAnswer() {
 		Level.Play(1, true);
@@ -52,7 +52,7 @@ public class GameExtrasTests {
 		Assert.Equal(Scenes.Find(answer).transform.position, Scenes.Find("powerupBird").transform.position);
 	}
 
-	// Job 18: the booster answers for the player and speeds the boat on, scoring nothing.
+	// The booster answers for the player and speeds the boat on, scoring nothing.
 	[Fact]
 	public void BoosterPowerupSpeedsToTheNextQuestion() {
 		Level.Play(1, true);
@@ -62,7 +62,7 @@ public class GameExtrasTests {
 		Assert.False(GState.isBooster);
 	}
 
-	// Job 18: flip asks another variant of the same concept.
+	// Flip asks another variant of the same concept.
 	[Fact]
 	public void FlipPowerupAsksAnotherVariant() {
 		Level.Play(1, true);
@@ -74,7 +74,7 @@ public class GameExtrasTests {
 		Assert.Equal(G_QuestionBank.questions[GState.rowNum - 1].Split('@')[0], Level.Text("questionTextMesh").Replace("\n", " "));
 	}
 
-	// Job 18: the ice block freezes the shark and the clock for five seconds.
+	// The ice block freezes the shark and the clock for five seconds.
 	[Fact]
 	public void IceBlockPowerupStopsTheClock() {
 		Level.Play(1, true);
@@ -88,7 +88,7 @@ public class GameExtrasTests {
 		Assert.True(GState.timeLeft < left);
 	}
 
-	// Job 18: the shield takes a wrong answer as right for ten points; the net goes with the question.
+	// The shield takes a wrong answer as right for ten points; the net goes with the question.
 	[Fact]
 	public void ShieldPowerupSavesAWrongAnswer() {
 		Level.Play(1, true);
@@ -101,7 +101,7 @@ public class GameExtrasTests {
 		Assert.False(Level.Shark().net.activeSelf);
 	}
 
-	// Job 18: 2X doubles the time points of the answer.
+	// 2X doubles the time points of the answer.
 	[Fact]
 	public void DoubleScorePowerup() {
 		Level.Play(1, true);
@@ -111,7 +111,7 @@ public class GameExtrasTests {
 		Assert.Equal("30", Level.Text("scoreText"));
 	}
 
-	// Job 18: on a won even level the boat collects its power-up, which is kept for the next levels.
+	// On a won even level the boat collects its power-up, which is kept for the next levels.
 	[Fact]
 	public void CollectedPowerupIsKept() {
 		Level.Play(2);
@@ -131,7 +131,7 @@ public class GameExtrasTests {
 		Assert.False(Level.Shown("B_GameButtons.powerup2"));
 	}
 
-	// Job 19: pause opens the quit popup (answers and notes wait), keep playing closes it, Escape
+	// Pause opens the quit popup (answers and notes wait), keep playing closes it, Escape
 	// opens it again and quit goes to the menu.
 	[Fact]
 	public void PauseKeepPlayingAndQuit() {
@@ -153,7 +153,7 @@ public class GameExtrasTests {
 		Assert.Equal(("s3_MenuScene", GState.eJumpToState.QUITGAME), (Application.loadedLevelName, GState.JumpState));
 	}
 
-	// Job 19: notes show the concept's slide with its sound; the sound button mutes and replays it;
+	// Notes show the concept's slide with its sound; the sound button mutes and replays it;
 	// back returns to the question.
 	[Fact]
 	public void NotesShowTheSlide() {
@@ -173,7 +173,7 @@ public class GameExtrasTests {
 		Assert.True(Level.Shown("answerQuestionTime"));
 	}
 
-	// Job 19: the video button opens the level's video, the leaderboard button the chapter's board.
+	// The video button opens the level's video, the leaderboard button the chapter's board.
 	[Fact]
 	public void VideoAndLeaderboard() {
 		Level.Play(4);
@@ -183,7 +183,7 @@ public class GameExtrasTests {
 		Assert.Equal(GRead.learningLeaderBoard[0], PlayGamesPlatform.Instance.leaderboardShown.Single());
 	}
 
-	// Job 20: backdrop, waves and clouds scroll in loops, fish swim out one a second, the animal bobs.
+	// Backdrop, waves and clouds scroll in loops, fish swim out one a second, the animal bobs.
 	[Fact]
 	public void SceneryScrollsAndSpawns() {
 		Level.Play(1);
@@ -202,7 +202,7 @@ public class GameExtrasTests {
 		Assert.Equal("jumpSprites8", Level.Image("animalIsland"));
 	}
 
-	// Job 20: a right answer lights its circle; the question box leaves right and comes back from the left.
+	// A right answer lights its circle; the question box leaves right and comes back from the left.
 	[Fact]
 	public void QuestionBoxSlidesToTheNextQuestion() {
 		Level.Play(1);
@@ -219,7 +219,7 @@ public class GameExtrasTests {
 		Assert.Equal(GState.eQuestionBoxState.IDLE, GState.qBoxState);
 	}
 
-	// Job 20: the music loops at 0.7, silent with the music off.
+	// The music loops at 0.7, silent with the music off.
 	[Theory]
 	[InlineData(1, 0.7f)]
 	[InlineData(0, 0f)]
@@ -231,7 +231,7 @@ public class GameExtrasTests {
 		Assert.Equal((volume, true, "gameSoundLoop"), (source.volume, source.loop, source.clip.name));
 	}
 
-	// Job 20: question, question-only and solution images come from GSave's dictionaries.
+	// Question, question-only and solution images come from GSave's dictionaries.
 	[Fact]
 	public void QuestionImagesFromTheDictionaries() {
 		Level.Play(1);
@@ -247,7 +247,7 @@ public class GameExtrasTests {
 		Assert.Equal((TextAnchor.UpperCenter, 3.8f), (Scenes.Find("questionTextMesh").GetComponent<TextMesh>().anchor, Level.Y("questionTextMesh")));
 	}
 
-	// Job 20: effects end themselves: the cloud puff grows and goes after a second, the chain plays
+	// Effects end themselves: the cloud puff grows and goes after a second, the chain plays
 	// its frames once, the error box closes after 5 s or on a click.
 	[Fact]
 	public void EffectsEndThemselves() {

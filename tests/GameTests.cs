@@ -99,7 +99,7 @@ public class GameTests {
 		Scenes.Start();
 	}
 
-	// Job 16: four right answers win: the boat reaches the next screen each time, the level is saved,
+	// Four right answers win: the boat reaches the next screen each time, the level is saved,
 	// the finish attempt sent, the leaderboard told; continue shows the performance, next the menu.
 	[Fact]
 	public void FourRightAnswersWinTheLevel() {
@@ -133,7 +133,7 @@ public class GameTests {
 		Assert.Equal("s3_MenuScene", Application.loadedLevelName);
 	}
 
-	// Job 16: a right answer scores ten and half the seconds left (rounded), shown when the boat has moved.
+	// A right answer scores ten and half the seconds left (rounded), shown when the boat has moved.
 	[Theory]
 	[InlineData(0f, 20)]
 	[InlineData(6.3f, 17)]
@@ -147,7 +147,7 @@ public class GameTests {
 		Assert.Equal(score.ToString(), Level.Text("scoreText"));
 	}
 
-	// Job 16: a finish the server does not take is kept as a snapshot: refused (no attempt id, the
+	// A finish the server does not take is kept as a snapshot: refused (no attempt id, the
 	// server was down at the start) or not reached (down at the end).
 	[Theory]
 	[InlineData(true)]
@@ -164,7 +164,7 @@ public class GameTests {
 		Assert.Equal(4, snapshot.Split("\"result\":1").Length - 1);
 	}
 
-	// Job 17: a wrong answer or time up costs a heart after the shark's bite and shows the solution;
+	// A wrong answer or time up costs a heart after the shark's bite and shows the solution;
 	// taps then count for nothing; replay asks another variant of the same concept.
 	[Theory]
 	[InlineData(false)]
@@ -194,7 +194,7 @@ public class GameTests {
 		Assert.Equal(20, GState.timeLeft);
 	}
 
-	// Job 17: the third mistake loses; replay opens the lost popup, which saves the skill state 3 and
+	// The third mistake loses; replay opens the lost popup, which saves the skill state 3 and
 	// sends the lost attempt; learn goes back to the menu.
 	[Fact]
 	public void ThreeMistakesLoseTheLevel() {
@@ -214,7 +214,7 @@ public class GameTests {
 		Assert.Equal("s3_MenuScene", Application.loadedLevelName);
 	}
 
-	// Job 17: a level won after a mistake shows its note on the performance popup; the note opens the
+	// A level won after a mistake shows its note on the performance popup; the note opens the
 	// concept's slide and back returns to the popup.
 	[Fact]
 	public void MistakeNoteOpensItsSlide() {

@@ -32,7 +32,7 @@ public class LoginSceneTests {
 		return Server.requests.Select(r => r.fields).Where(f => f.GetValueOrDefault("action") == action).ToList();
 	}
 
-	// Job 1: autoLogin posts the signed-in player and the device; a new player is saved; the gate shows the serial screen.
+	// AutoLogin posts the signed-in player and the device; a new player is saved; the gate shows the serial screen.
 	[Fact]
 	public void AutoLoginSavesANewPlayerAndShowsTheSerialScreen() {
 		LoginScript login = LoggedIn();
@@ -44,7 +44,7 @@ public class LoginSceneTests {
 		Assert.Equal("s2_LoginScene", Application.loadedLevelName);
 	}
 
-	// Job 1: a returning player's details come from the server; the gate still holds.
+	// A returning player's details come from the server; the gate still holds.
 	[Fact]
 	public void AutoLoginSavesAReturningPlayersDetails() {
 		Server.users["player-1"] = new User { userID = "player-1", lastLogin = DateTime.Now.AddDays(-1), countrycode = "91",
@@ -56,7 +56,7 @@ public class LoginSceneTests {
 		Assert.True(login.serialScreen.activeSelf);
 	}
 
-	// Job 1: with the server unreachable the game goes on to the chapters with chapter 1.
+	// With the server unreachable the game goes on to the chapters with chapter 1.
 	[Fact]
 	public void AutoLoginOfflineGoesToChapterOne() {
 		GState.chapterNum = 4;
@@ -66,7 +66,7 @@ public class LoginSceneTests {
 		Assert.Equal(1, GState.chapterNum);
 	}
 
-	// Job 2: an empty or untouched serial key is refused at once.
+	// An empty or untouched serial key is refused at once.
 	[Theory]
 	[InlineData("")]
 	[InlineData("Please Enter Your Serial Key")]
@@ -80,7 +80,7 @@ public class LoginSceneTests {
 		Assert.False(login.serialKeySubmitted);
 	}
 
-	// Job 2: a key is sent with the device and the server refuses it; the serial screen stays.
+	// A key is sent with the device and the server refuses it; the serial screen stays.
 	[Fact]
 	public void SentSerialKeyIsRefused() {
 		LoginScript login = LoggedIn();
@@ -96,7 +96,7 @@ public class LoginSceneTests {
 		Assert.False(login.firstRegScreen.activeSelf);
 	}
 
-	// Job 2: the lead is sent, thanked for, and the serial screen comes back.
+	// The lead is sent, thanked for, and the serial screen comes back.
 	[Fact]
 	public void SubmitLeadSendsTheLead() {
 		LoginScript login = LoggedIn();
@@ -114,7 +114,7 @@ public class LoginSceneTests {
 		Assert.False(login.leadSubmitted);
 	}
 
-	// Job 2: the lead needs a ten digit phone and a valid email.
+	// The lead needs a ten digit phone and a valid email.
 	[Theory]
 	[InlineData("98765", "asha@mail.example", "Please Enter Valid Phone Number")]
 	[InlineData("9876543210", "asha@mail", "Please Enter Valid Email Address")]
@@ -144,7 +144,7 @@ public class LoginSceneTests {
 		return login;
 	}
 
-	// Job 3: an adult's details are posted and saved, then the chapters.
+	// An adult's details are posted and saved, then the chapters.
 	[Fact]
 	public void ProfileOfAnAdultGoesToTheChapters() {
 		LoginScript login = Profile("01", "01", "1990", "9876543210");
@@ -158,7 +158,7 @@ public class LoginSceneTests {
 		Assert.False(M_ButtonsMenuFooter.isEdit);
 	}
 
-	// Job 3: a child goes on to the school form, which is posted and saved, then the chapters.
+	// A child goes on to the school form, which is posted and saved, then the chapters.
 	[Fact]
 	public void ProfileOfAChildAsksForTheSchool() {
 		LoginScript login = Profile("15", "06", (DateTime.Now.Year - 12).ToString(), "9876543210");
@@ -178,7 +178,7 @@ public class LoginSceneTests {
 		Assert.Equal(1, PlayerPrefs.GetInt("LOGIN"));
 	}
 
-	// Job 3: blank fields, the DD/MM/YYYY hints and short phones are refused; the server refuses an impossible date.
+	// Blank fields, the DD/MM/YYYY hints and short phones are refused; the server refuses an impossible date.
 	[Theory]
 	[InlineData("", "01", "1990", "9876543210", "All fields are required")]
 	[InlineData("01", "01", "1990", "", "All fields are required")]
@@ -195,7 +195,7 @@ public class LoginSceneTests {
 		Assert.Null(Server.users["player-1"].dob);
 	}
 
-	// Job 3: the school form needs a school and a grade.
+	// The school form needs a school and a grade.
 	[Theory]
 	[InlineData("", "7", "Please enter the name of your School/College")]
 	[InlineData("Green Valley", "", "Please select a Grade")]
@@ -211,7 +211,7 @@ public class LoginSceneTests {
 		Assert.False(login.schoolDoneButtonPressed);
 	}
 
-	// Job 3: the skips and back go to the chapters.
+	// The skips and back go to the chapters.
 	[Theory]
 	[InlineData("SkipClicked")]
 	[InlineData("schoolSkipClick")]
@@ -222,7 +222,7 @@ public class LoginSceneTests {
 		Assert.Equal("s2_1_Chapters", Application.loadedLevelName);
 	}
 
-	// Job 3: an account used on another device is logged out and signed out, back to the login.
+	// An account used on another device is logged out and signed out, back to the login.
 	[Fact]
 	public void LoggedInElsewhereLogsOut() {
 		LoginScript login = Profile("01", "01", "1990", "9876543210");
@@ -239,7 +239,7 @@ public class LoginSceneTests {
 		Assert.False(Scenes.Find<LoginScript>().serialScreen.activeSelf);
 	}
 
-	// Job 3: a form the server refuses (used elsewhere, and the logout cannot reach the server) can be sent again.
+	// A form the server refuses (used elsewhere, and the logout cannot reach the server) can be sent again.
 	[Theory]
 	[InlineData("doneButtonClicked", "add_user_details")]
 	[InlineData("schoolDoneClick", "add_user_school_details")]
@@ -273,7 +273,7 @@ public class LoginSceneTests {
 		return form;
 	}
 
-	// Job 4: a valid form posts RegisterUser; the licence server refuses the secure key and the form stays.
+	// A valid form posts RegisterUser; the licence server refuses the secure key and the form stays.
 	[Fact]
 	public void RegisterUserIsRefused() {
 		RegistrationScreen form = Registration();
@@ -290,7 +290,7 @@ public class LoginSceneTests {
 		Assert.Equal("s2_LoginScene", Application.loadedLevelName);
 	}
 
-	// Job 4: a second Submit before the answer saves nothing and stays; the refusal then shows.
+	// A second Submit before the answer saves nothing and stays; the refusal then shows.
 	[Fact]
 	public void SecondSubmitBeforeTheAnswerWaits() {
 		RegistrationScreen form = Registration();
@@ -303,7 +303,7 @@ public class LoginSceneTests {
 		Assert.Equal("s2_LoginScene", Application.loadedLevelName);
 	}
 
-	// Job 4: each field is checked with its message, and nothing is posted.
+	// Each field is checked with its message, and nothing is posted.
 	[Theory]
 	[InlineData("emailInput", "", "Email cannot be blank")]
 	[InlineData("emailInput", "asha@mail", "Invalid Email ID")]
@@ -329,7 +329,7 @@ public class LoginSceneTests {
 		typeof(RegistrationScreen).GetMethod("SendReferral", own).Invoke(form, null);
 	}
 
-	// Job 4: the profile is saved, the parent gets the SMS, the login goes on to the chapters.
+	// The profile is saved, the parent gets the SMS, the login goes on to the chapters.
 	[Fact]
 	public void RegisteredPlayerLogsInToTheChapters() {
 		RegistrationScreen form = Registration();
@@ -343,7 +343,7 @@ public class LoginSceneTests {
 		Assert.Equal(1, PlayerPrefs.GetInt("loggedIn"));
 	}
 
-	// Job 4: a referral code goes on only when the server knows it.
+	// A referral code goes on only when the server knows it.
 	[Theory]
 	[InlineData(true, "s2_1_Chapters")]
 	[InlineData(false, "s2_LoginScene")]
@@ -361,7 +361,7 @@ public class LoginSceneTests {
 			Assert.Equal("Invalid Referral Code", form.errorLabel.text);
 	}
 
-	// Job 4: with the server out of reach at the referral check or at the login, the player is told and the
+	// With the server out of reach at the referral check or at the login, the player is told and the
 	// preloader goes.
 	[Theory]
 	[InlineData("FRIEND1")]
@@ -378,7 +378,7 @@ public class LoginSceneTests {
 		Assert.Equal("s2_LoginScene", Application.loadedLevelName);
 	}
 
-	// Job 4: a device already linked to another account is refused at the login.
+	// A device already linked to another account is refused at the login.
 	[Fact]
 	public void LoginOfAnotherAccountsDeviceIsRefused() {
 		Server.deviceOwners["unknown1grr"] = "ravi@mail.example";
@@ -389,7 +389,7 @@ public class LoginSceneTests {
 		Assert.Equal("s2_LoginScene", Application.loadedLevelName);
 	}
 
-	// Job 4: the buttons switch between the login, school and other forms.
+	// The buttons switch between the login, school and other forms.
 	[Fact]
 	public void RegistrationButtonsSwitchScreens() {
 		RegistrationScreen form = Registration();
@@ -402,7 +402,7 @@ public class LoginSceneTests {
 		Assert.False(form.gameObject.activeSelf);
 	}
 
-	// Job 5: "touch to continue" waits hidden behind the gate; shown, a tap goes on to the menu.
+	// "touch to continue" waits hidden behind the gate; shown, a tap goes on to the menu.
 	[Fact]
 	public void TouchToContinueLoadsTheMenu() {
 		Application.LoadLevel("s2_LoginScene");

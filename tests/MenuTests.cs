@@ -56,7 +56,7 @@ public class MenuTests {
 		try { run(); } finally { Application.streamingAssetsPath = shipped; }
 	}
 
-	// Job 10: the islands show the saved states, the totals go to the overall leaderboards, the third chapter played
+	// The islands show the saved states, the totals go to the overall leaderboards, the third chapter played
 	// unlocks its achievement; a lost island shows its score without a flag; the lamp opens the story.
 	[Fact]
 	public void IslandMapShowsSavedStates() {
@@ -92,7 +92,7 @@ public class MenuTests {
 		Assert.Equal("s2_5_story", Application.loadedLevelName);
 	}
 
-	// Job 10: back from a won level the marker sails the path to the next island, which unlocks.
+	// Back from a won level the marker sails the path to the next island, which unlocks.
 	[Fact]
 	public void WonLevelUnlocksTheNextIslandAlongItsPath() {
 		Level(1, 2, 3, 90);
@@ -106,7 +106,7 @@ public class MenuTests {
 		Assert.True(menu.heartHolders[0].activeSelf);
 	}
 
-	// Job 11: a new island's popup tells its story and mission; a played one its hearts and scores; another island
+	// A new island's popup tells its story and mission; a played one its hearts and scores; another island
 	// is ignored while the popup is open; play loads the island's notes and the level.
 	[Fact]
 	public void IslandPopupShowsTheIslandAndPlaysIt() {
@@ -145,7 +145,7 @@ public class MenuTests {
 		Assert.Equal(Slide("a", "2.1"), GState.slideAudios["10M0010.A.10.2.1"].name);
 	}
 
-	// Job 12: the notes show the island's four slides and say the first; a second press while loading is ignored;
+	// The notes show the island's four slides and say the first; a second press while loading is ignored;
 	// a swipe highlights the slide and says it; back returns to the islands.
 	[Fact]
 	public void NotesShowTheSlidesAndSwipeSaysThem() {
@@ -172,7 +172,7 @@ public class MenuTests {
 		Assert.Equal(GState.eLevelState.MENUSCREEN, GState.LevelState);
 	}
 
-	// Job 12: with a slide missing from the bundles, or the bundles failing to load, the notes open with the rest and
+	// With a slide missing from the bundles, or the bundles failing to load, the notes open with the rest and
 	// the loading ends.
 	[Theory]
 	[InlineData("1.3")]
@@ -189,7 +189,7 @@ public class MenuTests {
 		Assert.Equal(missing == null ? 0 : 3, menu.nImgs.Count(i => i.sprite2D != null));
 	}
 
-	// Job 13: the performance screen grades each level and sums the chapter up; a level tab shows its hearts,
+	// The performance screen grades each level and sums the chapter up; a level tab shows its hearts,
 	// scores, times, feedback and mistake notes.
 	[Fact]
 	public void PerformanceShowsGradesAndALevelTab() {
@@ -224,7 +224,7 @@ public class MenuTests {
 		Assert.Equal("", perf.noMoreHwText.text);
 	}
 
-	// Job 13: the grade bands of a level's score.
+	// The grade bands of a level's score.
 	[Theory]
 	[InlineData(90, "A1")] [InlineData(89, "A2")] [InlineData(70, "B1")] [InlineData(69, "B2")] [InlineData(50, "C1")]
 	[InlineData(40, "C2")] [InlineData(33, "D")] [InlineData(32, "E1")] [InlineData(19, "E2")] [InlineData(0, "")]
@@ -238,7 +238,7 @@ public class MenuTests {
 		Assert.Equal(grade, perf.circleText.text);
 	}
 
-	// Job 13: a mistake note opens its slide (the island it loads is the note's, whatever was loaded before: GAPS slip 5);
+	// A mistake note opens its slide (the island it loads is the note's, whatever was loaded before);
 	// its question answered right clears it (2) and goes back to the tab, answered wrong shows the solution (3).
 	[Theory]
 	[InlineData(true, 2)]
@@ -272,7 +272,7 @@ public class MenuTests {
 		Assert.Equal(right ? 1 : 0, PlayerPrefs.GetInt("revisedNotesCorrectly"));
 	}
 
-	// Job 13: a mistake note whose slide the bundles lack, or whose bundles fail to load, opens without it and the
+	// A mistake note whose slide the bundles lack, or whose bundles fail to load, opens without it and the
 	// loading ends, also when the island's notes were opened before.
 	[Theory]
 	[InlineData("2.2", false)]
@@ -299,7 +299,7 @@ public class MenuTests {
 		Assert.Null(menu.noteImg.GetComponent<SpriteRenderer>().sprite);
 	}
 
-	// Job 13: a mistake note's question is the same where the device writes decimals with a comma.
+	// A mistake note's question is the same where the device writes decimals with a comma.
 	[Fact]
 	public void NoteQuestionUnderACommaLocale() {
 		A3_MenuController menu = Menu();
@@ -315,7 +315,7 @@ public class MenuTests {
 		Assert.Equal(G_QuestionBank.questions1[16 + 4].Split('@')[0], Unwrapped(menu.testQuestion));
 	}
 
-	// Job 14: the treasure is locked until the last island is cleared; once played it shows coins and scholarship,
+	// The treasure is locked until the last island is cleared; once played it shows coins and scholarship,
 	// and its review goes through the ten answers.
 	[Fact]
 	public void TreasureLockedThenPlayedWithReview() {
@@ -355,7 +355,7 @@ public class MenuTests {
 		Assert.False(menu.reviewScreen.activeSelf);
 	}
 
-	// Job 14: with the last island cleared and a mistake left, the treasure opens the revision list; revising the note
+	// With the last island cleared and a mistake left, the treasure opens the revision list; revising the note
 	// clears it and the treasure popup opens.
 	[Fact]
 	public void TreasureRevisionClearsMistakesThenOpensTreasure() {
@@ -391,7 +391,7 @@ public class MenuTests {
 		Assert.Equal(0, PlayerPrefs.GetInt("revisedNotesCorrectly"));
 	}
 
-	// Job 15: back goes from the notes to the islands, to the menu, from performance and practice to the menu,
+	// Back goes from the notes to the islands, to the menu, from performance and practice to the menu,
 	// and from the menu to the chapter list; the leaderboard button shows the chapter's board.
 	[Fact]
 	public void BackButtonWalksBackToTheChapterList() {
@@ -424,7 +424,7 @@ public class MenuTests {
 		Assert.False(GState.bTimeTrackingEnabled);
 	}
 
-	// Job 15: the first menu of a run asks for a rating on the third visit: Rate 5 opens the store and stops asking,
+	// The first menu of a run asks for a rating on the third visit: Rate 5 opens the store and stops asking,
 	// Maybe Later counts on.
 	[Theory]
 	[InlineData(AndroidDialogResult.YES, -1)]
@@ -439,7 +439,7 @@ public class MenuTests {
 		Assert.Equal(answer == AndroidDialogResult.YES, Host.OpenedURLs.Contains(GRead.rateUrl));
 	}
 
-	// Job 15: log out and edit profile go to the login scene, marking which.
+	// Log out and edit profile go to the login scene, marking which.
 	[Fact]
 	public void LogOutAndEditProfileLoadTheLogin() {
 		Menu().LogOutClick();

@@ -32,7 +32,7 @@ public class MiscTests {
 		return c.GetComponent<SpriteRenderer>().sprite.name;
 	}
 
-	// Job 23: an unlock is recorded once and reported to Play Games once (the mistake: unlocking it twice);
+	// An unlock is recorded once and reported to Play Games once, even when unlocked twice;
 	// signed out, it is recorded and the report fails.
 	[Theory]
 	[InlineData(true, "-- ACH UNLOCKED Toothless")]
@@ -65,7 +65,7 @@ public class MiscTests {
 		return string.Join("|", System.Array.ConvertAll(popup.achTextList, l => l.text + (l.gameObject.activeSelf ? "+" : "")));
 	}
 
-	// Job 23: the popup shows the session's first three unlocks, then the rest in turn.
+	// The popup shows the session's first three unlocks, then the rest in turn.
 	[Fact]
 	public void PopupShowsTheSessionsUnlocks() {
 		AchievementsManager popup = Popup("Night fury", "Water jumper", "Birdy beast", "Nadder", "Fireworm");
@@ -74,7 +74,7 @@ public class MiscTests {
 		Assert.Equal("Nadder+|Fireworm+||", Names(popup));
 	}
 
-	// Job 23: a fourth label left filled by an earlier popup is cleared, so the three unlocks stay shown.
+	// A fourth label left filled by an earlier popup is cleared, so the three unlocks stay shown.
 	[Fact]
 	public void PopupClearsALeftFourthLabel() {
 		AchievementsManager popup = Popup("Night fury", "Water jumper", "Birdy beast");
@@ -84,7 +84,7 @@ public class MiscTests {
 		Assert.Equal("Night fury+|Water jumper+|Birdy beast+|+", Names(popup));
 	}
 
-	// Job 23: with no unlocks this session the popup shows nothing.
+	// With no unlocks this session the popup shows nothing.
 	[Fact]
 	public void PopupWithoutUnlocksShowsNothing() {
 		AchievementsManager popup = Popup();
@@ -93,8 +93,8 @@ public class MiscTests {
 		Assert.Null(popup.GetComponent<TweenAlpha>());
 	}
 
-	// Job 24: tracking adds the chapter's time to its saved total, shows it as hh:mm:ss, and keeps the total
-	// on pause and quit; with tracking off (the mistake) nothing is counted.
+	// Tracking adds the chapter's time to its saved total, shows it as hh:mm:ss, and keeps the total
+	// on pause and quit; with tracking off nothing is counted.
 	[Fact]
 	public void TimeInAppCountsAndKeepsTotals() {
 		PlayerPrefs.SetFloat("TotalTime2", 3590);
@@ -116,7 +116,7 @@ public class MiscTests {
 		Assert.Equal(0f, PlayerPrefs.GetFloat("TotalTime1"));
 	}
 
-	// Job 25: a chapter's skill data, notes, previous scores and powerups come back as saved.
+	// A chapter's skill data, notes, previous scores and powerups come back as saved.
 	[Fact]
 	public void SkillDataRoundTrips() {
 		GState.chapterNum = 2;
@@ -146,7 +146,7 @@ public class MiscTests {
 		Assert.Equal(0, GSave.powerupsActive[5]);
 	}
 
-	// Job 25: the profile, chapters played, seasons completed, achievements and saved snapshots come back as saved.
+	// The profile, chapters played, seasons completed, achievements and saved snapshots come back as saved.
 	[Fact]
 	public void ProfileAndListsRoundTrip() {
 		GSave.pName = "Asha Rao";
@@ -176,7 +176,7 @@ public class MiscTests {
 		Assert.Equal(new[] { "{\"kc\":5}" }, GSave.savedTreasureData);
 	}
 
-	// Job 25: missing list entries are skipped on load, and fewer achievements than saved overwrite nothing.
+	// Missing list entries are skipped on load, and fewer achievements than saved overwrite nothing.
 	[Fact]
 	public void GapsAreSkippedAndFewerAchievementsKeepTheSaved() {
 		PlayerPrefs.SetInt("numChaptersPlayed", 3);
@@ -194,7 +194,7 @@ public class MiscTests {
 		Assert.Equal("", PlayerPrefs.GetString("achUnlocked1"));
 	}
 
-	// Job 25: init indexes the chapter's question, question-only and solution images by the numbers in their names.
+	// Init indexes the chapter's question, question-only and solution images by the numbers in their names.
 	[Fact]
 	public void InitIndexesTheQuestionImages() {
 		string root = Resources.root, temp = Path.Combine(Path.GetTempPath(), "kk-images-" + System.Environment.ProcessId);
@@ -216,7 +216,7 @@ public class MiscTests {
 		Assert.Equal("1.5.2.2", GSave.solutionSpriteList[GSave.solutionDict[new QImageTriple(5, 2, 2)]].name);
 	}
 
-	// Job 26: the shark plays its frames once and stays on the last; the bubble loops until stopped.
+	// The shark plays its frames once and stays on the last; the bubble loops until stopped.
 	[Fact]
 	public void SharkPlaysOnceBubbleLoops() {
 		SharkAnimator shark = Scenes.Spawn<SharkAnimator>("shark");
@@ -236,7 +236,7 @@ public class MiscTests {
 		Assert.Equal(("frame2", "frame0"), (Shown(shark), Shown(bubble)));
 	}
 
-	// Job 26: a burst emits particles for 0.2 s, then stops.
+	// A burst emits particles for 0.2 s, then stops.
 	[Fact]
 	public void BubbleBurstEmitsBriefly() {
 		GameObject go = new GameObject("bubbles");
@@ -249,7 +249,7 @@ public class MiscTests {
 		Assert.Equal(20, ps.particleCount);
 	}
 
-	// Job 26: a shot flies from start to end in a second, then plays the hit blast once.
+	// A shot flies from start to end in a second, then plays the hit blast once.
 	[Fact]
 	public void ShotFliesThenBlasts() {
 		BulletEmitter gun = Scenes.Spawn<BulletEmitter>("bulletGuy");
@@ -277,7 +277,7 @@ public class MiscTests {
 		Host.Step();
 	}
 
-	// Job 27: "start ad" before "Init AD" (the mistake) shows nothing; after it, the loaded interstitial shows and the next loads.
+	// "start ad" before "Init AD" shows nothing; after it, the loaded interstitial shows and the next loads.
 	[Fact]
 	public void TestAdScriptShowsAnInterstitial() {
 		MainCamera();
@@ -293,7 +293,7 @@ public class MiscTests {
 		Assert.True(GoogleMobileAd.interstitialLoaded);
 	}
 
-	// Job 27: Space sends the super brainiac data, X fetches it back; with the server down the error is logged.
+	// Space sends the super brainiac data, X fetches it back; with the server down the error is logged.
 	[Theory]
 	[InlineData(false, "[LcKcgetAllTheData] Response: {\"data\":[{\"emailid\":\"testplayer@mail.example\"")]
 	[InlineData(true, "[LcKcDataRequest] Error: ")]
@@ -313,7 +313,7 @@ public class MiscTests {
 		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 	}
 
-	// Job 27: X before anything was sent: the server's "Not Success" is no data, and nothing is read from it.
+	// X before anything was sent: the server's "Not Success" is no data, and nothing is read from it.
 	[Fact]
 	public void TestLcKcFetchOfUnsentDataFindsNone() {
 		Scenes.Spawn<TestLcKc>("TestLcKc");
@@ -325,7 +325,7 @@ public class MiscTests {
 		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 	}
 
-	// Job 27: the treasure JSON is posted and saved for the user; with the server down the error is the result.
+	// The treasure JSON is posted and saved for the user; with the server down the error is the result.
 	[Theory]
 	[InlineData(false, "-- Response result: {\"saved\":true}")]
 	[InlineData(true, "-- Response result: ")]
@@ -343,7 +343,7 @@ public class MiscTests {
 			Assert.Contains("\"chapterID\":\"" + GRead.chapterCode[0] + "\"", Server.users["123456789012345678901"].treasureSnapshots[0]);
 	}
 
-	// Job 27: letter keys show the four sprites; Space loads the slides, V loads the sound and B plays it.
+	// Letter keys show the four sprites; Space loads the slides, V loads the sound and B plays it.
 	[Fact]
 	public void TestDynamicContentSwapsAndLoads() {
 		TestDynamicContent content = Scenes.Spawn<TestDynamicContent>("TestDynamicContent");
@@ -362,7 +362,7 @@ public class MiscTests {
 		Assert.Equal(new[] { "10.1.1" }, Host.Played);
 	}
 
-	// Job 27: a one-finger drag pans the camera against the drag up to its bounds; two fingers do nothing.
+	// A one-finger drag pans the camera against the drag up to its bounds; two fingers do nothing.
 	[Theory]
 	[InlineData(1, 15f, -10f)]
 	[InlineData(2, 0f, 0f)]
@@ -379,7 +379,7 @@ public class MiscTests {
 		Assert.Equal((x, y, -10f), ((float)System.Math.Round(at.x, 2), (float)System.Math.Round(at.y, 2), (float)System.Math.Round(at.z, 2)));
 	}
 
-	// Job 27: A puts image1 on the NGUI sprite; the notes and skills views swap.
+	// A puts image1 on the NGUI sprite; the notes and skills views swap.
 	[Fact]
 	public void CameraPanSwapsSpriteAndDisableSwapsViews() {
 		Test_CameraPan pan = Scenes.Spawn<Test_CameraPan>("Test_CameraPan");
@@ -399,7 +399,7 @@ public class MiscTests {
 		return db;
 	}
 
-	// Job 29: the listed ids are equipped with a quality and a level within the item's range; an unknown id
+	// The listed ids are equipped with a quality and a level within the item's range; an unknown id
 	// is warned about; then the script removes itself.
 	[Fact]
 	public void EquipItemsEquipsTheListedIds() {
@@ -418,7 +418,7 @@ public class MiscTests {
 		Assert.Null(hero.GetComponent<EquipItems>());
 	}
 
-	// Job 29: a click equips a random item of the first database; without equipment or items it does nothing.
+	// A click equips a random item of the first database; without equipment or items it does nothing.
 	[Theory]
 	[InlineData(true, 2, 1)]
 	[InlineData(false, 2, 0)]

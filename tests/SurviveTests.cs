@@ -45,7 +45,7 @@ public class SurviveTests {
 		return Scenes.Find(name).activeSelf;
 	}
 
-	// Job 22: a right answer plays the jump, spawns five coins, then scores and moves on to the next question.
+	// A right answer plays the jump, spawns five coins, then scores and moves on to the next question.
 	[Theory]
 	[InlineData("s6_Survive")]
 	[InlineData("s6_Survival")]
@@ -64,7 +64,7 @@ public class SurviveTests {
 		Assert.StartsWith("swimFrames", Sprite("player"));
 	}
 
-	// Job 22: a wrong answer brings the shark and the bullet, costs a heart; replay goes on to the next question.
+	// A wrong answer brings the shark and the bullet, costs a heart; replay goes on to the next question.
 	[Theory]
 	[InlineData("s6_Survive")]
 	[InlineData("s6_Survival")]
@@ -83,7 +83,7 @@ public class SurviveTests {
 		Assert.Contains("correctAnswerSnd", Host.Played);
 	}
 
-	// Job 22: the third mistake loses in Survival (replay then shows the lost popup), not in Time.
+	// The third mistake loses in Survival (replay then shows the lost popup), not in Time.
 	[Theory]
 	[InlineData("s6_Survive", "Survival", true)]
 	[InlineData("s6_Survival", "Survival", true)]
@@ -109,7 +109,7 @@ public class SurviveTests {
 		Assert.Contains("gameLostSnd", Host.Played);
 	}
 
-	// Job 22: answering every question of the chapter right wins, the popup showing the accuracy and the last
+	// Answering every question of the chapter right wins, the popup showing the accuracy and the last
 	// answer's points, which reach the score text only after it opens.
 	[Theory]
 	[InlineData("s6_Survive")]
@@ -128,7 +128,7 @@ public class SurviveTests {
 		Assert.False(Shown("player"));
 	}
 
-	// Job 22: replay on the last question opens the won popup with the timer stopped.
+	// Replay on the last question opens the won popup with the timer stopped.
 	[Fact]
 	public void ReplayOnTheLastQuestionWinsWithTheTimerStopped() {
 		Play("s6_Survival");
@@ -142,7 +142,7 @@ public class SurviveTests {
 		Assert.Equal(GState.eTimer.FREEZETIME, GState.timeState);
 	}
 
-	// Job 22: Time practice has no hearts and ends after 200 s with the won popup; continue goes back to the menu.
+	// Time practice has no hearts and ends after 200 s with the won popup; continue goes back to the menu.
 	[Fact]
 	public void TimePracticeEndsAfter200Seconds() {
 		Play("s6_Survive", "Time", 10);
@@ -157,7 +157,7 @@ public class SurviveTests {
 		Assert.Equal(("s3_MenuScene", GState.eJumpToState.WONGAME), (Application.loadedLevelName, GState.JumpState));
 	}
 
-	// Job 22: in Survival a question left to time out is a mistake.
+	// In Survival a question left to time out is a mistake.
 	[Fact]
 	public void TimeOutIsAMistakeInSurvival() {
 		Play("s6_Survive");
@@ -169,7 +169,7 @@ public class SurviveTests {
 		Assert.Equal(2, GState.heartsLeft);
 	}
 
-	// Job 22: pause opens the quit popup (answers wait), keep playing shrinks it away, quit goes to the menu.
+	// Pause opens the quit popup (answers wait), keep playing shrinks it away, quit goes to the menu.
 	[Fact]
 	public void PauseKeepPlayingAndQuit() {
 		Play("s6_Survive");
@@ -186,7 +186,7 @@ public class SurviveTests {
 		Assert.Equal(("s3_MenuScene", GState.eJumpToState.QUITGAME), (Application.loadedLevelName, GState.JumpState));
 	}
 
-	// Job 22 (GAPS slip 2): on chapter 10 the video button opens the chapter's own video for the level.
+	// On chapter 10 the video button opens the chapter's own video for the level.
 	[Fact]
 	public void VideoOnChapter10OpensItsLink() {
 		Play("s6_Survive", "Survival", 10);
@@ -194,7 +194,7 @@ public class SurviveTests {
 		Assert.Equal(new[] { GRead.videoLinks[9, 0] }, Host.OpenedURLs);
 	}
 
-	// Job 22: on chapter 8 (Coordinate Geometry) the video button opens a full web link.
+	// On chapter 8 (Coordinate Geometry) the video button opens a full web link.
 	[Fact]
 	public void VideoOnChapter8OpensAWebLink() {
 		Play("s6_Survive", "Survival", 8);
@@ -202,7 +202,7 @@ public class SurviveTests {
 		Assert.StartsWith("http://", Host.OpenedURLs.Single());
 	}
 
-	// Job 22: past the first level, the video button opens the video of the question's level.
+	// Past the first level, the video button opens the video of the question's level.
 	[Fact]
 	public void VideoPastTheFirstLevelOpensThatLevelsLink() {
 		Play("s6_Survive");
@@ -215,7 +215,7 @@ public class SurviveTests {
 		Assert.Equal(new[] { GRead.videoLinks[1, 1] }, Host.OpenedURLs);
 	}
 
-	// Job 22 (GAPS slip 3): notes show the slide and play the sound of the chapter's book code.
+	// Notes show the slide and play the sound of the chapter's book code.
 	[Theory]
 	[InlineData("s6_Survive")]
 	[InlineData("s6_Survival")]

@@ -63,7 +63,7 @@ public class TreasureTests {
 		return Server.requests.Select(r => r.fields).Where(f => f.GetValueOrDefault("action") == action).ToList();
 	}
 
-	// Job 21: ten right answers climb the ladder to 1000; the end saves and reports it and names a super brainiac.
+	// Ten right answers climb the ladder to 1000; the end saves and reports it and names a super brainiac.
 	[Fact]
 	public void TenRightAnswersWinTheScholarship() {
 		Load();
@@ -89,7 +89,7 @@ public class TreasureTests {
 		Assert.Equal("960", Text("coinText"));
 	}
 
-	// Job 21: the super brainiac popup comes at 900 or more, and only the first time.
+	// The super brainiac popup comes at 900 or more, and only the first time.
 	[Theory]
 	[InlineData(1, false, true)]
 	[InlineData(2, false, false)]
@@ -106,7 +106,7 @@ public class TreasureTests {
 		Assert.Equal(Enumerable.Repeat("-1", wrong), Sent("attempt_treasure_question").Take(wrong).Select(f => f["result"]));
 	}
 
-	// Job 21: a question left to time out counts as unanswered; review steps through the ten with next and previous.
+	// A question left to time out counts as unanswered; review steps through the ten with next and previous.
 	[Fact]
 	public void ReviewShowsEachAnswerAfterATimeOut() {
 		PlayerPrefs.SetInt("isSuperBrainiac", 1);
@@ -140,7 +140,7 @@ public class TreasureTests {
 		Assert.Equal("s3_MenuScene", Application.loadedLevelName);
 	}
 
-	// Job 21: back (the Escape key too) loads the menu before play, not during it.
+	// Back (the Escape key too) loads the menu before play, not during it.
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -153,7 +153,7 @@ public class TreasureTests {
 		Assert.Equal(playing ? "s5_TreasureScene" : "s3_MenuScene", Application.loadedLevelName);
 	}
 
-	// Job 21: offline, the finished attempt is kept as a snapshot to send later, and the player is told.
+	// Offline, the finished attempt is kept as a snapshot to send later, and the player is told.
 	[Fact]
 	public void OfflineAttemptIsKeptAsSnapshot() {
 		Server.unreachable = true;
