@@ -9,9 +9,6 @@ public class B_StoryBtns : MonoBehaviour, ITouchable3D {
 	Vector3 scalePressed;
 
 
-	static Dictionary<string, int> amo;
-
-
 	void Start()
 	{
 		scaleIdle = transform.localScale;
