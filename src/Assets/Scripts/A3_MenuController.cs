@@ -13,7 +13,7 @@ public class A3_MenuController : MonoBehaviour {
 	public TextMesh seasonName;
 
 	public GameObject playerMarker;
-	int i,j,k;
+	int i,markerSkillState,k;
 	public Sprite[] islandUnlockedSprites;
 	public GameObject[] islands;
 	public Sprite labelBgUnlockedSprite;
@@ -346,8 +346,8 @@ public class A3_MenuController : MonoBehaviour {
 
 		// --- marker start ---
 		if(currentIslandNum == 1) {
-			j = GSave.skillState[currentIslandNum - 1];
-			if(j == 1 || j == 3) {
+			markerSkillState = GSave.skillState[currentIslandNum - 1];
+			if(markerSkillState == 1 || markerSkillState == 3) {
 				Vector3[] targetPath = iTweenPath.GetPath("path" + (currentIslandNum - 1));
 				playerMarker.transform.position = targetPath[targetPath.Length - 1];
 
@@ -356,19 +356,19 @@ public class A3_MenuController : MonoBehaviour {
 				waves.transform.localScale = new Vector3(0.6f, 0.6f, 1);
 				waves.transform.localPosition = new Vector3(0, -0.6f, 2.37f);
 			}
-			else if(j == 2) {
+			else if(markerSkillState == 2) {
 				Vector3[] targetPath = iTweenPath.GetPath("path" + (currentIslandNum));
 				playerMarker.transform.position = targetPath[0];
 			}
 		}
 		if((currentIslandNum > 1 && currentIslandNum <= GRead.totalNumberOfLevels[GState.chapterNum -1]) || currentIslandNum == GRead.totalNumberOfLevels[GState.chapterNum -1] + 1) {
-			j = GSave.skillState[currentIslandNum - 2];
-			if(j == 2) {
+			markerSkillState = GSave.skillState[currentIslandNum - 2];
+			if(markerSkillState == 2) {
 				Vector3[] targetPath = iTweenPath.GetPath("path" + (currentIslandNum));
 				playerMarker.transform.position = targetPath[0];
 				Debug.Log(targetPath[0].x);
 			}
-			else if(j == 1 || j == 3) {		
+			else if(markerSkillState == 1 || markerSkillState == 3) {		
 				Vector3[] targetPath = iTweenPath.GetPath("path" + (currentIslandNum - 1));
 				playerMarker.transform.position = targetPath[targetPath.Length - 1];
 
@@ -840,7 +840,7 @@ public class A3_MenuController : MonoBehaviour {
 		if(PlayerPrefs.GetInt("skillState"+ GState.chapterNum + GRead.totalNumberOfLevels[GState.chapterNum -1]) != 2) {
 			Debug.Log("1 is happening");
 			if(currentIslandNum == 1) {
-				if(j == 2 || currentIslandNum == 1) {
+				if(markerSkillState == 2 || currentIslandNum == 1) {
 					if(GSave.skillState[currentIslandNum - 1]  < 1) {
 						Debug.Log("2 is happening");
 						animatePath ("path" + currentIslandNum, 2);
@@ -849,7 +849,7 @@ public class A3_MenuController : MonoBehaviour {
 			}
 			
 			if(currentIslandNum > 1) {
-				if(j == 2) {
+				if(markerSkillState == 2) {
 					if(GSave.skillState[currentIslandNum - 1] < 1) {
 						Debug.Log("3 is happening");
 						unlockedIslandWon();
@@ -887,9 +887,9 @@ public class A3_MenuController : MonoBehaviour {
 		Debug.Log ("-- Loading from concept bundle");
 
 		for (int i = 1; i < 5; i++) {
-			string lowerName = (GRead.chapterCode[GState.chapterNum - 1] + ".C." + GRead.bookCode[GState.chapterNum - 1] + "." + GState.levelNum + "." + i.ToString());
-			Debug.Log ("-- Loading: " + lowerName);
-			Sprite s = GState.slideSprites.ContainsKey (lowerName) ? GState.slideSprites[lowerName] : null;
+			string spriteName = (GRead.chapterCode[GState.chapterNum - 1] + ".C." + GRead.bookCode[GState.chapterNum - 1] + "." + GState.levelNum + "." + i.ToString());
+			Debug.Log ("-- Loading: " + spriteName);
+			Sprite s = GState.slideSprites.ContainsKey (spriteName) ? GState.slideSprites[spriteName] : null;
 			if(s != null)
 				slideImgs[i - 1] = s;
 			else {
@@ -899,9 +899,9 @@ public class A3_MenuController : MonoBehaviour {
 		
 		Debug.Log ("-- Loading from AUDIO bundle");
 		for (int i = 1; i < 5; i ++) {
-			string lowerName = (GRead.chapterCode[GState.chapterNum - 1] + ".A." + GRead.bookCode[GState.chapterNum - 1] + "." + GState.levelNum + "." + i.ToString()); // breatheout.A.NG.2.1
-			Debug.Log ("-- Loading: " + lowerName);
-			AudioClip s = GState.slideAudios.ContainsKey (lowerName) ? GState.slideAudios[lowerName] : null;
+			string audioName = (GRead.chapterCode[GState.chapterNum - 1] + ".A." + GRead.bookCode[GState.chapterNum - 1] + "." + GState.levelNum + "." + i.ToString()); // breatheout.A.NG.2.1
+			Debug.Log ("-- Loading: " + audioName);
+			AudioClip s = GState.slideAudios.ContainsKey (audioName) ? GState.slideAudios[audioName] : null;
 			if(s != null)
 				learnAudio[i - 1] = s;
 			else {
@@ -1537,8 +1537,8 @@ public class A3_MenuController : MonoBehaviour {
 
 					// Search for the sprite that contains this name in the bundle
 					string assetName = string.Empty;
-					for (int asd = 0; asd < GState.spritesInBundle.Count; asd++) {
-						string bundledName = GState.spritesInBundle[asd];
+					for (int assetIndex = 0; assetIndex < GState.spritesInBundle.Count; assetIndex++) {
+						string bundledName = GState.spritesInBundle[assetIndex];
 						
 						if (bundledName.Contains (lowerSpriteName)) {
 							assetName = bundledName;
@@ -1588,8 +1588,8 @@ public class A3_MenuController : MonoBehaviour {
 				if (!GState.slideAudios.ContainsKey (audioName)) {
 					// Search for the audio clip that contains this name in the bundle
 					string assetName = string.Empty;
-					for (int asd = 0; asd < GState.audiosInBundle.Count; asd++) {
-						string bundledName = GState.audiosInBundle[asd];
+					for (int assetIndex = 0; assetIndex < GState.audiosInBundle.Count; assetIndex++) {
+						string bundledName = GState.audiosInBundle[assetIndex];
 						
 						if (bundledName.Contains (lowerAudioName)) {
 							assetName = bundledName;
