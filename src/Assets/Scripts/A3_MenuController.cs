@@ -1295,15 +1295,14 @@ public class A3_MenuController : MonoBehaviour {
 		myAnswers =  new string[10];
 		
 		for(i = 0; i < 10; i++) {
-			var array = new string[0];
 			var originalString = PlayerPrefs.GetString("Review" + GState.chapterNum + i);
 			
-			array = originalString.Split ('@');
+			var parts = originalString.Split ('@');
 			
-			questions[i] = array[0];
-			answers[i] = array[1];
-			solutions[i] = array[2];
-			myAnswers[i] = array[3];
+			questions[i] = parts[0];
+			answers[i] = parts[1];
+			solutions[i] = parts[2];
+			myAnswers[i] = parts[3];
 		}
 		currentRevNum = 1;
 		
