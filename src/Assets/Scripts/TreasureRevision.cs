@@ -47,7 +47,7 @@ public class TreasureRevision : MonoBehaviour
 
 	void addRow(string concept, Sprite status)
 	{
-		GameObject row = (GameObject)Instantiate(rowTemplate);
+		GameObject row = Instantiate(rowTemplate);
 		Transform t = rowTemplate.transform;
 		row.transform.parent = t.parent;
 		row.transform.localPosition = new Vector3(t.localPosition.x, t.localPosition.y - rowHeight*rows.Count, t.localPosition.z);
