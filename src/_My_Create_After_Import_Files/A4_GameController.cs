@@ -43,7 +43,7 @@ public class A4_GameController : MonoBehaviour {
 
 	//variables pertaining to the camera
 	private eCamState camState;
-    private int twelve = 12;
+    private int screenWidth = 12;
 
 	//variables pertaining to the speed of the player
 	private int tpqSpeed, tpqAttempt;
@@ -253,19 +253,19 @@ public class A4_GameController : MonoBehaviour {
 
 	private void initPowerup(){
 		//Find out how many powerups I am going to display
-		int s1 = 0;
+		int numActivePowerups = 0;
 		int n = GSave.powerupsActive.Length;
 		for (i=0; i<n; i++) {
 			if(GSave.powerupsActive[i]==1){
 				powerupButtons[i].SetActive(true);
 				powerupButtons[i].GetComponent<SpriteRenderer>().sprite = powerupSprites[i];
-				s1++;
+				numActivePowerups++;
 			}
 		}
 
 		//Find out serial numbers of powerups
 		int j = 0;
-		int[] powerupNums = new int[s1];
+		int[] powerupNums = new int[numActivePowerups];
 		for (i=0; i<n; i++) {
 			if(GSave.powerupsActive[i]==1){
 				powerupNums[j] = i;
@@ -278,31 +278,31 @@ public class A4_GameController : MonoBehaviour {
 		float[] even = new float[] {-2.45f, -1.75f, -1.05f, -0.35f, 0.35f, 1.05f, 1.75f, 2.45f};
 		
 		int pLoc = 0;
-        if (s1 % 2 == 0) {
-            if (s1 == 8)
+        if (numActivePowerups % 2 == 0) {
+            if (numActivePowerups == 8)
                 pLoc = 0;
-            if (s1 == 6)
+            if (numActivePowerups == 6)
                 pLoc = 1;
-            if (s1 == 4)
+            if (numActivePowerups == 4)
                 pLoc = 2;
-            if (s1 == 2)
+            if (numActivePowerups == 2)
                 pLoc = 3;
 			
-			for (i = 0; i<s1; i++) {
+			for (i = 0; i<numActivePowerups; i++) {
 				powerupButtons[powerupNums[i]].transform.localPosition = new Vector3(even[pLoc], -0.41f, 0);
 				pLoc++;
 			}
 		}else {
-            if (s1 == 7)
+            if (numActivePowerups == 7)
                 pLoc = 0;
-            if (s1 == 5)
+            if (numActivePowerups == 5)
                 pLoc = 1;
-            if (s1 == 3)
+            if (numActivePowerups == 3)
                 pLoc = 2;
-            if (s1 == 1)
+            if (numActivePowerups == 1)
                 pLoc = 3;
 			
-			for (i = 0; i<s1; i++) {
+			for (i = 0; i<numActivePowerups; i++) {
 				powerupButtons[powerupNums[i]].transform.localPosition = new Vector3(odd[pLoc], -0.41f, 0);
 				pLoc++;
 			}
@@ -344,13 +344,13 @@ public class A4_GameController : MonoBehaviour {
 		}else if(GState.levelNum == GRead.totalNumberOfLevels[GState.chapterNum-1]){
 			uPowerup.GetComponent<SpriteRenderer>().sprite = knowledgeLamp.GetComponent<SpriteRenderer>().sprite;
 			uTitleText.text = "Knowledge Lamp Acquired";
-			string spasi = GRead.gameName[GState.chapterNum-1] + " mastered! Collect the remaining lamps to become the enlightened one.";
-			uPowerupDescriptionText.text = GState.formatTextToBoxSize(spasi, feedbackTextDummy, 2.8f);
+			string description = GRead.gameName[GState.chapterNum-1] + " mastered! Collect the remaining lamps to become the enlightened one.";
+			uPowerupDescriptionText.text = GState.formatTextToBoxSize(description, feedbackTextDummy, 2.8f);
 		}else if(GState.levelNum == 7){
             uPowerup.GetComponent<SpriteRenderer>().sprite = boatIconSprites[GRead.animalStartIndex[GState.chapterNum - 1]];
 			uTitleText.text = "You just won a new boat";
-			string spasi = "You deserve a new ride! Your boat just got an upgrade!";
-			uPowerupDescriptionText.text = GState.formatTextToBoxSize(spasi, feedbackTextDummy, 2.8f);
+			string description = "You deserve a new ride! Your boat just got an upgrade!";
+			uPowerupDescriptionText.text = GState.formatTextToBoxSize(description, feedbackTextDummy, 2.8f);
 		}
 	}
 
@@ -431,7 +431,7 @@ public class A4_GameController : MonoBehaviour {
 		}else if(camState == eCamState.FOCUS_PLAYER)
 		{
 			Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, new Vector3(player.transform.position.x+1f, Camera.main.transform.position.y, -10f), 1f);
-			if(player.transform.position.x > twelve*nextScrVal+1.25f)
+			if(player.transform.position.x > screenWidth*nextScrVal+1.25f)
 			{
 				player.stopBoat();
 				if(GState.fourInARow == 4){
@@ -439,12 +439,12 @@ public class A4_GameController : MonoBehaviour {
 				}
 
 				Debug.Log("stop the boat");
-				player.transform.position = new Vector3(twelve*nextScrVal+1.25f, player.transform.position.y, player.transform.position.z);
+				player.transform.position = new Vector3(screenWidth*nextScrVal+1.25f, player.transform.position.y, player.transform.position.z);
 				camState = eCamState.FOCUS_TRANSITION;
 			}
 		}else if(camState == eCamState.FOCUS_TRANSITION){
 			if(GState.fourInARow!=4){
-				iTween.MoveTo (Camera.main.gameObject, iTween.Hash ("position", new Vector3(twelve*nextScrVal, 0, -10), "time", 0.5f, "easeType", iTween.EaseType.easeInOutCubic, "oncomplete", "camChangeState", "oncompletetarget", this.gameObject ));
+				iTween.MoveTo (Camera.main.gameObject, iTween.Hash ("position", new Vector3(screenWidth*nextScrVal, 0, -10), "time", 0.5f, "easeType", iTween.EaseType.easeInOutCubic, "oncomplete", "camChangeState", "oncompletetarget", this.gameObject ));
 				camState = eCamState.FOCUS_SWITCH;
 			}
 		}
@@ -461,7 +461,7 @@ public class A4_GameController : MonoBehaviour {
 
 	void camChangeState() {
 		camState = eCamState.FOCUS_QUESTION;
-		answerQuestionTime.transform.position = new Vector3(twelve*nextScrVal, answerQuestionTime.transform.position.y, answerQuestionTime.transform.position.z);
+		answerQuestionTime.transform.position = new Vector3(screenWidth*nextScrVal, answerQuestionTime.transform.position.y, answerQuestionTime.transform.position.z);
 		CorrectAnswerAndNextQuestion();
 	}
 
@@ -582,7 +582,7 @@ public class A4_GameController : MonoBehaviour {
 		if(GState.fourInARow==4) {
 			GState.JumpState = GState.eJumpToState.WONGAME;
 
-			islandObject.transform.position = new Vector3(twelve*nextScrVal+4.64f, islandObject.transform.position.y, islandObject.transform.position.z);
+			islandObject.transform.position = new Vector3(screenWidth*nextScrVal+4.64f, islandObject.transform.position.y, islandObject.transform.position.z);
 
 			if(GState.heartsLeft==3){
 				bonusCoin.GetComponent<SpriteRenderer>().sprite = heartCoinSprite[1];
@@ -592,15 +592,15 @@ public class A4_GameController : MonoBehaviour {
 			}
 			
 			bonusCoin.SetActive(true);
-			bonusCoin.transform.position = new Vector3(twelve*nextScrVal-1.5f, bonusCoin.transform.position.y, bonusCoin.transform.position.z);
+			bonusCoin.transform.position = new Vector3(screenWidth*nextScrVal-1.5f, bonusCoin.transform.position.y, bonusCoin.transform.position.z);
 
 			if(GState.levelNum%2==0 && GState.levelNum!=GRead.totalNumberOfLevels[GState.chapterNum-1]){
 				objPowerUpFish.transform.position = new Vector3(bonusCoin.transform.position.x+1, objPowerUpFish.transform.position.y, objPowerUpFish.transform.position.z);
 				uPowerupCollect.transform.position = new Vector3(bonusCoin.transform.position.x+1, uPowerupCollect.transform.position.y, uPowerupCollect.transform.position.z);
 			}else if(GState.levelNum == GRead.totalNumberOfLevels[GState.chapterNum-1]){
-				knowledgeLamp.transform.position = new Vector3(twelve*nextScrVal-0.5f, bonusCoin.transform.position.y, bonusCoin.transform.position.z);
+				knowledgeLamp.transform.position = new Vector3(screenWidth*nextScrVal-0.5f, bonusCoin.transform.position.y, bonusCoin.transform.position.z);
 			}else if(GState.levelNum == 7){
-				pinkBoat.transform.position = new Vector3(twelve*nextScrVal-0.5f, bonusCoin.transform.position.y, bonusCoin.transform.position.z);
+				pinkBoat.transform.position = new Vector3(screenWidth*nextScrVal-0.5f, bonusCoin.transform.position.y, bonusCoin.transform.position.z);
 			}
 		}
 
@@ -772,7 +772,7 @@ public class A4_GameController : MonoBehaviour {
 			GState.qBoxState = GState.eQuestionBoxState.CHANGE;
 			getCurrentQuestion();
 			resetVars();
-			player.transform.position = new Vector3(twelve*nextScrVal+1.25f, player.transform.position.y, player.transform.position.z);
+			player.transform.position = new Vector3(screenWidth*nextScrVal+1.25f, player.transform.position.y, player.transform.position.z);
 		}
 	}
 
@@ -1577,9 +1577,9 @@ public class A4_GameController : MonoBehaviour {
 
     private void SaveSnapshot()
     {
-        int eduSnapshot1 = PlayerPrefs.GetInt("numAttemptSnapshots");
-        eduSnapshot1++;
-        PlayerPrefs.SetInt("numAttemptSnapshots", eduSnapshot1);
+        int numSavedSnapshots = PlayerPrefs.GetInt("numAttemptSnapshots");
+        numSavedSnapshots++;
+        PlayerPrefs.SetInt("numAttemptSnapshots", numSavedSnapshots);
 
         AttemptData saveAttempt = new AttemptData();
         saveAttempt.success = bWonGame;
@@ -1593,7 +1593,7 @@ public class A4_GameController : MonoBehaviour {
         saveAttempt.remark = remark;
 
         string data = JsonMapper.ToJson(saveAttempt);
-        PlayerPrefs.SetString("attemptSnapshot"+eduSnapshot1, data);
+        PlayerPrefs.SetString("attemptSnapshot"+numSavedSnapshots, data);
         PlayerPrefs.Save();
     }
 }
