@@ -158,7 +158,7 @@ public class A4_GameController : MonoBehaviour {
 		GState.levelScore = 0;
 		GState.levelTotalScore = 0;
 		GState.levelTPQ = 0;
-		GState.levelHighScore = PlayerPrefs.GetInt((string)("levelHighscore" + GState.chapterNum + GState.levelNum));
+		GState.levelHighScore = PlayerPrefs.GetInt("levelHighscore" + GState.chapterNum + GState.levelNum);
 		GState.currentQuestionNum = 1;
 		GState.scoreMultiplier = 1;
 
@@ -514,7 +514,7 @@ public class A4_GameController : MonoBehaviour {
 		//Get score for this answer
 		int scoreToAdd = 0;
 		if(GState.isNet == false){
-			scoreToAdd = ((int)Mathf.RoundToInt((GState.timeLeft > 20 ? 20 : GState.timeLeft)*0.5f)*GState.scoreMultiplier) + 10;
+			scoreToAdd = (Mathf.RoundToInt((GState.timeLeft > 20 ? 20 : GState.timeLeft)*0.5f)*GState.scoreMultiplier) + 10;
 		}else{
 			scoreToAdd = 10;
 		}
@@ -777,8 +777,7 @@ public class A4_GameController : MonoBehaviour {
 	}
 
 	private void pickAndSetQuestions() {
-		int i1 = (GState.levelNum - 1)*16;
-		int questionIndex = i1;
+		int questionIndex = (GState.levelNum - 1)*16;
 		for(i=0; i<4; i++) {
 			for(j=0; j<4; j++) {
 				string[] chunks = G_QuestionBank.questions[questionIndex].Split('@');
