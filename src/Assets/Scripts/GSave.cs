@@ -195,10 +195,10 @@ public class GSave : MonoBehaviour
 		for(int i = 0, sz = qImageOnlySpriteList.Length; i < sz; i++){ 
 			string spriteName = qImageOnlySpriteList[i].name;
 			string[] parts = spriteName.Split(new [] { '.' });
-			int sub = Convert.ToInt32(parts[1]);//13.15.2
-			int len = Convert.ToInt32(parts[2]);//13.15.2
-			int ini = Convert.ToInt32(parts[3]);//13.15.2
-			qImageOnlyDict.Add(new QImageTriple(sub,len,ini), i);
+			int level = Convert.ToInt32(parts[1]);//13.15.2
+			int question = Convert.ToInt32(parts[2]);//13.15.2
+			int row = Convert.ToInt32(parts[3]);//13.15.2
+			qImageOnlyDict.Add(new QImageTriple(level,question,row), i);
 		}// for
 		
 		solutionSpriteList = null;
@@ -208,10 +208,10 @@ public class GSave : MonoBehaviour
 		for(int i = 0, sz = solutionSpriteList.Length; i < sz; i++){ 
 			string spriteName = solutionSpriteList[i].name;
 			string[] parts = spriteName.Split(new [] { '.' });
-			int sub = Convert.ToInt32(parts[1]);//13.15.2
-			int len = Convert.ToInt32(parts[2]);//13.15.2
-			int ini = Convert.ToInt32(parts[3]);//13.15.2
-			solutionDict.Add(new QImageTriple(sub,len,ini), i);
+			int level = Convert.ToInt32(parts[1]);//13.15.2
+			int question = Convert.ToInt32(parts[2]);//13.15.2
+			int row = Convert.ToInt32(parts[3]);//13.15.2
+			solutionDict.Add(new QImageTriple(level,question,row), i);
 		}// for
 	}//init()
 	
