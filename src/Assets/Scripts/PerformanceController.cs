@@ -143,12 +143,12 @@ public class PerformanceController : MonoBehaviour {
 		
 		timeSpent.text = string.Empty+timeSpentPerChapter[0]+":"+timeSpentPerChapter[1];
 		
-		int totalQStempted = 0;
+		int totalQAttempted = 0;
 		for(int i=0; i<GSave.levelQAttempted.Length; i++)
 		{
-			totalQStempted += GSave.levelQAttempted[i];
+			totalQAttempted += GSave.levelQAttempted[i];
 		}
-		scholarship.text = totalQStempted.ToString();
+		scholarship.text = totalQAttempted.ToString();
 		
 		//---------Performance-------------
 		notes1.gameObject.SetActive(false);
