@@ -111,7 +111,7 @@ public class A6_SurvivalScript : MonoBehaviour {
 		k = 0;
 		collectCoins = new List<GameObject>();
 		for (int i=0; i<30; i++) {
-			GameObject g = Instantiate(coinPrefab) as GameObject;
+			GameObject g = Instantiate(coinPrefab);
 			g.SetActive(false);
 			collectCoins.Add(g);
 		}
@@ -178,14 +178,14 @@ public class A6_SurvivalScript : MonoBehaviour {
 		int qNum;
 		int seed;
 		
-		int chapterStart = GRead.totalNumberOfLevels[GState.chapterNum - 1];
-		int levelStart = chapterStart * 4 ;
-		int end = levelStart * 4;
+		int totalLevels = GRead.totalNumberOfLevels[GState.chapterNum - 1];
+		int numberOfQuestions = totalLevels * 4 ;
+		int end = numberOfQuestions * 4;
 		
 		seed = UnityEngine.Random.Range (0, 4);
 		currentSeed = seed;
 		
-		for (int i = 0; i < levelStart; i++) {
+		for (int i = 0; i < numberOfQuestions; i++) {
 			qNum = seed + (i * 4);
 			
 			Debug.Log ("Selected qNum = " + qNum);
@@ -234,8 +234,8 @@ public class A6_SurvivalScript : MonoBehaviour {
 		answerList [currentQIndex] = "V";
 		GState.fourInARow++;
 		
-		int num = Mathf.RoundToInt (GState.timeLeft * 0.5f) * GState.scoreMultiplier + 10;
-		GState.levelScore += num;
+		int scoreChange = Mathf.RoundToInt (GState.timeLeft * 0.5f) * GState.scoreMultiplier + 10;
+		GState.levelScore += scoreChange;
 
 		tpqAttempt ++;
 		tpqSpeed += 20 - GState.timeLeft;
@@ -362,10 +362,10 @@ public class A6_SurvivalScript : MonoBehaviour {
 		questionText.text = currentQuestion;
 		solutionText.text = currentSolution;
 		
-		int chapterNum = currentQIndex/4;
+		int levelIndex = currentQIndex/4;
 		
-		string slideFileName = "slides/" + GRead.bookCode[GState.chapterNum - 1] + "." + (chapterNum+1).ToString() + "." + (currentSeed+1).ToString();
-		string audioFileName = "learnSnds/" + GRead.bookCode[GState.chapterNum - 1] + "." + (chapterNum+1).ToString() + "." + (currentSeed+1).ToString();
+		string slideFileName = "slides/" + GRead.bookCode[GState.chapterNum - 1] + "." + (levelIndex+1).ToString() + "." + (currentSeed+1).ToString();
+		string audioFileName = "learnSnds/" + GRead.bookCode[GState.chapterNum - 1] + "." + (levelIndex+1).ToString() + "." + (currentSeed+1).ToString();
 		
 		slideSprite = Resources.Load(slideFileName, typeof(Sprite)) as Sprite;
 		slideAudio = Resources.Load(audioFileName, typeof(AudioClip)) as AudioClip;
