@@ -90,7 +90,7 @@ public class A62_Survive : MonoBehaviour
 		k = 0;
 		collectCoins = new List<GameObject> ();
 		for (int i = 0; i < 30; i++) {
-			GameObject go = (GameObject)Instantiate (coinPrefab);
+			GameObject go = Instantiate (coinPrefab);
 			go.SetActive (false);
 			collectCoins.Add (go);
 		}
@@ -258,9 +258,9 @@ public class A62_Survive : MonoBehaviour
 	}
 
 	void SpawnCoins(){
-		bool  s = false;
+		bool  first = false;
 		for (int i = 0, max = 5; i < max; i++) {
-			if (s == true) {
+			if (first == true) {
 				for (int j = 0; j < collectCoins.Count; j++) {
 					if (collectCoins [j].activeInHierarchy == false) {
 						collectCoins [j].transform.position = new Vector3 (1.20f + i * 0.20f, -2f, 0f);
@@ -269,7 +269,7 @@ public class A62_Survive : MonoBehaviour
 					}
 				}
 			}
-			if (s == false) {
+			if (first == false) {
 				for (int j = 0; j < collectCoins.Count; j++) {
 					if (collectCoins [j].activeInHierarchy == false) {
 						collectCoins [j].transform.position = new Vector3 (1.50f + i * 0.20f, -2.41f, 0f);
@@ -278,7 +278,7 @@ public class A62_Survive : MonoBehaviour
 					}
 				}
 			}
-			s = !s; 
+			first = !first; 
 
 		}
 
