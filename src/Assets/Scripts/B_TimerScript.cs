@@ -4,8 +4,8 @@ public class B_TimerScript : MonoBehaviour {
 	public float timer;
 	public AudioClip sndTick;
 
-	int i;
-	int j;
+	int shownSeconds;
+	int seconds;
 	bool stop;
 
 	// Use this for initialization
@@ -20,8 +20,8 @@ public class B_TimerScript : MonoBehaviour {
 	void Update () {
 		if(timer > 0 && GState.tfTouchState == GState.eTouchTrueFalse.IDLE && GState.timeState == GState.eTimer.STARTTIME){
 			timer -= Time.deltaTime;
-			j = (int)timer;
-			if(j != i){
+			seconds = (int)timer;
+			if(seconds != shownSeconds){
 				if(GState.gameSound){
 					GetComponent<AudioSource>().PlayOneShot(sndTick, 0.5f);
 				}
@@ -34,16 +34,16 @@ public class B_TimerScript : MonoBehaviour {
 			GState.timeState = GState.eTimer.TIMEUP;
 		}
 		
-		i = (int)timer;
-		GState.timeLeft = i;
+		shownSeconds = (int)timer;
+		GState.timeLeft = shownSeconds;
 
-		if(i < 10 && i > 0){
-			gameObject.GetComponent<TextMesh>().text = "0" + i;
+		if(shownSeconds < 10 && shownSeconds > 0){
+			gameObject.GetComponent<TextMesh>().text = "0" + shownSeconds;
 		}
-		else if (i >= 10){
-			gameObject.GetComponent<TextMesh>().text = "" + i;
+		else if (shownSeconds >= 10){
+			gameObject.GetComponent<TextMesh>().text = "" + shownSeconds;
 		}
-		else if (i == 0){
+		else if (shownSeconds == 0){
 			gameObject.GetComponent<TextMesh>().text = "00";
 		}
 
