@@ -4,8 +4,8 @@ public class G_AppTimeCount : MonoBehaviour
 {
 	float[] cTime;
 	int i;
-	string s;
-	int n;
+	string timeText;
+	int totalSeconds;
 
 	void Start ()
 	{
@@ -33,11 +33,11 @@ public class G_AppTimeCount : MonoBehaviour
 		{
 			cTime [(GState.chapterNum - 1)] += Time.deltaTime;
 
-			n = (int)(GState.ttlTimeInApp [(GState.chapterNum - 1)] + cTime [(GState.chapterNum - 1)]);
-			s = string.Format ("{0:00}:{1:00}:{2:00}", n / 3600, (n / 60) % 60, n % 60);
-			GState.ttlStringTimeInApp [(GState.chapterNum - 1)] = s;
+			totalSeconds = (int)(GState.ttlTimeInApp [(GState.chapterNum - 1)] + cTime [(GState.chapterNum - 1)]);
+			timeText = string.Format ("{0:00}:{1:00}:{2:00}", totalSeconds / 3600, (totalSeconds / 60) % 60, totalSeconds % 60);
+			GState.ttlStringTimeInApp [(GState.chapterNum - 1)] = timeText;
 
-			GState.happyTime [(GState.chapterNum - 1)] = n;
+			GState.happyTime [(GState.chapterNum - 1)] = totalSeconds;
 		}
 	}
 
