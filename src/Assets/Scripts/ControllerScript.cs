@@ -94,7 +94,7 @@ public class ControllerScript : MonoBehaviour {
 	}
 
 	void initQuestionArrays(){
-		int len = (int)EditMe.QuestionBank.Length;
+		int len = EditMe.QuestionBank.Length;
 
 		questions = new string[len];
 		optionsA = new string[len];
