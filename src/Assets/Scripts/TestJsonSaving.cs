@@ -44,7 +44,7 @@ public class TestJsonSaving : MonoBehaviour
 		byte[] pData =  Encoding.UTF8.GetBytes(jsonString.ToCharArray()); 
 		WWW request = new WWW ( saveSnapshotLink, pData, headers );
 		yield return request;
-		string message = request.error ?? request.text as string;
+		string message = request.error ?? request.text;
 		Debug.Log ("-- Response result: " + message);
 		yield return null;
 	}
