@@ -136,16 +136,16 @@ public class A22_ChapterSelectScript : MonoBehaviour {
 		totalTreasureCurrency = 0;
 		totalLearningCurrency = 0;
 
-		int totalKnowledgeCurrency = 0;
+		int totalOverallLearningScore = 0;
 
 		for(i = 0; i < GRead.numberOfChapters; i++)
 		{
 			totalTreasureCurrency += PlayerPrefs.GetInt("treasureCoins" + (i + 1));
 			totalLearningCurrency += PlayerPrefs.GetInt("leaderHighScore" + (i + 1));
-			totalKnowledgeCurrency += PlayerPrefs.GetInt("leaderHighScore" + (i + 1));
+			totalOverallLearningScore += PlayerPrefs.GetInt("leaderHighScore" + (i + 1));
 		}
 
-		GSave.saveUsedLCForSwords(totalKnowledgeCurrency - (GSave.getSwordsDeductedThruLC() * GRead.currencyForSword));
+		GSave.saveUsedLCForSwords(totalOverallLearningScore - (GSave.getSwordsDeductedThruLC() * GRead.currencyForSword));
 		displayTotalCurrency = (GSave.getUsedLCForSwords() + GSave.getPromoLC());
 		learningCurrencyText.text = displayTotalCurrency.ToString();
 	}
