@@ -137,7 +137,7 @@ public class A5_TreasureController : MonoBehaviour
 		}
 		Debug.Log(">> getInt isSuperBrainiac"+PlayerPrefs.GetInt("isSuperBrainiac"));
 
-		int sum2 = GSave.getUsedLCForSwords()-GRead.currencyForSword;
+		int currentLC = GSave.getUsedLCForSwords()-GRead.currencyForSword;
 		targetKC.text = GRead.cutOffKnowledgeCurrency[played].ToString();
 		remainingKC.text = (GRead.cutOffKnowledgeCurrency[played]-sum).ToString();
 
@@ -673,13 +673,13 @@ public class A5_TreasureController : MonoBehaviour
 			isSuper = "Y";
 		}
 
-		int sum3 = GSave.getUsedLCForSwords()-GRead.currencyForSword;
+		int currentLC = GSave.getUsedLCForSwords()-GRead.currencyForSword;
 
 		WWWForm regForm = new WWWForm();
 		regForm.AddField("action", "UpdateSuperBrain");
 		regForm.AddField("email_id", GSave.pEmail);
 		regForm.AddField("appcode", GRead.appCode);
-		regForm.AddField("c_lc", sum3);
+		regForm.AddField("c_lc", currentLC);
 		regForm.AddField("sword_deduct", GSave.getSwordsDeductedThruLC());
 		regForm.AddField("t_lc", sum);
 		regForm.AddField("t_kc", sum2);
