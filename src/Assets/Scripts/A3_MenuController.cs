@@ -139,8 +139,6 @@ public class A3_MenuController : MonoBehaviour {
 	int qVal;
 	int qNum;
 	int curr;
-	static System.Action<bool> amt = null;
-	static System.Action<bool> amu = null;
 	public GameObject treasureRevisionPopup;
 	public GameObject[] balls;
 	public Sprite ballSprite;
