@@ -1,4 +1,4 @@
-// Menu footer: only its edit-profile flag is kept
+// Menu footer: its edit-profile flag
 public class M_ButtonsMenuFooter
 {
 	public static bool isEdit;

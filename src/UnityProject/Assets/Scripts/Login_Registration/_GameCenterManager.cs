@@ -1,4 +1,4 @@
-// Game center manager: only the login flags are kept
+// Game center manager: its login flags
 public class _GameCenterManager
 {
 	public static bool bEditMode;
